@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class BuildingActionData
+{
+    public string Name;
+
+    public string NavigationPointName;
+    public int DirectionToLook;
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.Animations;
+using UnityEngine.Playables;
+
+public class BuildingTransitionPlayable : BuildingTransitionAnimation
+{
+    public AnimationClip clip;
+    private Animator animator;
+
+    public override void PlayAnimation()
+    {
+        // The Animator is added on the first play and reused afterwards.
+        if (this.animator == (Object) null)
+            this.animator = this.gameObject.AddComponent<Animator>();
+        this.animator.applyRootMotion = true;
+        // Each call builds a new graph that plays the clip on this Animator, with root motion
+        // applied to the transform.
+        PlayableGraph playableGraph = PlayableGraph.Create();
+        PlayableOutputExtensions.SetSourcePlayable<AnimationPlayableOutput, AnimationClipPlayable>(AnimationPlayableOutput.Create(playableGraph, "Animation", this.animator), AnimationClipPlayable.Create(playableGraph, this.clip));
+        playableGraph.Play();
+    }
+}

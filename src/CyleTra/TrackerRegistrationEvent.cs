@@ -1,0 +1,15 @@
+namespace CyleTra
+{
+    using Assets.Scripts.Cutscene;
+
+    public class TrackerRegistrationEvent : TrackerEvent
+    {
+        /// <summary>
+        /// Always ready, so it fires whenever it is checked.
+        /// </summary>
+        public override bool IsReady()
+        {
+            return true;
+        }
+    }
+}

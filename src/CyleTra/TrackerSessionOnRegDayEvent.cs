@@ -1,0 +1,18 @@
+namespace CyleTra
+{
+    using Assets.Scripts.Cutscene;
+
+    public class TrackerSessionOnRegDayEvent : TrackerSessionEvent
+    {
+        public int minDay;
+        public int regDay;
+
+        public override bool IsReady()
+        {
+            // The session comparison must hold and the first entry time must fall between minDay
+            // and regDay.
+            return base.IsReady() && DateTimeUtils.IsTimeBetweenDays(MonoSingleton<CyleTraController>.Instance.firstEntryTime,
+                                                                     minDay, regDay);
+        }
+    }
+}

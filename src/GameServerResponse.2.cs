@@ -1,0 +1,11 @@
+using System;
+using Tournaments.GameServerCommon;
+
+/// <summary>
+/// Generic envelope: the server payload is deserialized into data as T.
+/// </summary>
+[Serializable]
+public class GameServerResponse<T> : BaseServerResponce
+{
+	public T data;
+}

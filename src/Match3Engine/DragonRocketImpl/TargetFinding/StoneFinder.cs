@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using Match3Engine.Core.Filtering;
+
+namespace Match3Engine.DragonRocketImpl.TargetFinding
+{
+	/// <summary>
+	/// Targets the slots holding a Stone. Stones with no slot are skipped.
+	/// </summary>
+	public class StoneFinder : IFinder<Slot>
+	{
+		private List<Slot>                   _cacheItemlist;
+		private CastFilter<Stone, Slot> _itemTargetFilter;
+
+		public StoneFinder()
+		{
+			_cacheItemlist = new List<Slot>();
+			_itemTargetFilter = new CastFilter<Stone, Slot>(chip => chip.slot != null, chip => chip.slot);
+		}
+
+		public void Get(ref List<Slot> result, int count, FieldAssistant field)
+		{
+			List<Stone> chipItems = field.GetCachedItems<Stone>();
+			// A null or empty cache leaves result untouched.
+			if (chipItems != null && 0 < chipItems.Count)
+			{
+				_cacheItemlist.Clear();
+				_itemTargetFilter.Filtrate(ref _cacheItemlist, chipItems);
+				result.RandomMigrate(_cacheItemlist, count);
+			}
+		}
+
+		/// <summary>
+		/// Get must not be called after this, because the cache and filter are null.
+		/// </summary>
+		public void Destroy()
+		{
+			_cacheItemlist.Clear();
+			_cacheItemlist = null;
+			_itemTargetFilter = null;
+		}
+	}
+}

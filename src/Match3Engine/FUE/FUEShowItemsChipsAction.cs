@@ -1,0 +1,17 @@
+using Assets.Scripts.Cutscene;
+using UnityEngine;
+
+namespace Match3Engine.FUE
+{
+    [NodeGroup("Action")]
+    public class FUEShowItemsChipsAction : FUEShowItemsAction
+    {
+        [SerializeField]
+        protected FUESearchByChipStepData data;
+    
+        public override FUEBaseStepData GetActionData()
+        {
+            return data;
+        }
+    }
+}

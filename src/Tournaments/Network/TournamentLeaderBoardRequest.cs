@@ -1,0 +1,13 @@
+using System;
+using Tournaments.GameServerCommon;
+
+namespace Tournaments.Network
+{
+    /// <summary>
+    /// POST pairing TournamentLeaderBoardRequestData with a TournamentLeaderBoardResponce reply.
+    /// </summary>
+    [Serializable]
+    public class TournamentLeaderBoardRequest : GameServerPostRequest<TournamentLeaderBoardRequestData, TournamentLeaderBoardResponce>
+    {
+    }
+}

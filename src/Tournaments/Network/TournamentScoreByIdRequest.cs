@@ -1,0 +1,13 @@
+using System;
+using Tournaments.GameServerCommon;
+
+namespace Tournaments.Network
+{
+    /// <summary>
+    /// POST pairing TournamentScoreByIdRequestData with a TournamentsScoreResponce reply.
+    /// </summary>
+    [Serializable]
+    public class TournamentScoreByIdRequest : GameServerPostRequest<TournamentScoreByIdRequestData, TournamentsScoreResponce>
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using Tournaments.GameServerCommon;
+
+namespace Tournaments.Network
+{
+    /// <summary>
+    /// POST pairing TournamentScoreRequestData with a TournamentsScoreResponce reply.
+    /// </summary>
+    [Serializable]
+    public class TournamentScoreRequest : GameServerPostRequest<TournamentScoreRequestData, TournamentsScoreResponce>
+    {
+    }
+}

@@ -1,0 +1,40 @@
+using Assets.Scripts.Quests.Custom;
+using DG.Tweening;
+using I2.Loc;
+using MapBase;
+using UnityEngine;
+
+public class UIDialogueBubbleCharacterPoints : UIMapAttachedElement
+{
+	public GameObject Spots;
+
+	private Transform _character;
+
+	public void Show(CharacterSystem.BaseCharacter baseCharacterController)
+	{
+		_character = baseCharacterController.transform;
+		SetTarget(baseCharacterController.transform, baseCharacterController.dialogueOffset);
+		gameObject.SetActive(true);
+	}
+
+	[ContextMenu("Run")]
+	public void TestBubble()
+	{
+	}
+
+	public void Hide()
+	{
+		_character = null;
+		gameObject.SetActive(false);
+	}
+
+	public void EnableSpots(bool value)
+	{
+		// Compares against activeInHierarchy, so under an inactive parent a request for true still
+		// calls SetActive.
+		if (Spots == null || Spots.activeInHierarchy == value)
+			return;
+
+		Spots.SetActive(value);
+	}
+}
