@@ -2,7 +2,6 @@ using System;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
-using ZLibrary;
 using Match3Engine;
 using TimeLimitAware;
 

@@ -6,7 +6,6 @@ using Assets.Scripts.UI.MainStore;
 using Assets.Scripts.UI.Popups.QuestPopupMessage.Data;
 using Assets.Scripts.UI.PromoAction.PromoActionCountDownService;
 using Assets.Scripts.Utils;
-using DraleRex;
 using UnityEngine;
 using UnityEngine.Purchasing;
 

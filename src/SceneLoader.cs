@@ -7,7 +7,6 @@ using Match3Engine;
 using UnityEngine.SceneManagement;
 using Assets.Scripts.Core;
 using Assets.Scripts.Server;
-using ZLibrary;
 
 public class SceneLoader : MonoSingleton<SceneLoader>
 {

@@ -3,7 +3,6 @@ using System;
 using System.Xml.Serialization;
 using UnityEngine;
 using UnityEngine.UI;
-using Zenject;
 
 namespace Business
 {

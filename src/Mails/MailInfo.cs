@@ -1,5 +1,4 @@
 using Assets.Scripts.Cutscene;
-using TDSSDK;
 using UnityEngine;
 
 namespace Mails

@@ -13,7 +13,6 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using Assets.Scripts.Core;
 using Match3Level;
-using BaCon;
 using AssetTools;
 
 namespace Match3Engine

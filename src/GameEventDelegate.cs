@@ -1,0 +1,1 @@
+public delegate void GameEventDelegate<T>(T args) where T : GameEventArgs;

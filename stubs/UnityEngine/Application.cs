@@ -1,0 +1,79 @@
+// Stand-in for Unity's Application: data folders, platform, log events and Quit.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class Application
+	{
+		public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+		static string s_PersistentDataPath;
+
+		/// <summary>Where PlayerPrefs and the game's saves live; the host sets it, by default a folder in the user's profile.</summary>
+		public static string persistentDataPath
+		{
+			get
+			{
+				if (s_PersistentDataPath == null)
+				{
+					s_PersistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Program");
+				}
+				Directory.CreateDirectory(s_PersistentDataPath);
+				return s_PersistentDataPath;
+			}
+			set
+			{
+				s_PersistentDataPath = value;
+				PlayerPrefs.Reload();
+			}
+		}
+
+		/// <summary>The build's data folder: Resources and StreamingAssets beside the game's assembly.</summary>
+		public static string dataPath => AppContext.BaseDirectory;
+
+		public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
+
+		public static string version => "1.0.0";
+
+		public static string absoluteURL => string.Empty;
+
+		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+
+		public static bool isMobilePlatform => false;
+
+		public static bool isPlaying => true;
+
+		public static event LogCallback logMessageReceived;
+
+		public static event Action quitting;
+
+		internal static void RaiseLog(string condition, string stackTrace, LogType type) => logMessageReceived?.Invoke(condition, stackTrace, type);
+
+		internal static void RaiseQuitting() => quitting?.Invoke();
+
+		/// <summary>A device opens the browser here; the stand-in only logs the address.</summary>
+		public static void OpenURL(string url)
+		{
+			Debug.Log("OpenURL " + url);
+		}
+
+		public static void Quit()
+		{
+			Player.Quit();
+		}
+	}
+
+	public enum RuntimePlatform
+	{
+		OSXEditor = 0,
+		OSXPlayer = 1,
+		WindowsPlayer = 2,
+		WindowsEditor = 7,
+		IPhonePlayer = 8,
+		Android = 11,
+		LinuxPlayer = 13,
+		LinuxEditor = 16,
+		WebGLPlayer = 17
+	}
+}

@@ -1,0 +1,65 @@
+// Stand-in for Unity's UnityEngine.Events: UnityAction delegates and UnityEvent with runtime listeners.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+	public abstract class UnityEventBase
+	{
+		[NonSerialized]
+		internal readonly List<Delegate> m_Listeners = new List<Delegate>();
+
+		public void RemoveAllListeners() => m_Listeners.Clear();
+
+		protected void Raise(params object[] args)
+		{
+			foreach (Delegate listener in m_Listeners.ToArray())
+			{
+				try
+				{
+					listener.DynamicInvoke(args);
+				}
+				catch (System.Reflection.TargetInvocationException e)
+				{
+					System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				}
+			}
+		}
+	}
+
+	[Serializable]
+	public class UnityEvent : UnityEventBase
+	{
+		public void AddListener(UnityAction call) => m_Listeners.Add(call);
+
+		public void RemoveListener(UnityAction call) => m_Listeners.Remove(call);
+
+		public void Invoke() => Raise();
+	}
+
+	[Serializable]
+	public abstract class UnityEvent<T0> : UnityEventBase
+	{
+		public void AddListener(UnityAction<T0> call) => m_Listeners.Add(call);
+
+		public void RemoveListener(UnityAction<T0> call) => m_Listeners.Remove(call);
+
+		public void Invoke(T0 arg0) => Raise(arg0);
+	}
+
+	[Serializable]
+	public abstract class UnityEvent<T0, T1> : UnityEventBase
+	{
+		public void AddListener(UnityAction<T0, T1> call) => m_Listeners.Add(call);
+
+		public void RemoveListener(UnityAction<T0, T1> call) => m_Listeners.Remove(call);
+
+		public void Invoke(T0 arg0, T1 arg1) => Raise(arg0, arg1);
+	}
+}

@@ -1,0 +1,91 @@
+// Stand-in for Unity's message dispatch: calls Awake, Start, Update and the like by name at any access level.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	internal static class Messages
+	{
+		static readonly Dictionary<(Type, string), MethodInfo> s_Cache = new Dictionary<(Type, string), MethodInfo>();
+
+		public static MethodInfo Find(Type type, string message)
+		{
+			if (s_Cache.TryGetValue((type, message), out MethodInfo method))
+			{
+				return method;
+			}
+			for (Type t = type; t != null && method == null; t = t.BaseType)
+			{
+				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (m.Name == message && m.GetParameters().Length == 0)
+					{
+						method = m;
+						break;
+					}
+				}
+			}
+			s_Cache[(type, message)] = method;
+			return method;
+		}
+
+		public static bool Has(object target, string message) => Find(target.GetType(), message) != null;
+
+		/// <summary>Calls the message if the target has it; an exception is logged, as Unity does, and does not stop the caller.</summary>
+		public static void Send(Component target, string message)
+		{
+			MethodInfo method = Find(target.GetType(), message);
+			if (method == null)
+			{
+				return;
+			}
+			try
+			{
+				object result = method.Invoke(target, null);
+				if (result is IEnumerator routine && target is MonoBehaviour behaviour)
+				{
+					behaviour.StartCoroutine(routine);
+				}
+			}
+			catch (TargetInvocationException e)
+			{
+				Debug.LogException(e.InnerException);
+			}
+		}
+
+		public static void SendAsset(ScriptableObject target, string message)
+		{
+			MethodInfo method = Find(target.GetType(), message);
+			try
+			{
+				method?.Invoke(target, null);
+			}
+			catch (TargetInvocationException e)
+			{
+				Debug.LogException(e.InnerException);
+			}
+		}
+
+		public static void Send(Component target, string message, object argument)
+		{
+			for (Type t = target.GetType(); t != null; t = t.BaseType)
+			{
+				MethodInfo method = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, new[] { argument.GetType() }, null);
+				if (method != null)
+				{
+					try
+					{
+						method.Invoke(target, new[] { argument });
+					}
+					catch (TargetInvocationException e)
+					{
+						Debug.LogException(e.InnerException);
+					}
+					return;
+				}
+			}
+		}
+	}
+}

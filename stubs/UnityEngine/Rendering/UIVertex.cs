@@ -1,0 +1,38 @@
+// Stand-in for Unity's UIVertex: one vertex of a UI mesh (position, colour, UVs).
+using System;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public struct UIVertex
+	{
+		public Vector3 position;
+
+		public Vector3 normal;
+
+		public Vector4 tangent;
+
+		public Color32 color;
+
+		public Vector4 uv0;
+
+		public Vector4 uv1;
+
+		public Vector4 uv2;
+
+		public Vector4 uv3;
+
+		/// <summary>A white vertex at the origin facing the camera, as UI meshes start from.</summary>
+		internal static UIVertex simpleVert => new UIVertex
+		{
+			position = Vector3.zero,
+			normal = Vector3.back,
+			tangent = new Vector4(1f, 0f, 0f, -1f),
+			color = new Color32(255, 255, 255, 255),
+			uv0 = Vector4.zero,
+			uv1 = Vector4.zero,
+			uv2 = Vector4.zero,
+			uv3 = Vector4.zero
+		};
+	}
+}

@@ -1,0 +1,180 @@
+// Stand-in for Unity's Resources: assets read from the build's Resources folder (src/Resources/ copied beside the game).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace UnityEngine
+{
+	/// <summary>
+	/// A text file loads as a TextAsset; a JSON file as a ScriptableObject of the asked type, or as a
+	/// prefab: { "components": [type names], "active": bool, "children": [{ "name": ..., ... }] }.
+	/// A prefab is built as a placeholder: each null serialized reference field of a component it
+	/// names gets a blank child holding the field's type. A prefab, sprite or other art asked for
+	/// without a file is a blank placeholder of the asked type.
+	/// </summary>
+	public static class Resources
+	{
+		static readonly Dictionary<(string, Type), Object> s_Loaded = new Dictionary<(string, Type), Object>();
+
+		static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
+
+		static string FindFile(string path)
+		{
+			string dir = Path.Combine(Root, Path.GetDirectoryName(path) ?? string.Empty);
+			string file = Path.GetFileName(path);
+			return Directory.Exists(dir) ? Directory.GetFiles(dir).OrderBy(f => f).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == file) : null;
+		}
+
+		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
+
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			if (s_Loaded.TryGetValue((path, systemTypeInstance), out Object cached) && cached)
+			{
+				return cached;
+			}
+			Object asset = LoadFile(FindFile(path), path, systemTypeInstance);
+			if (asset != null)
+			{
+				s_Loaded[(path, systemTypeInstance)] = asset;
+			}
+			return asset;
+		}
+
+		public static T[] LoadAll<T>(string path) where T : Object
+		{
+			string dir = Path.Combine(Root, path);
+			if (!Directory.Exists(dir))
+			{
+				return new T[0];
+			}
+			return Directory.GetFiles(dir).OrderBy(f => f).Select(f => Load<T>(Path.Combine(path, Path.GetFileNameWithoutExtension(f)))).Where(a => a != null).ToArray();
+		}
+
+		static Object LoadFile(string file, string path, Type type)
+		{
+			string name = Path.GetFileName(path);
+			string text = file != null ? File.ReadAllText(file) : null;
+			if (type == typeof(TextAsset))
+			{
+				return text != null ? new TextAsset(text) { name = name } : null;
+			}
+			if (typeof(ScriptableObject).IsAssignableFrom(type))
+			{
+				if (text == null)
+				{
+					return null;
+				}
+				ScriptableObject asset = ScriptableObject.CreateInstance(type);
+				JsonUtility.FromJsonOverwrite(text, asset);
+				asset.name = name;
+				return asset;
+			}
+			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+			{
+				GameObject prefab = BuildPrefab(name, text != null ? JObject.Parse(text) : new JObject());
+				return type == typeof(GameObject) ? prefab : prefab.GetComponent(type);
+			}
+			if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null)
+			{
+				return null;
+			}
+			Object blank = (Object)Activator.CreateInstance(type);
+			blank.name = name;
+			return blank;
+		}
+
+		/// <summary>Builds an asset GameObject (outside every scene) from a prefab description.</summary>
+		public static GameObject BuildPrefab(string name, JObject description)
+		{
+			GameObject prefab = BuildObject(name, description);
+			prefab.m_Asset = true;
+			foreach (Transform t in prefab.GetComponentsInChildren<Transform>(true))
+			{
+				Player.Unregister(t.gameObject);
+			}
+			return prefab;
+		}
+
+		static GameObject BuildObject(string name, JObject description)
+		{
+			var go = new GameObject(name, (bool?)description["active"] ?? true, false);
+			foreach (string typeName in description["components"]?.Values<string>() ?? Enumerable.Empty<string>())
+			{
+				Type type = FindType(typeName) ?? throw new ArgumentException("No component type " + typeName);
+				go.AddComponentSilently(type);
+			}
+			foreach (JObject child in description["children"]?.Children<JObject>() ?? Enumerable.Empty<JObject>())
+			{
+				BuildObject((string)child["name"], child).transform.SetParentRaw(go.transform);
+			}
+			foreach (Component component in go.m_Components.ToArray())
+			{
+				FillReferences(component, 0);
+			}
+			return go;
+		}
+
+		static void FillReferences(Component component, int depth)
+		{
+			foreach (var field in Cloning.SerializedFields(component.GetType()))
+			{
+				Type type = field.FieldType;
+				if (type.IsAbstract && typeof(Component).IsAssignableFrom(type))
+				{
+					// An abstract field type (TMP_Text, say) gets the first concrete type of its assembly that derives from it.
+					type = SafeTypes(type.Assembly).Where(t => !t.IsAbstract && field.FieldType.IsAssignableFrom(t)).OrderBy(t => t.FullName).FirstOrDefault() ?? type;
+				}
+				if (!(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) || type.IsAbstract || type.ContainsGenericParameters || (field.GetValue(component) as Object))
+				{
+					continue;
+				}
+				Transform existing = component.transform.Find(field.Name);
+				if (existing != null && (type == typeof(GameObject) || existing.GetComponent(type) != null))
+				{
+					field.SetValue(component, type == typeof(GameObject) ? existing.gameObject : (object)existing.GetComponent(type));
+					continue;
+				}
+				var child = new GameObject(field.Name, true, false);
+				child.transform.SetParentRaw(component.transform);
+				if (type == typeof(GameObject))
+				{
+					field.SetValue(component, child);
+					continue;
+				}
+				Component placeholder = child.AddComponentSilently(type);
+				field.SetValue(component, placeholder);
+				if (depth < 2 && placeholder != component)
+				{
+					FillReferences(placeholder, depth + 1);
+				}
+			}
+		}
+
+		static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
+
+		internal static Type FindType(string name)
+		{
+			if (!s_Types.TryGetValue(name, out Type type))
+			{
+				type = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(a => SafeTypes(a)).FirstOrDefault(t => t.FullName == name || t.Name == name);
+				s_Types[name] = type;
+			}
+			return type;
+		}
+
+		static IEnumerable<Type> SafeTypes(System.Reflection.Assembly assembly)
+		{
+			try
+			{
+				return assembly.GetTypes();
+			}
+			catch (System.Reflection.ReflectionTypeLoadException e)
+			{
+				return e.Types.Where(t => t != null);
+			}
+		}
+	}
+}
