@@ -37,4 +37,12 @@ public static class EventHelper
 			unityEvent.Invoke();
 		}
 	}
+
+	public static void SafeCall(this UnityAction action)
+	{
+		if (action != null)
+		{
+			action();
+		}
+	}
 }
