@@ -32,7 +32,8 @@ namespace UnityEngine
 		/// <summary>The build's data folder: Resources and StreamingAssets beside the game's assembly.</summary>
 		public static string dataPath => AppContext.BaseDirectory;
 
-		public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
+		/// <summary>The build's streaming assets: src/Resources/StreamingAssets copied beside the game.</summary>
+		public static string streamingAssetsPath => Path.Combine(dataPath, "Resources", "StreamingAssets");
 
 		public static string version => "1.0.0";
 
