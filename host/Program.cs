@@ -1,13 +1,142 @@
-// The start: does Unity's part of a run (data folder, scenes and their root objects, input, the player loop).
+// The start: does Unity's part of a run. It sets the data folder, registers the scenes with their
+// root objects, launches the first scene, feeds input from standard input and runs the player loop.
 using System;
+using System.Collections.Concurrent;
+using System.Globalization;
+using System.Linq;
+using System.Threading;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 public static class HostProgram
 {
+	const string Usage = "usage: dotnet run --project host [-- [--data DIR] [--frames N] [--idle N]]\n" +
+		"input lines: tap X Y | drag X1 Y1 X2 Y2 | click NAME | key KEYCODE | wait FRAMES | quit";
+
 	public static int Main(string[] args)
 	{
-		Application.logMessageReceived += (condition, stackTrace, type) => Console.WriteLine(type == LogType.Log ? condition : type + ": " + condition);
-		Console.WriteLine("The game's start is not in the build yet.");
+		int maxFrames = int.MaxValue;
+		int idleFrames = 300;
+		for (int i = 0; i < args.Length; i++)
+		{
+			switch (args[i])
+			{
+				case "--data":
+					Application.persistentDataPath = args[++i];
+					break;
+				case "--frames":
+					maxFrames = int.Parse(args[++i]);
+					break;
+				case "--idle":
+					idleFrames = int.Parse(args[++i]);
+					break;
+				default:
+					Console.Error.WriteLine(Usage);
+					return 2;
+			}
+		}
+		Application.logMessageReceived += (condition, stackTrace, type) =>
+			Console.WriteLine(type == LogType.Log ? condition : type + ": " + condition + (type == LogType.Exception ? "\n" + stackTrace : string.Empty));
+
+		var commands = new BlockingCollection<string>();
+		var reader = new Thread(() =>
+		{
+			string line;
+			while ((line = Console.In.ReadLine()) != null)
+			{
+				commands.Add(line);
+			}
+			commands.CompleteAdding();
+		}) { IsBackground = true };
+		reader.Start();
+
+		GameServerStandIn.LocalGameServer.Start(GameServerStandIn.LocalGameServer.DefaultPort);
+		Scenes.Register();
+		Player.Launch();
+		int frames = 0;
+		int idle = 0;
+		while (!Player.QuitRequested && frames < maxFrames)
+		{
+			if (commands.TryTake(out string command))
+			{
+				frames += Execute(command.Trim(), maxFrames - frames);
+				idle = 0;
+				continue;
+			}
+			if (commands.IsCompleted && ++idle > idleFrames)
+			{
+				break;
+			}
+			Player.Frame();
+			frames++;
+		}
+		if (!Player.QuitRequested)
+		{
+			Application.Quit();
+		}
+		GameServerStandIn.LocalGameServer.Stop();
 		return 0;
+	}
+
+	/// <summary>Carries out one input line as a player would, running the frames it takes; returns them.</summary>
+	static int Execute(string command, int framesLeft)
+	{
+		string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+		{
+			return 0;
+		}
+		float F(int i) => float.Parse(words[i], CultureInfo.InvariantCulture);
+		switch (words[0])
+		{
+			case "tap":
+				return Drag(new Vector3(F(1), F(2)), new Vector3(F(1), F(2)), 0);
+			case "drag":
+				return Drag(new Vector3(F(1), F(2)), new Vector3(F(3), F(4)), 5);
+			case "click":
+				Click(string.Join(" ", words.Skip(1)));
+				Player.Frame();
+				return 1;
+			case "key":
+				Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
+				Player.Frame();
+				return 1;
+			case "wait":
+				return Player.Run(Math.Min(int.Parse(words[1]), framesLeft));
+			case "quit":
+				Application.Quit();
+				return 0;
+			default:
+				Console.Error.WriteLine("unknown input: " + command + "\n" + Usage);
+				return 0;
+		}
+	}
+
+	/// <summary>Presses at one point, moves to another over some frames and releases there.</summary>
+	static int Drag(Vector3 from, Vector3 to, int steps)
+	{
+		Input.SetMouse(from, true);
+		Player.Frame();
+		for (int i = 1; i <= steps; i++)
+		{
+			Input.SetMouse(Vector3.Lerp(from, to, (float)i / steps), true);
+			Player.Frame();
+		}
+		Input.SetMouse(to, false);
+		Player.Frame();
+		return steps + 2;
+	}
+
+	/// <summary>Clicks the active button of that name, as a tap on it would.</summary>
+	static void Click(string name)
+	{
+		Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name);
+		if (button == null)
+		{
+			Console.Error.WriteLine("no active button named " + name);
+			return;
+		}
+		button.OnPointerClick(new PointerEventData(null));
 	}
 }

@@ -3,7 +3,6 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Match3Engine;
-using TimeLimitAware;
 
 #if UNITY_IPHONE
 using UnityEngine.iOS;

@@ -3,21 +3,19 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Assets.Scripts.Core;
-using AssetsData.SpecialOffers;
 using Backoffice;
-using EventData;
 using Facebook.Unity;
 using Match3Engine;
 using PiggyBank;
 using UnityEngine;
-using IEventHandler = Assets.Scripts.Core.IEventHandler;
+using Match3Engine.Core.EventSystem;
 
 /// <summary>
 /// Singleton that builds event records for the backend. Events are queued through AddEvent, written
 /// to storage by SaveEvents, and sent by ReadAndSendEvents on a timer, on scene change and at
 /// startup.
 /// </summary>
-public class BraredexBackofficeAnalyticsController : MonoSingleton<BraredexBackofficeAnalyticsController>, IAP.IPaymentHandler, Products.IProductHandler, Assets.Scripts.Core.IEventHandler
+public class BraredexBackofficeAnalyticsController : MonoSingleton<BraredexBackofficeAnalyticsController>, IAP.IPaymentHandler, Products.IProductHandler, IEventHandler
 {
     /// <summary>
     /// PlayerPrefs key under which the last pause or quit time is kept in milliseconds, so it
@@ -189,7 +187,7 @@ public class BraredexBackofficeAnalyticsController : MonoSingleton<BraredexBacko
     /// Writes resource slots 1 to 5 only: coins, stars, hearts, one event currency and materials.
     /// Other slots, such as booster counts, are left to the caller.
     /// </summary>
-    private void SetResourceData(SessionData.AdditionalParamsSessionData resourceData)
+    private void SetResourceData(Backoffice.SessionData.AdditionalParamsSessionData resourceData)
     {
         resourceData[1].Set(((int) BackofficeBraredexAnalytics.ResourceId.Coins).ToString(),
             MonoSingleton<GameController>.Instance.GetCoins());
@@ -827,7 +825,7 @@ public class BraredexBackofficeAnalyticsController : MonoSingleton<BraredexBacko
         // back null are skipped.
         foreach (var item in data.tilesRatio)
         {
-            SessionData.CustomSessionParam cs = eventParams.fruitProbabiltyData[item.Key];
+            Backoffice.SessionData.CustomSessionParam cs = eventParams.fruitProbabiltyData[item.Key];
             if(cs != null)
                 cs.Set(item.Value);
         }

@@ -2,7 +2,6 @@ using System;
 using System.Linq.Expressions;
 using System.Collections.Generic;
 using Assets.Scripts.Cutscene;
-using Assets.Scripts.EventExampleNamespace;
 using Assets.Scripts.Server;
 using UnityEngine;
 using Match3Engine;

@@ -45,4 +45,12 @@ public static class EventHelper
 			action();
 		}
 	}
+
+	public static void SafeCall<T>(this UnityAction<T> action, T arg)
+	{
+		if (action != null)
+		{
+			action(arg);
+		}
+	}
 }

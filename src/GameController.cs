@@ -799,7 +799,7 @@ public class GameController : MonoSingleton<GameController>
 		{
 			MonoSingleton<StorageController>.Instance.Progress.GiveFBGift = true;
 			AddCoins(amount);
-			MonoSingleton<BraredexBackofficeAnalyticsController>.Instance.ProductMovements(1, "Coins", 8, 8, amount, 0, string.Empty, "Facebook", preserveEvent: true);
+			MonoSingleton<BraredexBackofficeAnalyticsController>.Instance.ProductMovements(1, "Coins", 8, 8, amount, 0, string.Empty, "Facebook", isReward: true);
 			if (MonoSingleton<AnalyticsController>.HasInstance)
 			{
 				TrackCoinsData data = new TrackCoinsData("bonus", "facebook");

@@ -1,5 +1,4 @@
 using System;
-using Tournaments.GameServerCommon;
 
 /// <summary>
 /// Generic envelope: the server payload is deserialized into data as T.

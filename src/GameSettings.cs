@@ -102,7 +102,7 @@ public class GameSettings : ScriptableObject
 	/// <summary>
 	/// Returns 0 when no entry matches both type and key; the error is logged only in debug mode.
 	/// </summary>
-	public int GetMaxMatch3Level(Match3Type type, string key)
+	public int GetMaxMatch3Level(Match3Type type = Match3Type.Default, string key = "")
 	{
 		AdditionalMatch3Data ret = maxMatch3Levels.Find(x => x.type == type && x.key == key);
 		if (ret != null)

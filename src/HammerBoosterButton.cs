@@ -144,7 +144,7 @@ public class HammerBoosterButton : MonoBehaviour
                 MonoSingleton<GameController>.Instance.AddBooster(booster, 3);
                 EventManager.Notify<IBoosterHandler>(value => value.BuyBooster(booster, 3));
                 
-                string sourceId = AnalyticsConstants.GetMovementSourceId(LevelLoadController.Match3Type);
+                int sourceId = AnalyticsConstants.GetMovementSourceId(LevelLoadController.Match3Type);
                 MonoSingleton<BraredexBackofficeAnalyticsController>.Instance.ProductMovements(11, "BoosterHammer", sourceId, 3, 3, price, string.Empty, "Match3", false, string.Empty);
                               
                 TrackCoinsData tcd = new TrackCoinsData(booster.ToString(), "boosters");

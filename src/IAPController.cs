@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Assets.Scripts.Core;
+using Match3Engine.Core.EventSystem;
 using DG.Tweening;
 using SimpleJSON;
 using UnityEngine;
@@ -191,7 +192,7 @@ public class IapController : MonoSingleton<IapController>
         WebGLUtils.AppFocus();
         UIBaseWindow CurWindow = MonoSingleton<UIMainController>.Instance.GetWindow("BankPopup");
         // Closes the bank popup if it is open so the thank-you popup replaces it.
-        if (CurWindow.CurrentState == CanvasSnappshot.State.Activated)
+        if (CurWindow.CurrentState == UIBaseWindow.WindowState.Opened)
         {
             CurWindow.CloseWindow();
         }

@@ -1,11 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.Analytics;
-using Assets.Scripts.IAP;
-using Assets.Scripts.UI.MainStore;
-using Assets.Scripts.UI.Popups.QuestPopupMessage.Data;
-using Assets.Scripts.UI.PromoAction.PromoActionCountDownService;
-using Assets.Scripts.Utils;
 using UnityEngine;
 using UnityEngine.Purchasing;
 

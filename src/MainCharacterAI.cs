@@ -324,12 +324,12 @@ public class MainCharacterAI : MonoBehaviour, IActionOwner
         }
     }
 
-    public void Pause(bool a)
+    public void Pause(bool isPause)
     {
-        IsPaused = a;
+        IsPaused = isPause;
         // Pausing force-finishes and drops every stage and every available action. After
         // unpausing, the empty AvailableActions makes the next pick reload the default idle.
-        if (a && ActionQueue.Count > 0)
+        if (isPause && ActionQueue.Count > 0)
         {
             for (int i = 0; i < ActionQueue.Count; ++i)
                 ActionQueue[i].ForceFinish();

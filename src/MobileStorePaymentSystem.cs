@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.Core;
+using Match3Engine.Core.EventSystem;
 using SimpleJSON;
 using UnityEngine;
 using UnityEngine.Purchasing;

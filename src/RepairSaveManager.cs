@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.Core;
-using Assets.Scripts.Cutscene.Nodes;
 using Assets.Scripts.Quests;
 using Business;
 using Shop;

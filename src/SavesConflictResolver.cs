@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using Match3Core.Utils;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

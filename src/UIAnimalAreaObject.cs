@@ -1,4 +1,3 @@
-using Ext;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,5 @@
-using Assets.Scripts.Quests.Custom;
 using DG.Tweening;
 using I2.Loc;
-using MapBase;
 using UnityEngine;
 
 public class UIDialogueBubbleCharacterPoints : UIMapAttachedElement

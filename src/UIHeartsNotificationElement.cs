@@ -1,4 +1,3 @@
-using Match3.Metagame;
 using TMPro;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Facebook.Unity;
-using Assets.Scripts.Analyse;
 
 public class UIInviteFriendsWindow : UIBaseWindow
 {

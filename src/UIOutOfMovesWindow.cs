@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Match3Engine;
 using Match3Engine.Core.EventSystem;
-using Match3Engine.Core.Extentions;
 using Products;
 using TMPro;
 using UnityEngine;
@@ -127,7 +126,7 @@ public class UIOutOfMovesWindow : UIPopupWindow {
                 var trackData = new TrackCoinsData("OutOfMovesRefill", "match3");
                 MonoSingleton<AnalyticsController>.Instance.TrackCoinsSpent(pack.Price,trackData);
             }  
-            HUDController.HideAlice();
+            HUDController.HideAlice(false);
             CloseWindow(new PopupCallbackParameters {
                 CallbackType = PopupCallbackType.Accepted
             });
@@ -152,7 +151,7 @@ public class UIOutOfMovesWindow : UIPopupWindow {
                     var trackData = new TrackCoinsData("OutOfMovesRefill", "match3");
                     MonoSingleton<AnalyticsController>.Instance.TrackCoinsSpent(pack.Price,trackData);
                 }
-                HUDController.HideAlice();
+                HUDController.HideAlice(false);
                 CloseWindow(new PopupCallbackParameters {
                     CallbackType = PopupCallbackType.Accepted
                 });
@@ -160,9 +159,9 @@ public class UIOutOfMovesWindow : UIPopupWindow {
                 var bankPopup = MonoSingleton<UIMainController>.Instance.GetWindow<UIBankPopup>("BankPopup");
                 bankPopup.OpenPopup(buySourceTypeId, buySourceId, _ =>
                 {
-                    HUDController.ShowAlice();
+                    HUDController.ShowAlice(false);
                 });
-                HUDController.HideAlice();
+                HUDController.HideAlice(false);
             }
         }
     }

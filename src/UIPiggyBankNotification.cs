@@ -1,4 +1,3 @@
-using Events;
 using TMPro;
 using UnityEngine.Events;
 
@@ -10,7 +9,7 @@ public class UIPiggyBankNotification : UIEventNotification
 	public TMP_Text		coinsInfo;
 
 	protected PiggyBank.PiggyBankEventItem	m_PiggyBankItem;
-	protected ChangingValue<int> 	m_Balance;
+	protected ChangingValue<int> 	m_Balance = new ChangingValue<int>(0);
 
 	public override void Init(SpecialEventItem item)
 	{

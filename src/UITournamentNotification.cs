@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common;
 
 /// <summary>
 /// Notification that shows the time left in the tournament of the selected type.

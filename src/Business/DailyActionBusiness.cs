@@ -37,6 +37,11 @@ namespace Business
         {
             base.CloudAction();
         }
+
+        public override string GetCloudInfo()
+        {
+            return Language.Get(Ready() ? "AdsBanner.Ready" : "AdsBanner.NotReady", "Business");
+        }
         #endregion
     }
 }

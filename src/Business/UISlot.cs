@@ -240,7 +240,7 @@ namespace Business
 						}
 						upgradeButton.SetActive(!flag);
 						upgradeProgressBar.gameObject.SetActive(true);
-						upgradeProgressBar.SetData(currentUpgradeItem.upgrade.progress, currentUpgradeItem.upgrade.currentProgress, currentUpgradeItem.upgrade.currentProgress);
+						upgradeProgressBar.SetData(currentUpgradeItem.upgrade.progress, currentUpgradeItem.upgrade.currentProgress, currentUpgradeItem.upgrade.currentProgress, false);
 						upgradeProgressStatus.text = $"{currentUpgradeItem.upgrade.currentProgress} / {currentUpgradeItem.upgrade.progress}";
 						levelBlock.SetActive(true);
 						levelText.text = (item.level + 1).ToString();

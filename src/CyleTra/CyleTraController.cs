@@ -4,8 +4,8 @@ using Facebook.Unity;
 using IAP;
 using com.adjust.sdk;
 using UnityEngine;
-using GameUtils.SwapTable;
 using Assets.Scripts.Core;
+using Match3Engine.Core.EventSystem;
 using System;
 
 namespace CyleTra

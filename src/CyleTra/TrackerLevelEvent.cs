@@ -1,5 +1,3 @@
-using Assets.Scripts.Match3.Analyitics;
-
 namespace CyleTra
 {
     using Assets.Scripts.Cutscene;

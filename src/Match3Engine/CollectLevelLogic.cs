@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using Match3Engine.UI;
 
 using UnityEngine;
 using UnityEngine.Events;

@@ -6,14 +6,12 @@ using Match3Engine.Analyzing;
 using Match3Engine.Core;
 using Match3Engine.Core.Chipset.Resource;
 using Match3Engine.Core.EventSystem;
-using Match3Engine.Extensions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Assets.Scripts.Core;
 using Match3Level;
-using AssetTools;
 
 namespace Match3Engine
 {

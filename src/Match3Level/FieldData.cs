@@ -5,7 +5,6 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 
 using Match3Engine.Abilities;
-using Match3Engine.Tasks;
 using Match3Engine.Utility.Navigation;
 
 using UnityEngine;

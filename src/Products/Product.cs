@@ -1,5 +1,6 @@
 using System;
 using Assets.Scripts.Core;
+using Match3Engine.Core.EventSystem;
 using UnityEngine;
 
 namespace Products

@@ -8,6 +8,8 @@ namespace Products
     /// </summary>
     public abstract class ProductSource : ScriptableObject
     {
+        public const int MissingDays = AnalyticsConstants.GS_PRODUCT_ACTION_RECEIVED_AS_REWARD;
+
         [SerializeField] protected string m_Id;
         [SerializeField] protected int m_ProductId;
         [SerializeField] protected string m_ProductName;

@@ -113,6 +113,11 @@ public class JSONObject
 		AddFieldObject(name, CreateBool(val));
 	}
 
+	public void AddField(string name, JSONObject obj)
+	{
+		AddFieldObject(name, obj);
+	}
+
 	/// <summary>Appends a field (a repeated name is appended again); a node that is not an object becomes one.</summary>
 	void AddFieldObject(string name, JSONObject item)
 	{

@@ -8,6 +8,8 @@ namespace UnityEngine
 	{
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
+		public delegate void AdvertisingIdentifierCallback(string advertisingId, bool trackingEnabled, string errorMsg);
+
 		static string s_PersistentDataPath;
 
 		/// <summary>Where PlayerPrefs and the game's saves live; the host sets it, by default a folder in the user's profile.</summary>
@@ -58,6 +60,9 @@ namespace UnityEngine
 		{
 			Debug.Log("OpenURL " + url);
 		}
+
+		/// <summary>There is no advertising id on this machine: the request is refused and the callback never runs.</summary>
+		public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback delegateMethod) => false;
 
 		public static void Quit()
 		{

@@ -23,6 +23,9 @@ namespace UnityEngine
 		[SerializeField]
 		AudioClip m_Clip;
 
+		[SerializeField]
+		float m_Volume = 1f;
+
 		bool m_Playing;
 
 		float m_PlayEnd;
@@ -33,6 +36,12 @@ namespace UnityEngine
 		{
 			get { return m_Clip; }
 			set { m_Clip = value; }
+		}
+
+		public float volume
+		{
+			get { return m_Volume; }
+			set { m_Volume = Mathf.Clamp01(value); }
 		}
 
 		public bool isPlaying

@@ -40,6 +40,10 @@ namespace UnityEngine
 
 		public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
 
+		public void SendMessage(string methodName, object value, SendMessageOptions options) => m_GameObject.SendMessage(methodName, value, options);
+
+		public void SendMessage(string methodName, object value) => m_GameObject.SendMessage(methodName, value);
+
 		internal override void DestroyNow()
 		{
 			if (m_Destroyed)

@@ -32,6 +32,8 @@ namespace UnityEngine
 
 		public static void LogException(Exception exception) => Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace);
 
+		public static void LogException(Exception exception, Object context) => LogException(exception);
+
 		public static void Assert(bool condition, object message = null)
 		{
 			if (!condition)

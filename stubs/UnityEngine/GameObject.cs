@@ -209,6 +209,31 @@ namespace UnityEngine
 			return this.tag == tag;
 		}
 
+		/// <summary>
+		/// Calls the method on every MonoBehaviour of this object that has it (taking no argument
+		/// or one that value fits); one returning IEnumerator is started as a coroutine.
+		/// </summary>
+		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		{
+			bool received = false;
+			foreach (Component component in m_Components.ToArray())
+			{
+				if (component is MonoBehaviour behaviour && !component.m_Destroyed && Messages.SendMessage(behaviour, methodName, value))
+				{
+					received = true;
+				}
+			}
+			if (!received && options == SendMessageOptions.RequireReceiver)
+			{
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+			}
+		}
+
+		public void SendMessage(string methodName, object value)
+		{
+			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+		}
+
 		public static GameObject Find(string name)
 		{
 			return Player.AllGameObjects().FirstOrDefault(go => go.activeInHierarchy && go.name == name);
@@ -242,5 +267,11 @@ namespace UnityEngine
 			m_Destroyed = true;
 			Player.Unregister(this);
 		}
+	}
+
+	public enum SendMessageOptions
+	{
+		RequireReceiver,
+		DontRequireReceiver
 	}
 }

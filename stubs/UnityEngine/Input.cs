@@ -158,6 +158,7 @@ namespace UnityEngine
 	public enum KeyCode
 	{
 		Return = 13,
+		Escape = 27,
 		KeypadEnter = 271
 	}
 }

@@ -68,6 +68,44 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>
+		/// SendMessage's call on one behaviour: the first method of that name taking no argument
+		/// or one the argument fits. Returns whether the behaviour had such a method.
+		/// </summary>
+		public static bool SendMessage(MonoBehaviour target, string message, object argument)
+		{
+			for (Type t = target.GetType(); t != null; t = t.BaseType)
+			{
+				foreach (MethodInfo method in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (method.Name != message)
+					{
+						continue;
+					}
+					ParameterInfo[] parameters = method.GetParameters();
+					bool fits = parameters.Length == 0 || (parameters.Length == 1 && (argument == null ? !parameters[0].ParameterType.IsValueType : parameters[0].ParameterType.IsInstanceOfType(argument)));
+					if (!fits)
+					{
+						continue;
+					}
+					try
+					{
+						object result = method.Invoke(target, parameters.Length == 0 ? null : new[] { argument });
+						if (result is IEnumerator routine && target.gameObject.activeInHierarchy)
+						{
+							target.StartCoroutine(routine);
+						}
+					}
+					catch (TargetInvocationException e)
+					{
+						Debug.LogException(e.InnerException);
+					}
+					return true;
+				}
+			}
+			return false;
+		}
+
 		public static void Send(Component target, string message, object argument)
 		{
 			for (Type t = target.GetType(); t != null; t = t.BaseType)

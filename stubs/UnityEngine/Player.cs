@@ -66,6 +66,21 @@ namespace UnityEngine
 			PlayerPrefs.Reload();
 		}
 
+		/// <summary>
+		/// Creates a root object of the scene being loaded from a description (see Resources), as
+		/// the scene's data would: null serialized references get placeholder children. setup may
+		/// set serialized values before the object wakes.
+		/// </summary>
+		public static GameObject CreateSceneObject(string name, Newtonsoft.Json.Linq.JObject description, Action<GameObject> setup = null)
+		{
+			bool active = (bool?)description["active"] ?? true;
+			description["active"] = false;
+			GameObject go = Resources.Build(name, description);
+			setup?.Invoke(go);
+			go.SetActive(active);
+			return go;
+		}
+
 		/// <summary>Creates the first scene of the build and activates it, as the player does at launch.</summary>
 		public static void Launch()
 		{

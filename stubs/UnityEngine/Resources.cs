@@ -87,9 +87,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>Builds an asset GameObject (outside every scene) from a prefab description.</summary>
-		public static GameObject BuildPrefab(string name, JObject description)
+		static GameObject BuildPrefab(string name, JObject description)
 		{
-			GameObject prefab = BuildObject(name, description);
+			GameObject prefab = Build(name, description);
 			prefab.m_Asset = true;
 			foreach (Transform t in prefab.GetComponentsInChildren<Transform>(true))
 			{
@@ -98,9 +98,49 @@ namespace UnityEngine
 			return prefab;
 		}
 
-		static GameObject BuildObject(string name, JObject description)
+		/// <summary>
+		/// Builds a GameObject from a description, then wires its "events": { "onClick":
+		/// "ComponentType.Method" } to a method of a component on it or above it, as a serialized
+		/// persistent call.
+		/// </summary>
+		internal static GameObject Build(string name, JObject description)
+		{
+			var built = new List<(GameObject, JObject)>();
+			GameObject go = BuildObject(name, description, built);
+			foreach (var (target, part) in built)
+			{
+				foreach (JProperty wiring in (part["events"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
+				{
+					string call = (string)wiring.Value;
+					int dot = call.LastIndexOf('.');
+					Type ownerType = FindType(call.Substring(0, dot)) ?? throw new ArgumentException("No component type " + call);
+					Component owner = null;
+					for (Transform t = target.transform; (object)t != null && owner == null; t = t.m_Parent)
+					{
+						owner = t.gameObject.GetComponent(ownerType);
+					}
+					if (owner == null)
+					{
+						throw new ArgumentException("No " + ownerType + " on or above " + target.name);
+					}
+					UnityEngine.Events.UnityEventBase unityEvent = target.m_Components.Select(c => EventOf(c, wiring.Name)).FirstOrDefault(e => e != null) ?? throw new ArgumentException("No event " + wiring.Name + " on " + target.name);
+					unityEvent.m_PersistentCalls.Add(new UnityEngine.Events.PersistentCall { target = owner, methodName = call.Substring(dot + 1) });
+				}
+			}
+			return go;
+		}
+
+		static UnityEngine.Events.UnityEventBase EventOf(Component component, string member)
+		{
+			const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+			object value = component.GetType().GetProperty(member, flags)?.GetValue(component) ?? component.GetType().GetField(member, flags)?.GetValue(component);
+			return value as UnityEngine.Events.UnityEventBase;
+		}
+
+		static GameObject BuildObject(string name, JObject description, List<(GameObject, JObject)> built)
 		{
 			var go = new GameObject(name, (bool?)description["active"] ?? true, false);
+			built.Add((go, description));
 			foreach (string typeName in description["components"]?.Values<string>() ?? Enumerable.Empty<string>())
 			{
 				Type type = FindType(typeName) ?? throw new ArgumentException("No component type " + typeName);
@@ -108,11 +148,12 @@ namespace UnityEngine
 			}
 			foreach (JObject child in description["children"]?.Children<JObject>() ?? Enumerable.Empty<JObject>())
 			{
-				BuildObject((string)child["name"], child).transform.SetParentRaw(go.transform);
+				BuildObject((string)child["name"], child, built).transform.SetParentRaw(go.transform);
 			}
 			foreach (Component component in go.m_Components.ToArray())
 			{
 				FillReferences(component, 0);
+				FillDefaults(component, 0);
 			}
 			return go;
 		}
@@ -146,9 +187,45 @@ namespace UnityEngine
 				}
 				Component placeholder = child.AddComponentSilently(type);
 				field.SetValue(component, placeholder);
+				FillDefaults(placeholder, 0);
 				if (depth < 2 && placeholder != component)
 				{
 					FillReferences(placeholder, depth + 1);
+				}
+			}
+		}
+
+		/// <summary>As Unity's deserialization does: null serialized strings, arrays, lists and [Serializable] objects get empty values.</summary>
+		static void FillDefaults(object target, int depth)
+		{
+			foreach (var field in Cloning.SerializedFields(target.GetType()))
+			{
+				Type type = field.FieldType;
+				object value = field.GetValue(target);
+				if (value != null || typeof(Object).IsAssignableFrom(type) || type.IsValueType)
+				{
+					if (value != null && !(value is Object) && !type.IsValueType && !(value is string) && !(value is System.Collections.IEnumerable) && depth < 7)
+					{
+						FillDefaults(value, depth + 1);
+					}
+					continue;
+				}
+				if (type == typeof(string))
+				{
+					field.SetValue(target, string.Empty);
+				}
+				else if (type.IsArray)
+				{
+					field.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
+				}
+				else if (depth < 7 && type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+				{
+					object created = Activator.CreateInstance(type, true);
+					field.SetValue(target, created);
+					if (!(created is System.Collections.IEnumerable))
+					{
+						FillDefaults(created, depth + 1);
+					}
 				}
 			}
 		}
@@ -159,7 +236,22 @@ namespace UnityEngine
 		{
 			if (!s_Types.TryGetValue(name, out Type type))
 			{
-				type = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(a => SafeTypes(a)).FirstOrDefault(t => t.FullName == name || t.Name == name);
+				// The game's assemblies may not be loaded yet when the first scene is built.
+				foreach (System.Reflection.Assembly loaded in AppDomain.CurrentDomain.GetAssemblies())
+				{
+					foreach (System.Reflection.AssemblyName reference in loaded.GetReferencedAssemblies())
+					{
+						try
+						{
+							System.Reflection.Assembly.Load(reference);
+						}
+						catch (System.IO.IOException)
+						{
+						}
+					}
+				}
+				Type[] types = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(a => SafeTypes(a)).ToArray();
+				type = types.FirstOrDefault(t => t.FullName == name) ?? types.FirstOrDefault(t => t.Name == name);
 				s_Types[name] = type;
 			}
 			return type;

@@ -9,7 +9,6 @@ using Match3Engine.Core.Ability.Interact;
 using Match3Engine.Utility.Navigation;
 
 using UnityEngine;
-using Utils = Match3Engine.Utility.Utility;
 
 namespace Match3Engine.Abilities
 {

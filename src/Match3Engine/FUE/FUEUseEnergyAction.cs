@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Linq;
 using Assets.Scripts.Cutscene;
-using Match3Engine.AnimationSystem;
 using UnityEngine;
 
 namespace Match3Engine.FUE

@@ -1,5 +1,4 @@
 using System;
-using Tournaments.GameServerCommon;
 
 namespace Tournaments.Network
 {

@@ -1,4 +1,3 @@
-using Tournaments.GameServerCommon;
 
 namespace Tournaments.Network
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Match3Engine.Battle;
 using DG.Tweening;
 using TMPro;
 using Tournaments.Match3;

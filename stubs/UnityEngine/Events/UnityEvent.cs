@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Events: UnityAction delegates and UnityEvent with runtime listeners.
+// Stand-in for Unity's UnityEngine.Events: UnityAction delegates and UnityEvent with persistent (serialized) calls and runtime listeners.
 using System;
 using System.Collections.Generic;
 
@@ -10,8 +10,20 @@ namespace UnityEngine.Events
 
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
+	/// <summary>A call set up in a scene or prefab: a method by name on a target object, cloned with it.</summary>
+	[Serializable]
+	internal class PersistentCall
+	{
+		public Object target;
+
+		public string methodName;
+	}
+
 	public abstract class UnityEventBase
 	{
+		[SerializeField]
+		internal List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
 		[NonSerialized]
 		internal readonly List<Delegate> m_Listeners = new List<Delegate>();
 
@@ -19,6 +31,21 @@ namespace UnityEngine.Events
 
 		protected void Raise(params object[] args)
 		{
+			foreach (PersistentCall call in m_PersistentCalls.ToArray())
+			{
+				if (call.target)
+				{
+					System.Reflection.MethodInfo method = call.target.GetType().GetMethod(call.methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+					try
+					{
+						method.Invoke(call.target, null);
+					}
+					catch (System.Reflection.TargetInvocationException e)
+					{
+						System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+					}
+				}
+			}
 			foreach (Delegate listener in m_Listeners.ToArray())
 			{
 				try

@@ -31,6 +31,15 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Whether a nested canvas draws in its own sorting order rather than its parent's; kept, nothing is drawn.</summary>
+		public bool overrideSorting { get; set; }
+
+		/// <summary>Runs the canvas update now: dirty layouts are laid out and dirty graphics rebuilt.</summary>
+		public static void ForceUpdateCanvases()
+		{
+			s_WillRenderCanvases?.Invoke();
+		}
+
 		void OnEnable()
 		{
 			DriveRootRect();

@@ -15,6 +15,9 @@ namespace UnityEngine
 		[SerializeField]
 		int m_SortingOrder;
 
+		[SerializeField]
+		string m_SortingLayerName = "Default";
+
 		internal virtual string DefaultMaterialName => "Default-Material";
 
 		/// <summary>Renderers are enabled or not on their own; a Renderer is not a Behaviour.</summary>
@@ -46,6 +49,12 @@ namespace UnityEngine
 		{
 			get { return m_SortingOrder; }
 			set { m_SortingOrder = value; }
+		}
+
+		public string sortingLayerName
+		{
+			get { return m_SortingLayerName; }
+			set { m_SortingLayerName = value; }
 		}
 	}
 

@@ -11,6 +11,8 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser : IUserProfile
 	{
 		bool authenticated { get; }
+
+		void Authenticate(Action<bool> callback);
 	}
 
 	public interface ISocialPlatform

@@ -19,6 +19,11 @@ namespace UnityEngine
 
 			public string id => string.Empty;
 
+			public void Authenticate(Action<bool> callback)
+			{
+				callback?.Invoke(false);
+			}
+
 			public void ReportProgress(string achievementID, double progress, Action<bool> callback)
 			{
 				callback?.Invoke(false);

@@ -9,6 +9,16 @@ namespace Assets.Scripts.Cutscene
     [System.Serializable]
     public class Node : ScriptableObject
     {
+        public enum NodeGroupType
+        {
+            Character,
+            CutScene,
+            Move,
+            Match3,
+            Mail,
+            Tournaments
+        }
+
         new public string name
         {
             get { return base.name; }

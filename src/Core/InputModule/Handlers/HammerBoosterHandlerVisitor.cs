@@ -5,6 +5,7 @@ using Match3Engine.Core.EventSystem;
 using UnityEngine;
 using UnityEngine.Events;
 using Random = UnityEngine.Random;
+using Abilities = Match3Engine.Abilities;
 
 namespace Core.InputModule.Handlers
 {

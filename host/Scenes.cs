@@ -1,0 +1,67 @@
+// The scenes of the build and the root objects each one carries, as the scene files would hold them.
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Scenes
+{
+	/// <summary>Registers the scenes in build order; the first one is loaded at launch.</summary>
+	public static void Register()
+	{
+		Player.Scenes.Clear();
+		Player.Scenes.Add(new KeyValuePair<string, System.Action>("SplashScreen", SplashScreen));
+		Player.Scenes.Add(new KeyValuePair<string, System.Action>("ZooScene", null));
+		Player.Scenes.Add(new KeyValuePair<string, System.Action>("Match3Scene", Match3Scene));
+	}
+
+	static JObject Components(params string[] types)
+	{
+		return new JObject { ["components"] = new JArray(types) };
+	}
+
+	static void SplashScreen()
+	{
+		Player.CreateSceneObject("GameController", Components("GameController"));
+		Player.CreateSceneObject("SceneLoader", Components("SceneLoader"));
+		Player.CreateSceneObject("GameServerAPI", Components("GameServerAPI", "GameServerUpdater"),
+			go => go.GetComponent<GameServerUpdater>().enabled = false);
+		Player.CreateSceneObject("UI", Components("UnityEngine.Canvas", "UnityEngine.UI.GraphicRaycaster", "UIMainController"));
+		Player.CreateSceneObject("Splash", new JObject
+		{
+			["components"] = new JArray("UISplashScreen"),
+			["children"] = new JArray(new JObject { ["name"] = "Logo", ["components"] = new JArray("UnityEngine.UI.Image") })
+		}, go =>
+		{
+			// One logo fades in and out; then the start screen opens over the splash.
+			UISplashScreen splash = go.GetComponent<UISplashScreen>();
+			splash.splashes.Add(new UISplashScreen.UISplash
+			{
+				image = go.transform.Find("Logo").GetComponent<Image>(),
+				fadeInDuration = 0.5f,
+				fadeOutDuration = 0.5f,
+				ovverideTimes = new UISplashScreen.UISplash.OvveridePlatformTime[0]
+			});
+			splash.Final.AddListener(() =>
+			{
+				MonoSingleton<SceneLoader>.Instance.HideSplashScreen();
+				MonoSingleton<UIMainController>.Instance.GetWindow("StartScreen").OpenWindow();
+			});
+		});
+	}
+
+	static void Match3Scene()
+	{
+		Player.CreateSceneObject("FieldCamera", Components("Match3Engine.FieldCamera", "UnityEngine.Camera"), go =>
+		{
+			go.tag = "MainCamera";
+			go.transform.position = new Vector3(0f, 0f, -10f);
+		});
+		Player.CreateSceneObject("Match3", Components("Match3Engine.FieldAssistant", "Match3Engine.ContentAssistant",
+			"Match3Engine.SessionAssistant", "Match3Engine.AnimationAssistant", "Match3Engine.AudioAssistant",
+			"Match3Engine.ControlAssistant", "Match3Engine.LevelLoadController"),
+			go => go.GetComponent<Match3Engine.LevelLoadController>().AutoLoad = true);
+		Player.CreateSceneObject("HUD", Components("HUDController"));
+	}
+}

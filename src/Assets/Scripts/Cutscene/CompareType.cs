@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Cutscene
+{
+    public enum CompareType
+    {
+        Equal,
+        More,
+        Less
+    }
+}

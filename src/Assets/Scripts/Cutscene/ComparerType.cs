@@ -1,0 +1,11 @@
+namespace Assets.Scripts.Cutscene
+{
+    public enum ComparerType
+    {
+        Equal,
+        Greater,
+        Less,
+        GreaterEqual,
+        LessEqual
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "Scriptable Objects/DataBase/GameObject")]
+public class GameObjectDataBase : AssetDataBase<GameObject>
+{
+}

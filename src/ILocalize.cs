@@ -1,0 +1,7 @@
+/// <summary>
+/// A component that refreshes its texts when Language.OnLanguageSwitch runs.
+/// </summary>
+public interface ILocalize
+{
+    void OnLanguageSwitch();
+}

@@ -1,0 +1,12 @@
+namespace Match3Engine.Analyzing
+{
+    /// <summary>
+    /// A correction the analyzer can apply to the level.
+    /// </summary>
+    public interface ISolution
+    {
+        void Do();
+
+        ISolution Clone();
+    }
+}

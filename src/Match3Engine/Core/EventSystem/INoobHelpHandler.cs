@@ -1,0 +1,7 @@
+namespace Match3Engine.Core.EventSystem
+{
+    public interface INoobHelpHandler : IEventHandler
+    {
+        void NoobHelpBoosterUsed(BoosterType type, int count);
+    }
+}

@@ -1,0 +1,9 @@
+public enum PopupCallbackType
+{
+    /// <summary>
+    /// Closed without a choice.
+    /// </summary>
+    None,
+    Accepted,
+    Denied
+}

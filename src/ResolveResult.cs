@@ -1,0 +1,8 @@
+/// <summary>
+/// Which save wins a conflict.
+/// </summary>
+public enum ResolveResult
+{
+    KeepLocalSaves,
+    GetServerSaves
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Where a clone goes among its new siblings.
+/// </summary>
+public enum Sibling
+{
+    SetAsFirstSibling,
+    SetAsLastSibling
+}

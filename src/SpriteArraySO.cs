@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "Scriptable Objects/ArraySO/Sprite", order = 100)]
+public class SpriteArraySO : ArraySO<Sprite>
+{
+}

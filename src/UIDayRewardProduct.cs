@@ -1,0 +1,6 @@
+/// <summary>
+/// A gift shown in the day reward popup.
+/// </summary>
+public class UIDayRewardProduct : UIBaseProduct
+{
+}

@@ -1,0 +1,44 @@
+using System;
+
+/// <summary>
+/// A window opened with a callback that reports how it was closed. While a popup is open, windows
+/// opened in the queue wait.
+/// </summary>
+public class UIPopupWindow : UIBaseWindow
+{
+    /// <summary>
+    /// The callback of the latest OpenPopup. CloseWindow(PopupCallbackParameters) reports to it
+    /// once; subclasses that report on their own invoke it in their CloseWindow.
+    /// </summary>
+    protected Action<PopupCallbackParameters> _callback;
+
+    internal override bool HoldsQueue
+    {
+        get { return true; }
+    }
+
+    public virtual void OpenPopup(Action<PopupCallbackParameters> callback = null, bool queue = false)
+    {
+        _callback = callback;
+        if (queue)
+        {
+            OpenWindowInQueue();
+        }
+        else
+        {
+            OpenWindow();
+        }
+    }
+
+    /// <summary>
+    /// Closes the popup, then reports the parameters to the callback. The callback is taken first,
+    /// so a CloseWindow override that reports on its own does not report a second time.
+    /// </summary>
+    public virtual void CloseWindow(PopupCallbackParameters parameters)
+    {
+        Action<PopupCallbackParameters> callback = _callback;
+        _callback = null;
+        CloseWindow();
+        EventHelper.SafeCall(callback, parameters);
+    }
+}
