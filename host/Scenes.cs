@@ -23,10 +23,13 @@ public static class Scenes
 
 	static void SplashScreen()
 	{
-		Player.CreateSceneObject("GameController", Components("GameController"));
+		// The server client rides on the game controller, which survives scene loads.
+		Player.CreateSceneObject("GameController", new JObject
+		{
+			["components"] = new JArray("GameController"),
+			["children"] = new JArray(new JObject { ["name"] = "GameServerAPI", ["components"] = new JArray("GameServerAPI", "GameServerUpdater") })
+		}, go => go.GetComponentInChildren<GameServerUpdater>(true).enabled = false);
 		Player.CreateSceneObject("SceneLoader", Components("SceneLoader"));
-		Player.CreateSceneObject("GameServerAPI", Components("GameServerAPI", "GameServerUpdater"),
-			go => go.GetComponent<GameServerUpdater>().enabled = false);
 		Player.CreateSceneObject("UI", Components("UnityEngine.Canvas", "UnityEngine.UI.GraphicRaycaster", "UIMainController"));
 		Player.CreateSceneObject("Splash", new JObject
 		{

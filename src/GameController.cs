@@ -824,6 +824,12 @@ public class GameController : MonoSingleton<GameController>
 
 	public bool TrySpendCoins(int amount)
 	{
+		// Nothing is spent unless the player holds the whole amount.
+		if (!HasCurrencyAmount(amount, SoftCurrencyType.Coins))
+		{
+			return false;
+		}
+		AddCoins(-amount);
 		return true;
 	}
 
@@ -960,6 +966,17 @@ public class GameController : MonoSingleton<GameController>
 
 	public bool TrySubstractHeart()
 	{
+		// Infinite lives cost nothing. A heart taken below the limit starts the recovery timer.
+		if (IsInfiniteLives)
+		{
+			return true;
+		}
+		if (GetHearts() <= 0)
+		{
+			return false;
+		}
+		RemoveOneHeart();
+		UpdateHearts();
 		return true;
 	}
 
@@ -970,11 +987,16 @@ public class GameController : MonoSingleton<GameController>
 
 	public bool HasCurrencyAmount(int count, SoftCurrencyType type)
 	{
-		return true;
+		return GetCurrency(type) >= count;
 	}
 
 	public bool TrySubstractCurrency(int starsToSubstract, SoftCurrencyType type)
 	{
+		if (!HasCurrencyAmount(starsToSubstract, type))
+		{
+			return false;
+		}
+		AddCurrency(-starsToSubstract, type, ignoreSave: false);
 		return true;
 	}
 

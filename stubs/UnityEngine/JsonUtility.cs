@@ -14,7 +14,7 @@ namespace UnityEngine
 		{
 			protected override List<MemberInfo> GetSerializableMembers(Type objectType)
 			{
-				return Cloning.SerializedFields(objectType).Where(f => !typeof(Object).IsAssignableFrom(f.FieldType)).Cast<MemberInfo>().ToList();
+				return Cloning.SerializedFields(objectType).Where(f => !IsReference(f.FieldType)).Cast<MemberInfo>().ToList();
 			}
 
 			protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
@@ -39,6 +39,13 @@ namespace UnityEngine
 				}
 				return contract;
 			}
+		}
+
+		/// <summary>Object references (and arrays or lists of them) are not written or read as JSON values.</summary>
+		static bool IsReference(Type type)
+		{
+			Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : type;
+			return typeof(Object).IsAssignableFrom(element);
 		}
 
 		static readonly JsonSerializerSettings s_Settings = new JsonSerializerSettings

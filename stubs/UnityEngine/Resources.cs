@@ -67,9 +67,13 @@ namespace UnityEngine
 				{
 					return null;
 				}
-				ScriptableObject asset = ScriptableObject.CreateInstance(type);
+				// As when Unity loads an asset: the data is read first, then Awake and OnEnable run.
+				var asset = (ScriptableObject)Activator.CreateInstance(type, true);
 				JsonUtility.FromJsonOverwrite(text, asset);
+				LoadReferences(asset, JObject.Parse(text));
 				asset.name = name;
+				Messages.SendAsset(asset, "Awake");
+				Messages.SendAsset(asset, "OnEnable");
 				return asset;
 			}
 			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
@@ -150,25 +154,72 @@ namespace UnityEngine
 			{
 				BuildObject((string)child["name"], child, built).transform.SetParentRaw(go.transform);
 			}
+			foreach (JProperty value in (description["fields"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
+			{
+				SetField(go, value.Name, value.Value);
+			}
 			foreach (Component component in go.m_Components.ToArray())
 			{
-				FillReferences(component, 0);
+				FillReferences(component, new List<Type> { component.GetType() });
 				FillDefaults(component, 0);
 			}
 			return go;
 		}
 
-		static void FillReferences(Component component, int depth)
+		/// <summary>An asset's references to other assets (fields, arrays and lists of them) are their Resources paths.</summary>
+		static void LoadReferences(ScriptableObject asset, JObject data)
+		{
+			foreach (var field in Cloning.SerializedFields(asset.GetType()))
+			{
+				Type type = field.FieldType;
+				Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+				JToken value = data[field.Name];
+				if (value == null)
+				{
+					continue;
+				}
+				if (typeof(Object).IsAssignableFrom(type) && value.Type == JTokenType.String)
+				{
+					field.SetValue(asset, Load((string)value, type));
+				}
+				else if (element != null && typeof(Object).IsAssignableFrom(element) && value is JArray paths)
+				{
+					Array loaded = Array.CreateInstance(element, paths.Count);
+					for (int i = 0; i < paths.Count; i++)
+					{
+						loaded.SetValue(Load((string)paths[i], element), i);
+					}
+					field.SetValue(asset, type.IsArray ? loaded : Activator.CreateInstance(type, loaded));
+				}
+			}
+		}
+
+		/// <summary>A serialized value of the description: an asset path for a reference field, else the value itself.</summary>
+		static void SetField(GameObject go, string fieldName, JToken value)
+		{
+			foreach (Component component in go.m_Components)
+			{
+				var field = Cloning.SerializedFields(component.GetType()).FirstOrDefault(f => f.Name == fieldName);
+				if (field != null)
+				{
+					field.SetValue(component, typeof(Object).IsAssignableFrom(field.FieldType) ? Load((string)value, field.FieldType) : value.ToObject(field.FieldType));
+					return;
+				}
+			}
+			throw new ArgumentException("No serialized field " + fieldName + " on " + go.name);
+		}
+
+		/// <summary>
+		/// Gives each null reference field a placeholder child of the field's type. A placeholder of
+		/// the game's own behaviours starts inactive, as hidden parts of a prefab do, until code
+		/// shows it.
+		/// </summary>
+		static void FillReferences(Component component, List<Type> path)
 		{
 			foreach (var field in Cloning.SerializedFields(component.GetType()))
 			{
 				Type type = field.FieldType;
-				if (type.IsAbstract && typeof(Component).IsAssignableFrom(type))
-				{
-					// An abstract field type (TMP_Text, say) gets the first concrete type of its assembly that derives from it.
-					type = SafeTypes(type.Assembly).Where(t => !t.IsAbstract && field.FieldType.IsAssignableFrom(t)).OrderBy(t => t.FullName).FirstOrDefault() ?? type;
-				}
-				if (!(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) || type.IsAbstract || type.ContainsGenericParameters || (field.GetValue(component) as Object))
+				if (!(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) || type.ContainsGenericParameters || (field.GetValue(component) as Object))
 				{
 					continue;
 				}
@@ -178,7 +229,17 @@ namespace UnityEngine
 					field.SetValue(component, type == typeof(GameObject) ? existing.gameObject : (object)existing.GetComponent(type));
 					continue;
 				}
-				var child = new GameObject(field.Name, true, false);
+				if (type.IsAbstract && type.Assembly == typeof(Object).Assembly)
+				{
+					// An abstract engine type (TMP_Text, say) gets the first concrete type that derives from it.
+					type = SafeTypes(type.Assembly).Where(t => !t.IsAbstract && field.FieldType.IsAssignableFrom(t)).OrderBy(t => t.FullName).FirstOrDefault() ?? type;
+				}
+				if (type.IsAbstract)
+				{
+					continue;
+				}
+				bool gameBehaviour = typeof(MonoBehaviour).IsAssignableFrom(type) && type.Assembly != typeof(Object).Assembly;
+				var child = new GameObject(field.Name, !gameBehaviour, false);
 				child.transform.SetParentRaw(component.transform);
 				if (type == typeof(GameObject))
 				{
@@ -188,9 +249,11 @@ namespace UnityEngine
 				Component placeholder = child.AddComponentSilently(type);
 				field.SetValue(component, placeholder);
 				FillDefaults(placeholder, 0);
-				if (depth < 2 && placeholder != component)
+				if (path.Count < 4 && !path.Contains(type))
 				{
-					FillReferences(placeholder, depth + 1);
+					path.Add(type);
+					FillReferences(placeholder, path);
+					path.RemoveAt(path.Count - 1);
 				}
 			}
 		}

@@ -77,7 +77,21 @@ namespace UnityEngine.Networking
 
 		public long responseCode => m_Finished ? m_ResponseCode : -1;
 
-		internal bool Finished => m_Finished;
+		Task m_Task;
+
+		/// <summary>
+		/// Asked from the player loop: it waits for the response (up to half a minute), so a
+		/// request takes one frame of game time however long the machine takes to answer, and
+		/// runs repeat.
+		/// </summary>
+		internal bool Finished
+		{
+			get
+			{
+				m_Task?.Wait(TimeSpan.FromSeconds(30));
+				return m_Finished;
+			}
+		}
 
 		public static UnityWebRequest Get(string uri)
 		{
@@ -149,7 +163,7 @@ namespace UnityEngine.Networking
 			List<KeyValuePair<string, string>> headers = new List<KeyValuePair<string, string>>(m_Headers);
 			DownloadHandler download = downloadHandler;
 			CancellationToken token = m_Cancel.Token;
-			Task.Run(() => Run(requestUrl, requestMethod, body, bodyType, headers, download, token));
+			m_Task = Task.Run(() => Run(requestUrl, requestMethod, body, bodyType, headers, download, token));
 			return m_Operation;
 		}
 
