@@ -137,6 +137,14 @@ public static class HostProgram
 			Console.Error.WriteLine("no active button named " + name);
 			return;
 		}
-		button.OnPointerClick(new PointerEventData(null));
+		// As Unity's event system does, an exception in a click handler is logged and the game goes on.
+		try
+		{
+			button.OnPointerClick(new PointerEventData(null));
+		}
+		catch (Exception e)
+		{
+			Debug.LogException(e);
+		}
 	}
 }

@@ -56,15 +56,28 @@ public static class Scenes
 
 	static void Match3Scene()
 	{
-		Player.CreateSceneObject("FieldCamera", Components("Match3Engine.FieldCamera", "UnityEngine.Camera"), go =>
+		GameObject fieldCamera = Player.CreateSceneObject("FieldCamera", Components("Match3Engine.FieldCamera", "UnityEngine.Camera"), go =>
 		{
 			go.tag = "MainCamera";
 			go.transform.position = new Vector3(0f, 0f, -10f);
 		});
 		Player.CreateSceneObject("Match3", Components("Match3Engine.FieldAssistant", "Match3Engine.ContentAssistant",
 			"Match3Engine.SessionAssistant", "Match3Engine.AnimationAssistant", "Match3Engine.AudioAssistant",
-			"Match3Engine.ControlAssistant", "Match3Engine.LevelLoadController"),
-			go => go.GetComponent<Match3Engine.LevelLoadController>().AutoLoad = true);
-		Player.CreateSceneObject("HUD", Components("HUDController"));
+			"Match3Engine.ControlAssistant", "Match3Engine.LevelLoadController"), go =>
+		{
+			go.GetComponent<Match3Engine.LevelLoadController>().AutoLoad = true;
+			// The board's input reads the pointer through the field camera.
+			typeof(Match3Engine.ControlAssistant).GetField("controlCamera", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+				.SetValue(go.GetComponent<Match3Engine.ControlAssistant>(), fieldCamera.GetComponent<Camera>());
+		});
+		// The level's panel: the moves and time rows (each shown alone) and the slot that a task
+		// copies; the quit button leaves the level as the match-3 window's escape does.
+		Player.CreateSceneObject("HUD", JObject.Parse(@"{ ""components"": [""HUDController"", ""UIMatch3Window""], ""children"": [
+			{ ""name"": ""QuitButton"", ""components"": [""UnityEngine.UI.Button""], ""events"": { ""onClick"": ""UIMatch3Window.TryCloseWindowByEscapeButton"" } },
+			{ ""name"": ""ProgressPanel"", ""components"": [""UILevelProgressPanel""],
+				""fields"": { ""MovesCountLabel"": ""Moves/MovesCountLabel"", ""TimeLeftLabel"": ""Time/TimeLeftLabel"" }, ""children"": [
+				{ ""name"": ""Moves"", ""children"": [{ ""name"": ""MovesCountLabel"", ""components"": [""TMPro.TextMeshProUGUI""] }] },
+				{ ""name"": ""Time"", ""children"": [{ ""name"": ""TimeLeftLabel"", ""components"": [""TMPro.TextMeshProUGUI""] }] },
+				{ ""name"": ""CollectSlotTemplate"", ""components"": [""UICollectTaskInfo""] }] }] }"));
 	}
 }

@@ -8,8 +8,9 @@ namespace Match3Engine
 {
     /// <summary>
     /// Base of the session's own task logics. Every step does nothing unless a subclass takes it
-    /// over; the exit choice goes straight to doExit. Logics with a higher Prior are registered
-    /// first, so they are told first and are never the one asked last.
+    /// over; the exit choice lets the player leave the usual way (doTryAgain, as the event logics
+    /// do). Logics with a higher Prior are registered first, so they are told first and are never
+    /// the one asked last.
     /// </summary>
     public class Match3TaskLogic : IMatch3TaskLogic
     {
@@ -54,9 +55,9 @@ namespace Match3Engine
 
         public virtual void TryExitFromLevel(Action doTryAgain, Action doExit)
         {
-            if (doExit != null)
+            if (doTryAgain != null)
             {
-                doExit();
+                doTryAgain();
             }
         }
 

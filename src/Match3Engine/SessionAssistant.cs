@@ -120,6 +120,7 @@ namespace Match3Engine
         void OnDestroy()
         {
             EndSession();
+            ReleaseTaskLogics();
             if (main == this)
             {
                 main = null;
@@ -137,6 +138,7 @@ namespace Match3Engine
         public void StartSession()
         {
             EndSession();
+            ReleaseTaskLogics();
 
             matching = 0;
             animate = 0;
@@ -182,7 +184,7 @@ namespace Match3Engine
         }
 
         /// <summary>
-        /// Stops the board and lets the task logics go. The level logic stays readable until the
+        /// Stops the board and tells the task logics. The level logic stays readable until the
         /// next session.
         /// </summary>
         public void EndSession()
@@ -204,11 +206,19 @@ namespace Match3Engine
 
             foreach (IMatch3TaskLogic taskLogic in _taskLogics)
             {
-                EventManager.RemoveHandler(taskLogic);
+                taskLogic.EndSession();
             }
+        }
+
+        /// <summary>
+        /// The task logics stay registered after the session ends (the level's end windows are
+        /// theirs) until the next session or the scene goes.
+        /// </summary>
+        void ReleaseTaskLogics()
+        {
             foreach (IMatch3TaskLogic taskLogic in _taskLogics)
             {
-                taskLogic.EndSession();
+                EventManager.RemoveHandler(taskLogic);
             }
             _taskLogics.Clear();
         }

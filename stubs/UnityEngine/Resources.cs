@@ -9,7 +9,8 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// A text file loads as a TextAsset; a JSON file as a ScriptableObject of the asked type, or as a
-	/// prefab: { "components": [type names], "active": bool, "children": [{ "name": ..., ... }] }.
+	/// prefab: { "components": [type names], "active": bool, "children": [{ "name": ..., ... }],
+	/// "fields": { name: value }, "events": { event: "ComponentType.Method" } }.
 	/// A prefab is built as a placeholder: each null serialized reference field of a component it
 	/// names gets a blank child holding the field's type. A prefab, sprite or other art asked for
 	/// without a file is a blank placeholder of the asked type.
@@ -194,7 +195,10 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>A serialized value of the description: an asset path for a reference field, else the value itself.</summary>
+		/// <summary>
+		/// A serialized value of the description: a child path (or else an asset path) for a
+		/// reference field, an array of them for an array or list of references, else the value.
+		/// </summary>
 		static void SetField(GameObject go, string fieldName, JToken value)
 		{
 			foreach (Component component in go.m_Components)
@@ -202,11 +206,34 @@ namespace UnityEngine
 				var field = Cloning.SerializedFields(component.GetType()).FirstOrDefault(f => f.Name == fieldName);
 				if (field != null)
 				{
-					field.SetValue(component, typeof(Object).IsAssignableFrom(field.FieldType) ? Load((string)value, field.FieldType) : value.ToObject(field.FieldType));
+					Type type = field.FieldType;
+					Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+					if (element != null && typeof(Object).IsAssignableFrom(element) && value is JArray paths)
+					{
+						Array items = Array.CreateInstance(element, paths.Count);
+						for (int i = 0; i < paths.Count; i++)
+						{
+							items.SetValue(Reference(go, (string)paths[i], element), i);
+						}
+						field.SetValue(component, type.IsArray ? items : Activator.CreateInstance(type, items));
+						return;
+					}
+					field.SetValue(component, typeof(Object).IsAssignableFrom(type) ? Reference(go, (string)value, type) : value.ToObject(type));
 					return;
 				}
 			}
 			throw new ArgumentException("No serialized field " + fieldName + " on " + go.name);
+		}
+
+		/// <summary>The object at a child path of the prefab, as a reference inside the prefab; else the asset at that path.</summary>
+		static Object Reference(GameObject go, string path, Type type)
+		{
+			Transform child = go.transform.Find(path);
+			if (child == null)
+			{
+				return Load(path, type);
+			}
+			return type == typeof(GameObject) ? child.gameObject : (Object)child.GetComponent(type);
 		}
 
 		/// <summary>

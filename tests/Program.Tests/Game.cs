@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Match3Engine;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -43,6 +44,8 @@ public static class Game
 		Player.Reset();
 		Errors.Clear();
 		Application.persistentDataPath = saveFolder;
+		// A new process makes the game's storage anew, and with it the save folder it keeps.
+		typeof(GlobalStorageController).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 		Scenes.Register();
 		Player.Launch();
 	}
@@ -61,6 +64,52 @@ public static class Game
 		Assert.True(Player.RunUntil(() => GameController.GameStarted && SceneManager.GetActiveScene().name == "ZooScene"
 			&& MonoSingleton<UIMainController>.Instance.GetWindow<UISceneLoadingScreen>("SceneLoadingScreen").IsWindowCompletelyClosed(), 600),
 			"the zoo was not reached: " + string.Join("\n", Errors));
+	}
+
+	public static UIBaseWindow Window(string name)
+	{
+		return MonoSingleton<UIMainController>.Instance.GetWindow(name);
+	}
+
+	/// <summary>
+	/// From the zoo, once its opening scene has played, opens the player's level with the match-3
+	/// button and starts it with the play button; returns when the board takes input.
+	/// </summary>
+	public static void PlayLevel()
+	{
+		Assert.True(Player.RunUntil(() => !Assets.Scripts.Cutscene.ActionManager.Instance.IsRunning, 1000), "the zoo's scene did not end");
+		Click("Match3Button");
+		Assert.True(Window("TasksForLevel").IsWindowVisible(), "the level window did not open");
+		Click("PlayButton");
+		Assert.True(Player.RunUntil(() => FieldAssistant.main && MonoSingleton<FieldCamera>.Instance.IsFieldShown && !ControlAssistant.IsInputLocked, 600),
+			"the level did not start: " + string.Join("\n", Errors));
+	}
+
+	public static Chip ChipAt(int x, int y)
+	{
+		return FieldAssistant.main.GetSlot(x, y).GetChip();
+	}
+
+	/// <summary>Drags from the centre of one slot of the board to another, as the host's drag does.</summary>
+	public static void Drag(int x1, int y1, int x2, int y2)
+	{
+		Vector3 from = FieldCamera.WorldToScreenPoint(FieldAssistant.main.GetSlot(x1, y1).transform.position);
+		Vector3 to = FieldCamera.WorldToScreenPoint(FieldAssistant.main.GetSlot(x2, y2).transform.position);
+		Input.SetMouse(from, true);
+		Player.Frame();
+		for (int i = 1; i <= 5; i++)
+		{
+			Input.SetMouse(Vector3.Lerp(from, to, i / 5f), true);
+			Player.Frame();
+		}
+		Input.SetMouse(to, false);
+		Player.Frame();
+	}
+
+	/// <summary>Runs until every slot holds a chip and nothing moves, falls or is cleared on the board.</summary>
+	public static void Settle()
+	{
+		Assert.True(Player.RunUntil(() => SessionAssistant.main.CanIFinish() && FieldAssistant.main.allSlots.All(s => s.GetChip()), 600), "the board did not settle");
 	}
 
 	public static bool IsActive(string name)
