@@ -12,9 +12,7 @@ namespace UnityEngine
 
 		internal float m_Length;
 
-		public bool IsName(string name) => Animator.StringToHash(name) == m_Name;
 
-		public int shortNameHash => m_Name;
 
 		public float normalizedTime => m_NormalizedTime;
 
@@ -84,13 +82,13 @@ namespace UnityEngine
 
 		public bool GetBool(int id) => Get<bool>(id);
 
+		public float GetFloat(int id) => Get<float>(id);
+
 		public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
 
 		public void SetFloat(int id, float value) => m_Parameters[id] = value;
 
-		public float GetFloat(string name) => GetFloat(StringToHash(name));
 
-		public float GetFloat(int id) => Get<float>(id);
 
 		public void Play(string stateName) => Play(StringToHash(stateName));
 

@@ -30,14 +30,6 @@ namespace UnityEngine
 
 		public static Color clear => new Color(0f, 0f, 0f, 0f);
 
-		public static Color Lerp(Color a, Color b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-		}
-
-		public static Color operator *(Color a, Color b) => new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a);
-
 		public static bool operator ==(Color a, Color b) => a.Equals(b);
 
 		public static bool operator !=(Color a, Color b) => !a.Equals(b);

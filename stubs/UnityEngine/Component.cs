@@ -18,17 +18,9 @@ namespace UnityEngine
 			set { m_GameObject.name = value; }
 		}
 
-		public string tag
-		{
-			get { return m_GameObject.tag; }
-			set { m_GameObject.tag = value; }
-		}
-
 		public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
 
 		public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-
-		public bool TryGetComponent<T>(out T component) => m_GameObject.TryGetComponent(out component);
 
 		public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
 
@@ -179,35 +171,10 @@ namespace UnityEngine
 			Player.StopCoroutines(this, null);
 		}
 
-		public void Invoke(string methodName, float time)
-		{
-			Player.Invoke(this, methodName, time);
-		}
-
-		public void CancelInvoke()
-		{
-			Player.CancelInvoke(this, null);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			Player.CancelInvoke(this, methodName);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return Player.IsInvoking(this, methodName);
-		}
-
 		internal override void Deactivate()
 		{
 			base.Deactivate();
 			StopAllCoroutines();
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
 		}
 	}
 }

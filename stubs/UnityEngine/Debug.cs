@@ -5,8 +5,6 @@ namespace UnityEngine
 {
 	public static class Debug
 	{
-		public static bool isDebugBuild => true;
-
 		static void Write(LogType type, object message, string stackTrace = "")
 		{
 			Application.RaiseLog(message?.ToString() ?? "Null", stackTrace, type);
@@ -33,14 +31,6 @@ namespace UnityEngine
 		public static void LogException(Exception exception) => Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace);
 
 		public static void LogException(Exception exception, Object context) => LogException(exception);
-
-		public static void Assert(bool condition, object message = null)
-		{
-			if (!condition)
-			{
-				Write(LogType.Assert, message ?? "Assertion failed");
-			}
-		}
 	}
 
 	public enum LogType

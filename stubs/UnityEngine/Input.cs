@@ -4,8 +4,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	/// <summary>
-	/// The host feeds the pointer and keys: <see cref="SetMouse"/>, <see cref="SetTouch"/> and
-	/// <see cref="PressKey"/>. A change fed while Time.frameCount is N counts as happening in frame
+	/// The host feeds the pointer and keys: <see cref="SetMouse"/> and <see cref="PressKey"/>. A change fed while Time.frameCount is N counts as happening in frame
 	/// N + 1, the next frame that Player.Frame() runs (and in frame N itself, for a caller that reads
 	/// Input between frames, right after feeding). So a press fed before a frame makes
 	/// GetMouseButtonDown true during that frame only, GetMouseButton stays true while the button is
@@ -22,16 +21,6 @@ namespace UnityEngine
 		static readonly int[] s_UpFrame = new int[MouseButtons];
 
 		static readonly Dictionary<KeyCode, int> s_KeyDownFrame = new Dictionary<KeyCode, int>();
-
-		static bool s_Touching;
-
-		static Vector2 s_TouchPosition;
-
-		static int s_TouchBeganFrame = -10;
-
-		static int s_TouchEndedFrame = -10;
-
-		static int s_TouchMovedFrame = -10;
 
 		public static Vector3 mousePosition { get; private set; }
 
@@ -60,23 +49,6 @@ namespace UnityEngine
 		}
 
 		/// <summary>Host: puts the one finger on the screen at the position, moves it, or lifts it.</summary>
-		public static void SetTouch(Vector2 position, bool touching)
-		{
-			if (touching && !s_Touching)
-			{
-				s_TouchBeganFrame = Time.frameCount;
-			}
-			else if (!touching && s_Touching)
-			{
-				s_TouchEndedFrame = Time.frameCount;
-			}
-			else if (touching && position != s_TouchPosition)
-			{
-				s_TouchMovedFrame = Time.frameCount;
-			}
-			s_Touching = touching;
-			s_TouchPosition = position;
-		}
 
 		/// <summary>Host: a key press; GetKeyDown answers true for that key in the next frame.</summary>
 		public static void PressKey(KeyCode key)
@@ -92,8 +64,6 @@ namespace UnityEngine
 				s_DownFrame[i] = s_UpFrame[i] = -10;
 			}
 			s_KeyDownFrame.Clear();
-			s_Touching = false;
-			s_TouchBeganFrame = s_TouchEndedFrame = s_TouchMovedFrame = -10;
 			mousePosition = Vector3.zero;
 			multiTouchEnabled = true;
 		}
@@ -111,32 +81,12 @@ namespace UnityEngine
 
 		public static bool GetKeyDown(KeyCode key) => s_KeyDownFrame.TryGetValue(key, out int frame) && IsThisFrame(frame);
 
-		public static int touchCount => s_Touching || IsThisFrame(s_TouchEndedFrame) ? 1 : 0;
+		/// <summary>This machine has no touch screen: the host feeds the mouse.</summary>
+		public static int touchCount => 0;
 
 		public static Touch GetTouch(int index)
 		{
-			if (index < 0 || index >= touchCount)
-			{
-				throw new System.ArgumentException("Index out of bounds.");
-			}
-			TouchPhase phase;
-			if (IsThisFrame(s_TouchBeganFrame))
-			{
-				phase = TouchPhase.Began;
-			}
-			else if (!s_Touching)
-			{
-				phase = TouchPhase.Ended;
-			}
-			else if (IsThisFrame(s_TouchMovedFrame))
-			{
-				phase = TouchPhase.Moved;
-			}
-			else
-			{
-				phase = TouchPhase.Stationary;
-			}
-			return new Touch { position = s_TouchPosition, phase = phase };
+			throw new System.ArgumentException("Index out of bounds.");
 		}
 	}
 

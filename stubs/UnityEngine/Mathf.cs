@@ -47,8 +47,6 @@ namespace UnityEngine
 
 		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 
-		public static float Round(float f) => (float)Math.Round(f);
-
 		public static int RoundToInt(float f) => (int)Math.Round(f);
 
 		public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
@@ -58,10 +56,6 @@ namespace UnityEngine
 		public static float Clamp01(float value) => Clamp(value, 0f, 1f);
 
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-
-		public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
-
-		public static float InverseLerp(float a, float b, float value) => a != b ? Clamp01((value - a) / (b - a)) : 0f;
 
 		public static float MoveTowards(float current, float target, float maxDelta) => Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
 

@@ -31,8 +31,6 @@ namespace UnityEngine
 			return method;
 		}
 
-		public static bool Has(object target, string message) => Find(target.GetType(), message) != null;
-
 		/// <summary>Calls the message if the target has it; an exception is logged, as Unity does, and does not stop the caller.</summary>
 		public static void Send(Component target, string message)
 		{
@@ -104,26 +102,6 @@ namespace UnityEngine
 				}
 			}
 			return false;
-		}
-
-		public static void Send(Component target, string message, object argument)
-		{
-			for (Type t = target.GetType(); t != null; t = t.BaseType)
-			{
-				MethodInfo method = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, new[] { argument.GetType() }, null);
-				if (method != null)
-				{
-					try
-					{
-						method.Invoke(target, new[] { argument });
-					}
-					catch (TargetInvocationException e)
-					{
-						Debug.LogException(e.InnerException);
-					}
-					return;
-				}
-			}
 		}
 	}
 }

@@ -29,11 +29,6 @@ namespace UnityEngine
 			m_Destroyed = false;
 		}
 
-		public int GetInstanceID()
-		{
-			return m_InstanceId;
-		}
-
 		public override int GetHashCode()
 		{
 			return m_InstanceId;

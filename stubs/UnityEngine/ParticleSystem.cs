@@ -48,7 +48,6 @@ namespace UnityEngine
 
 		public EmissionModule emission => new EmissionModule(this);
 
-		public bool isPlaying => m_Playing;
 
 		public void Play()
 		{

@@ -10,8 +10,8 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// Unity's part of a run: what the host registers (scenes and their root objects) and the loop it
-	/// drives one frame at a time. Each frame: pending scene loads, Start, Update, coroutines and
-	/// Invoke, LateUpdate, end-of-frame coroutines, then the Destroy calls that are due.
+	/// drives one frame at a time. Each frame: pending scene loads, Start, Update, coroutines,
+	/// LateUpdate, end-of-frame coroutines, then the Destroy calls that are due.
 	/// </summary>
 	public static class Player
 	{
@@ -20,8 +20,6 @@ namespace UnityEngine
 		static readonly List<GameObject> s_Objects = new List<GameObject>();
 
 		static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
-
-		static readonly List<(MonoBehaviour owner, string method, float time)> s_Invokes = new List<(MonoBehaviour, string, float)>();
 
 		static readonly List<(Object target, float time)> s_Destroys = new List<(Object, float)>();
 
@@ -55,7 +53,6 @@ namespace UnityEngine
 			}
 			s_Objects.Clear();
 			s_Coroutines.Clear();
-			s_Invokes.Clear();
 			s_Destroys.Clear();
 			s_SceneLoads.Clear();
 			s_LoadedScenes.Clear();
@@ -173,12 +170,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Invoke(MonoBehaviour owner, string method, float delay) => s_Invokes.Add((owner, method, Time.time + delay));
-
-		internal static void CancelInvoke(MonoBehaviour owner, string method) => s_Invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method) => s_Invokes.Any(i => i.owner == (object)owner && i.method == method);
-
 		internal static void ScheduleDestroy(Object target, float delay) => s_Destroys.Add((target, Time.time + delay));
 
 		static IEnumerable<Behaviour> Behaviours() => s_Objects.ToArray().Where(go => go.activeInHierarchy).SelectMany(go => go.m_Components.OfType<Behaviour>().ToArray());
@@ -227,18 +218,6 @@ namespace UnityEngine
 			}
 		}
 
-		static void RunInvokes()
-		{
-			foreach (var invoke in s_Invokes.Where(i => i.time <= Time.time).ToArray())
-			{
-				s_Invokes.Remove(invoke);
-				if (invoke.owner)
-				{
-					Messages.Send(invoke.owner, invoke.method);
-				}
-			}
-		}
-
 		static void RunDestroys()
 		{
 			foreach (var due in s_Destroys.Where(d => d.time <= Time.time).ToArray())
@@ -266,7 +245,6 @@ namespace UnityEngine
 			StartPending();
 			SendToAll("Update");
 			RunCoroutines(false);
-			RunInvokes();
 			SendToAll("LateUpdate");
 			RunCoroutines(true);
 			RunDestroys();

@@ -17,15 +17,5 @@ namespace UnityEngine
 		public static float Range(float min, float max) => min + (float)s_Random.NextDouble() * (max - min);
 
 		public static float value => (float)s_Random.NextDouble();
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				float angle = Range(0f, 2f * Mathf.PI);
-				float radius = Mathf.Sqrt(value);
-				return new Vector2(Mathf.Cos(angle) * radius, Mathf.Sin(angle) * radius);
-			}
-		}
 	}
 }

@@ -22,8 +22,6 @@ namespace UnityEngine
 			this.height = height;
 		}
 
-		public Vector2 position => new Vector2(x, y);
-
 		public Vector2 size => new Vector2(width, height);
 
 		public Vector2 center => new Vector2(x + width / 2f, y + height / 2f);
@@ -39,7 +37,5 @@ namespace UnityEngine
 		public Vector2 min => new Vector2(xMin, yMin);
 
 		public Vector2 max => new Vector2(xMax, yMax);
-
-		public bool Contains(Vector2 point) => point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
 	}
 }

@@ -3,12 +3,6 @@ namespace UnityEngine
 {
 	public sealed class RectTransform : Transform
 	{
-		public enum Axis
-		{
-			Horizontal,
-			Vertical
-		}
-
 		[SerializeField]
 		Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
 
@@ -81,14 +75,6 @@ namespace UnityEngine
 				Vector2 size = m_SizeDelta + Vector2.Scale(m_AnchorMax - m_AnchorMin, ParentSize);
 				return new Rect(-m_Pivot.x * size.x, -m_Pivot.y * size.y, size.x, size.y);
 			}
-		}
-
-		public void SetSizeWithCurrentAnchors(Axis axis, float size)
-		{
-			int i = (int)axis;
-			Vector2 delta = m_SizeDelta;
-			delta[i] = size - ParentSize[i] * (m_AnchorMax[i] - m_AnchorMin[i]);
-			m_SizeDelta = delta;
 		}
 
 		public void GetWorldCorners(Vector3[] fourCornersArray)

@@ -18,10 +18,6 @@ namespace UnityEngine
 
 		public static float realtimeSinceStartup => unscaledTime;
 
-		public static float timeSinceLevelLoad => time;
-
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-
 		public static int frameCount { get; private set; }
 
 		internal static void Advance()

@@ -80,18 +80,6 @@ namespace UnityEngine
 			parent?.m_Children.Add(this);
 		}
 
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; (object)t != null; t = t.m_Parent)
-			{
-				if (t == parent)
-				{
-					return true;
-				}
-			}
-			return false;
-		}
-
 		public Transform Find(string n)
 		{
 			Transform current = this;
@@ -169,8 +157,6 @@ namespace UnityEngine
 
 		public Vector3 right => rotation * Vector3.right;
 
-		public Vector3 up => rotation * Vector3.up;
-
 		public Vector3 forward => rotation * Vector3.forward;
 
 		public Vector3 TransformPoint(Vector3 point)
@@ -188,18 +174,6 @@ namespace UnityEngine
 
 		public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 
-		public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
-
-		public void Translate(Vector3 translation)
-		{
-			Translate(translation, Space.Self);
-		}
-
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-		}
-
 		public void Rotate(Vector3 eulers)
 		{
 			Rotate(eulers, Space.Self);
@@ -216,11 +190,6 @@ namespace UnityEngine
 			{
 				rotation = q * rotation;
 			}
-		}
-
-		public void Rotate(float xAngle, float yAngle, float zAngle)
-		{
-			Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
 		}
 
 		/// <summary>A destroyed GameObject keeps its Transform, so the hierarchy can still be walked.</summary>

@@ -33,12 +33,6 @@ namespace UnityEngine
 
 		public static Vector2 up => new Vector2(0f, 1f);
 
-		public static Vector2 down => new Vector2(0f, -1f);
-
-		public static Vector2 left => new Vector2(-1f, 0f);
-
-		public static Vector2 right => new Vector2(1f, 0f);
-
 		public float magnitude => (float)Math.Sqrt(x * x + y * y);
 
 		public float sqrMagnitude => x * x + y * y;
@@ -54,19 +48,10 @@ namespace UnityEngine
 
 		public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
 
-		public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
-
 		public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
 		{
 			t = Mathf.Clamp01(t);
 			return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-		}
-
-		public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
-		{
-			Vector2 d = target - current;
-			float m = d.magnitude;
-			return m <= maxDistanceDelta || m == 0f ? target : current + d / m * maxDistanceDelta;
 		}
 
 		public static Vector2 Scale(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
@@ -75,11 +60,7 @@ namespace UnityEngine
 
 		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
 
-		public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
-
 		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-
-		public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
 
 		public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
 

@@ -22,25 +22,6 @@ namespace UnityEngine.SceneManagement
 
 		public string name => Player.s_LoadedScenes.TryGetValue(m_Handle, out string n) ? n : m_Handle == Player.DontDestroyScene ? "DontDestroyOnLoad" : null;
 
-		public int buildIndex
-		{
-			get
-			{
-				string n = name;
-				return Player.Scenes.FindIndex(s => s.Key == n);
-			}
-		}
-
-		public bool isLoaded => Player.s_LoadedScenes.ContainsKey(m_Handle);
-
-		public bool IsValid() => m_Handle != 0;
-
-		public GameObject[] GetRootGameObjects() => Player.RootObjects(m_Handle).ToArray();
-
-		public static bool operator ==(Scene a, Scene b) => a.m_Handle == b.m_Handle;
-
-		public static bool operator !=(Scene a, Scene b) => a.m_Handle != b.m_Handle;
-
 		public override bool Equals(object other) => other is Scene s && s.m_Handle == m_Handle;
 
 		public override int GetHashCode() => m_Handle;
@@ -66,11 +47,6 @@ namespace UnityEngine.SceneManagement
 		public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
 		{
 			LoadSceneAsync(sceneName, mode);
-		}
-
-		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
-		{
-			LoadSceneAsync(Player.Scenes[sceneBuildIndex].Key, mode);
 		}
 
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
