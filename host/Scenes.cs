@@ -63,7 +63,7 @@ public static class Scenes
 		});
 		Player.CreateSceneObject("Match3", Components("Match3Engine.FieldAssistant", "Match3Engine.ContentAssistant",
 			"Match3Engine.SessionAssistant", "Match3Engine.AnimationAssistant", "Match3Engine.AudioAssistant",
-			"Match3Engine.ControlAssistant", "Match3Engine.LevelLoadController"), go =>
+			"Match3Engine.ControlAssistant", "Match3Engine.LevelLoadController", "Match3Engine.FUEController"), go =>
 		{
 			go.GetComponent<Match3Engine.LevelLoadController>().AutoLoad = true;
 			// The board's input reads the pointer through the field camera.
@@ -71,9 +71,14 @@ public static class Scenes
 				.SetValue(go.GetComponent<Match3Engine.ControlAssistant>(), fieldCamera.GetComponent<Camera>());
 		});
 		// The level's panel: the moves and time rows (each shown alone) and the slot that a task
-		// copies; the quit button leaves the level as the match-3 window's escape does.
-		Player.CreateSceneObject("HUD", JObject.Parse(@"{ ""components"": [""HUDController"", ""UIMatch3Window""], ""children"": [
+		// copies; the quit button leaves the level as the match-3 window's escape does; the hammer
+		// button with its count; the popup that a chain of bombs shows.
+		Player.CreateSceneObject("HUD", JObject.Parse(@"{ ""components"": [""HUDController"", ""UIMatch3Window""],
+			""fields"": { ""ExplosionChainPopup"": ""Match3/ExplosionChainPopup"", ""BoosterPanelTrans"": ""BoosterPanel"", ""BoosterButton"": ""BoosterPanel/HammerButton"", ""hammerButton"": ""BoosterPanel/HammerButton"" }, ""children"": [
 			{ ""name"": ""QuitButton"", ""components"": [""UnityEngine.UI.Button""], ""events"": { ""onClick"": ""UIMatch3Window.TryCloseWindowByEscapeButton"" } },
+			{ ""name"": ""BoosterPanel"", ""components"": [""UITweenMoveAnimation""], ""children"": [
+				{ ""name"": ""HammerButton"", ""components"": [""UnityEngine.UI.Button"", ""HammerBoosterButton""], ""events"": { ""onClick"": ""HammerBoosterButton.OnButtonClickAction"" },
+					""children"": [{ ""name"": ""counterIcon"", ""children"": [{ ""name"": ""Count"", ""components"": [""TMPro.TextMeshProUGUI""] }] }] }] },
 			{ ""name"": ""ProgressPanel"", ""components"": [""UILevelProgressPanel""],
 				""fields"": { ""MovesCountLabel"": ""Moves/MovesCountLabel"", ""TimeLeftLabel"": ""Time/TimeLeftLabel"" }, ""children"": [
 				{ ""name"": ""Moves"", ""children"": [{ ""name"": ""MovesCountLabel"", ""components"": [""TMPro.TextMeshProUGUI""] }] },

@@ -2,29 +2,33 @@ using System.Collections.Generic;
 using Assets.Scripts.Core;
 
 /// <summary>
-/// Schedules the zoo's tutorials: a tutorial earned during a match-3 level waits here until the
-/// zoo is shown again. The booster tutorials wait for the next level's task window instead.
+/// Schedules the zoo's tutorials: a tutorial earned during a match-3 level waits in the saved
+/// progress until the zoo is shown again. The booster tutorials wait for the next level's task
+/// window instead.
 /// </summary>
 public class FUEController
 {
     public const string UNLOCK_BOOSTER_FUE_PREFIX = "UnlockBooster_";
 
-    private readonly HashSet<string> _scheduled = new HashSet<string>();
+    private static List<string> Scheduled
+    {
+        get { return MonoSingleton<StorageController>.Instance.Progress.ScheduledFUEs; }
+    }
 
     public void ScheduleFUE(string fueKey)
     {
-        if (!string.IsNullOrEmpty(fueKey))
-            _scheduled.Add(fueKey);
+        if (!string.IsNullOrEmpty(fueKey) && !Scheduled.Contains(fueKey))
+            Scheduled.Add(fueKey);
     }
 
     public bool IsFUEScheduled(string fueKey)
     {
-        return _scheduled.Contains(fueKey);
+        return Scheduled.Contains(fueKey);
     }
 
     public void ClearScheduledFUE(string fueKey)
     {
-        _scheduled.Remove(fueKey);
+        Scheduled.Remove(fueKey);
     }
 
     public string GetUnlockBoosterFUEKey(BoosterType boosterType)

@@ -135,7 +135,7 @@ namespace Match3Engine
 
         protected virtual void Update()
         {
-            if (!parentSlot || swappingAnim || !SessionAssistant.main || !SessionAssistant.IsPlaying)
+            if (!parentSlot || swappingAnim || destroing || !SessionAssistant.main || !SessionAssistant.IsPlaying)
             {
                 return;
             }

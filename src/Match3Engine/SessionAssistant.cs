@@ -1,8 +1,11 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Assets.Scripts.Cutscene;
+using Core.InputModule.Handlers;
 using Match3Engine.Core.EventSystem;
 using Match3Engine.Extension;
+using Match3Engine.FUE;
 using Match3Engine.ObjectPool;
 using UnityEngine;
 using Random = UnityEngine.Random;
@@ -33,6 +36,11 @@ namespace Match3Engine
         }
 
         const float HintDelay = 5f;
+
+        /// <summary>
+        /// The level tutorials: one node asset each, with a step for each level it teaches on.
+        /// </summary>
+        const string TutorialsPath = "match3/FUE";
 
         public static SessionAssistant main;
         public static LevelLogic logic;
@@ -177,6 +185,7 @@ namespace Match3Engine
                 {
                     analyzer.StartLevel();
                 }
+                StartTutorial();
             }
 
             StartCoroutine(IterationRoutine());
@@ -966,10 +975,38 @@ namespace Match3Engine
         }
 
         /// <summary>
+        /// Runs the tutorial that has a step for this level on the scene's tutorial controller (one
+        /// already done only when it repeats).
+        /// </summary>
+        void StartTutorial()
+        {
+            FUEController controller = FindObjectOfType<FUEController>();
+            if (!controller)
+            {
+                return;
+            }
+            Match3Type type = LevelLoadController.Match3Type;
+            string key = LevelLoadController.LevelKey;
+            foreach (TextAsset asset in Resources.LoadAll<TextAsset>(TutorialsPath))
+            {
+                FUEItem item = NodeAssetReader.Read(asset) as FUEItem;
+                if (item != null && item.steps.Exists(x => x.condition.IsEqual(type, key, LevelLoadController.CurrentLevel)))
+                {
+                    controller.StartTutor(item.key, item.GetMechanic(type, key), item.shouldRepeat);
+                    if (FUEController.fueInProgress == controller)
+                    {
+                        MonoSingleton<Match3AnalyiticsController>.Instance.OnTutorialStarted();
+                    }
+                    return;
+                }
+            }
+        }
+
+        /// <summary>
         /// The boosters chosen for the level before it started drop onto the board: at once when
         /// the board first settles, or, with a booster step, once that many moves are made (they
         /// wait on the HUD's booster panel till then). Each one used costs one of the player's
-        /// boosters.
+        /// boosters. A hammer chosen is taken in hand instead, to be used where the player taps.
         /// </summary>
         IEnumerator SelectedBoostersRoutine()
         {
@@ -979,6 +1016,13 @@ namespace Match3Engine
             }
 
             GameController game = MonoSingleton<GameController>.Instance;
+            if (game.IsBoosterSelected(BoosterType.Hammer))
+            {
+                // A hammer chosen before the level is in hand once the board takes input.
+                yield return new WaitUntil(() => !ControlAssistant.IsInputLocked);
+                ControlAssistant.main.SetVisitor(HammerBoosterHandlerVisitor.GetInstance());
+            }
+
             List<BoosterType> boosters = new List<BoosterType>();
             foreach (BoosterType type in new[] { BoosterType.TwoBombs, BoosterType.Lightning, BoosterType.DynamiteAndLightning })
             {

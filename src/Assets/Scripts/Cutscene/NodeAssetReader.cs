@@ -12,6 +12,8 @@ namespace Assets.Scripts.Cutscene
     /// whose "$type" names its ScriptableObject class; fields holding assets, or lists and arrays of
     /// them, hold such objects, and the other fields are read by JsonUtility. An object with "$id"
     /// can be referenced elsewhere in the same text as {"$ref": id}, so two fields share one node.
+    /// A field holding another object (a prefab, a component of one, a sprite) holds its Resources
+    /// path.
     /// </summary>
     public static class NodeAssetReader
     {
@@ -112,6 +114,11 @@ namespace Assets.Scripts.Cutscene
             {
                 return value.AsObject == null ? null : ReadAsset(value.AsObject, type, context, assign);
             }
+            if (typeof(UnityEngine.Object).IsAssignableFrom(type))
+            {
+                string path = value.AsObject == null && value.AsArray == null ? value.Value : null;
+                return string.IsNullOrEmpty(path) ? null : Resources.Load(path, type);
+            }
 
             Type elementType = ElementType(type);
             if (elementType != null)
@@ -143,12 +150,12 @@ namespace Assets.Scripts.Cutscene
         {
             if (depth > 4 || type.IsPrimitive || type.IsEnum || type == typeof(string))
                 return false;
-            if (typeof(ScriptableObject).IsAssignableFrom(type))
+            if (typeof(UnityEngine.Object).IsAssignableFrom(type))
                 return true;
             Type elementType = ElementType(type);
             if (elementType != null)
                 return HoldsAssets(elementType, depth + 1);
-            if (typeof(UnityEngine.Object).IsAssignableFrom(type) || type.IsValueType || type.IsAbstract || !type.IsSerializable)
+            if (type.IsValueType || type.IsAbstract || !type.IsSerializable)
                 return false;
             foreach (FieldInfo field in SerializedFields(type))
             {
