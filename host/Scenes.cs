@@ -83,6 +83,8 @@ public static class Scenes
 				""fields"": { ""MovesCountLabel"": ""Moves/MovesCountLabel"", ""TimeLeftLabel"": ""Time/TimeLeftLabel"" }, ""children"": [
 				{ ""name"": ""Moves"", ""children"": [{ ""name"": ""MovesCountLabel"", ""components"": [""TMPro.TextMeshProUGUI""] }] },
 				{ ""name"": ""Time"", ""children"": [{ ""name"": ""TimeLeftLabel"", ""components"": [""TMPro.TextMeshProUGUI""] }] },
-				{ ""name"": ""CollectSlotTemplate"", ""components"": [""UICollectTaskInfo""] }] }] }"));
+				{ ""name"": ""CollectSlotTemplate"", ""components"": [""UICollectTaskInfo""] }] }] }"),
+			// The hammer's button is off until the level finds the hammer unlocked.
+			go => go.transform.Find("BoosterPanel/HammerButton").GetComponent<Button>().interactable = false);
 	}
 }

@@ -225,6 +225,7 @@ public class Match3HelpersTests
 
 		Play();
 		Assert.False(MonoSingleton<HUDController>.Instance.BoosterPanelTrans.isElementShown);
+		Assert.False(MonoSingleton<HUDController>.Instance.BoosterButton.interactable);
 	}
 
 	[Fact]
