@@ -23,11 +23,13 @@ public static class Scenes
 
 	static void SplashScreen()
 	{
-		// The server client rides on the game controller, which survives scene loads.
+		// The server client and the audio ride on the game controller, which survives scene loads.
 		Player.CreateSceneObject("GameController", new JObject
 		{
 			["components"] = new JArray("GameController"),
-			["children"] = new JArray(new JObject { ["name"] = "GameServerAPI", ["components"] = new JArray("GameServerAPI", "GameServerUpdater") })
+			["children"] = new JArray(
+				new JObject { ["name"] = "GameServerAPI", ["components"] = new JArray("GameServerAPI", "GameServerUpdater") },
+				new JObject { ["name"] = "AudioManager", ["components"] = new JArray("AudioManager") })
 		}, go => go.GetComponentInChildren<GameServerUpdater>(true).enabled = false);
 		Player.CreateSceneObject("SceneLoader", Components("SceneLoader"));
 		Player.CreateSceneObject("UI", Components("UnityEngine.Canvas", "UnityEngine.UI.GraphicRaycaster", "UIMainController"));
