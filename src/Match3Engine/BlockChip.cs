@@ -1,25 +1,18 @@
-using Match3Engine.Core.Ability.Interact;
-using Match3Engine.ObjectPool;
+using Match3Engine.Abilities;
+using Match3Engine.BlockImpl;
 using UnityEngine;
 
 namespace Match3Engine
 {
     /// <summary>
-    /// A crate that falls like a chip but cannot be swapped or matched. A match beside it or a
-    /// blast takes one level; the last one counts for the block goal.
+    /// A crate standing in a cell, maybe with a chip shut inside. Its layers are a block ability:
+    /// a match beside it or a blast takes one, and the last one counts for the block goal. When
+    /// the crate is gone the chip inside takes the cell.
     /// </summary>
     public class BlockChip : Chip
     {
-        public const int CollectId = 27;
-
-        public int level = 1;
-
         [SerializeField]
-        private SpriteRenderer _bodyRenderer;
-        [SerializeField]
-        private Sprite[] _levelSprites = new Sprite[0];
-
-        private int _eventCountBorn;
+        private BlockContainer _container;
 
         protected override void Awake()
         {
@@ -27,7 +20,6 @@ namespace Match3Engine
             chipType = "BlockChip";
             LockSwap = true;
             LockMatch = true;
-            _eventCountBorn = SessionAssistant.EventCount;
             FieldAssistant.main.CacheItem(this);
         }
 
@@ -40,52 +32,31 @@ namespace Match3Engine
             }
         }
 
-        protected override bool DoMatchNear(int nearId)
+        public void Initialize(int level, Chip content)
         {
-            Hit();
-            return true;
-        }
-
-        protected override bool DoExplode(Explosion type)
-        {
-            Hit();
-            return true;
+            BlockAbility block = ContentAssistant.main.GetItem<BlockAbility>("BlockAbility", transform.position);
+            block.Initialize(level);
+            AddAbility(block, true);
+            if (content)
+            {
+                _container.Insert(content);
+            }
         }
 
         /// <summary>
-        /// One level per session event.
+        /// The crate's last layer went: the chip inside, if any, takes its place.
         /// </summary>
-        void Hit()
+        protected override void DoFocused()
         {
-            if (destroing || _eventCountBorn == SessionAssistant.EventCount)
-            {
-                return;
-            }
-            _eventCountBorn = SessionAssistant.EventCount;
-
-            AudioAssistant.Shot("BlockCrush");
-            SessionAssistant.main.Pool.Pop("BlockCrush", new AutoPushParticleEffect.Memento { position = transform.position, rotation = Quaternion.identity });
-
-            if (0 < --level)
-            {
-                if (level - 1 < _levelSprites.Length)
-                {
-                    _bodyRenderer.sprite = _levelSprites[level - 1];
-                }
-                return;
-            }
-
-            destroing = true;
-            SessionAssistant.logic.Collect(new CollectItemData
-            {
-                id = CollectId,
-                item = transform,
-                bornPos = transform.position,
-                prefabName = "BlockCollectEffect",
-                upScale = 1f
-            });
+            Slot slot = parentSlot ? parentSlot.slot : null;
+            Chip content = _container.Extract();
             ParentRemove();
+            if (content && slot)
+            {
+                slot.SetChip(content);
+            }
             Destroy(gameObject);
+            SlotGravity.Reshading();
         }
     }
 }

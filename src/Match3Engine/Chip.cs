@@ -9,9 +9,10 @@ namespace Match3Engine
 {
     /// <summary>
     /// A piece standing in a slot. The chip follows its parent slot: whenever it is away from the
-    /// slot's position it falls there with growing speed, and the session counts it as moving
-    /// until it lands. Board events reach its abilities first, then the Do* hooks of the chip
-    /// type. Destroying a chip is handed to the behaviours on it through DestroyChipFunction.
+    /// slot's position it falls there with growing speed (unless it is being destroyed: a rocket
+    /// or a mower then moves on its own), and the session counts it as moving until it lands.
+    /// Board events reach its abilities first, then the Do* hooks of the chip type. Destroying a
+    /// chip is handed to the behaviours on it through DestroyChipFunction.
     /// </summary>
     public class Chip : MonoBehaviour, IAbilityRoot
     {
@@ -135,7 +136,7 @@ namespace Match3Engine
 
         protected virtual void Update()
         {
-            if (!parentSlot || swappingAnim || !SessionAssistant.main || !SessionAssistant.IsPlaying)
+            if (!parentSlot || swappingAnim || destroing || !SessionAssistant.main || !SessionAssistant.IsPlaying)
             {
                 return;
             }
@@ -347,6 +348,7 @@ namespace Match3Engine
             {
                 ability.OnUnfocused();
                 ability.SetRoot(null);
+                FocusTop();
             }
         }
 
@@ -413,6 +415,22 @@ namespace Match3Engine
             else
             {
                 SessionAssistant.main.animate--;
+            }
+        }
+
+        /// <summary>
+        /// The layer now on top takes the focus: the next ability, or the chip itself.
+        /// </summary>
+        void FocusTop()
+        {
+            List<Ability> abilities = Abilities();
+            if (0 < abilities.Count)
+            {
+                abilities[0].OnFocused();
+            }
+            else
+            {
+                DoFocused();
             }
         }
 

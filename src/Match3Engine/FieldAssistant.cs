@@ -617,7 +617,10 @@ namespace Match3Engine
             if (cell.blockFull || !string.IsNullOrEmpty(cell.oldBlockFull))
             {
                 int level = Mathf.Max(1, cell.boxLevel);
-                return ContentAssistant.main.GetItem<BlockChip>("BlockChip", position, go => go.GetComponent<BlockChip>().level = level);
+                field.blocks[slot.x, slot.y] = level;
+                BlockChip box = ContentAssistant.main.GetItem<BlockChip>("BlockChip", position);
+                box.Initialize(level, SimpleChip.IsColor(cell.fruit) ? GetNewSimpleChip(cell.fruit, position) : null);
+                return box;
             }
             if (0 <= cell.lawnmowerDirection)
             {
@@ -742,7 +745,6 @@ namespace Match3Engine
                     Chip chip = slot ? slot.GetChip() : null;
                     if (chip)
                     {
-                        chip.LockGravity = true;
                         chip.AddAbility(pumpkin, true);
                     }
                 }
