@@ -8,9 +8,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The player's helpers in a level and the level tutorials. Level 20 holds a swap rocket at (0, 3),
+/// The player's helpers in a level and the level tutorials. Level 12 holds a swap rocket at (0, 3),
 /// two bombs at (0, 5) and (1, 5), a bar of 5 energy, and is won by swapping (2, 0) with (3, 0);
-/// winning it unlocks the hammer, whose tutorial runs on level 21.
+/// winning it unlocks the hammer, whose tutorial runs on level 13.
 /// </summary>
 public class Match3HelpersTests
 {
@@ -18,16 +18,11 @@ public class Match3HelpersTests
 
 	static UIMatch3FUEWindow Tutorial => (UIMatch3FUEWindow)Game.Window("Match3FUE");
 
-	/// <summary>
-	/// Starts a new player's run at the level (the levels past the last shipped one are opened for
-	/// it); returns the save folder.
-	/// </summary>
+	/// <summary>Starts a new player's run at the level; returns the save folder.</summary>
 	static string StartAt(int level)
 	{
 		string save = Game.NewSaveFolder();
 		Game.Start(save);
-		AdditionalMatch3Data max = Controller.GameSettings.maxMatch3Levels.Find(x => x.type == Match3Type.Default && x.key == "");
-		max.level = Math.Max(max.level, level + 2);
 		Controller.SetMatch3Level(level);
 		return save;
 	}
@@ -67,10 +62,10 @@ public class Match3HelpersTests
 	[Fact]
 	public void TheHammerTutorialShowsItsStepsInOrderEachWaitingForItsConditionAndIsSavedAsDone()
 	{
-		string save = StartAt(20);
+		string save = StartAt(12);
 		Game.PlayLevel();
 		Game.Drag(2, 0, 3, 0);
-		Assert.True(Player.RunUntil(() => Game.IsActive("continueButton"), 900), "level 20 was not won");
+		Assert.True(Player.RunUntil(() => Game.IsActive("continueButton"), 900), "level 12 was not won");
 		Game.Click("continueButton");
 		Assert.True(Player.RunUntil(() => Game.IsActive("OkButton"), 60), "the hammer's unlock was not shown");
 		Game.Click("OkButton");
@@ -119,7 +114,7 @@ public class Match3HelpersTests
 	[Fact]
 	public void TheHammerBreaksTheChipItIsUsedOnAndIsTakenFromTheStock()
 	{
-		StartAt(21);
+		StartAt(13);
 		MonoSingleton<StorageController>.Instance.data.fueData.SaveFue("FUE_Hammer");
 		Controller.AddBooster(BoosterType.Hammer, 2);
 		Game.PlayLevel();
@@ -141,7 +136,7 @@ public class Match3HelpersTests
 	[Fact]
 	public void TheSwapRocketFiresAlongItsRowWhenSwapped()
 	{
-		StartAt(20);
+		StartAt(12);
 		Game.PlayLevel();
 		Game.Settle();
 		Chip rocket = Game.ChipAt(0, 3);
@@ -160,7 +155,7 @@ public class Match3HelpersTests
 	[Fact]
 	public void ABoosterBoughtBeforeALevelIsPaidInCoinsAndPlacedOnTheBoardAtStart()
 	{
-		StartAt(20);
+		StartAt(12);
 		OpenLevelWindow();
 		int coins = Controller.GetCoins();
 		Game.Click("TwoBombsButton");
@@ -200,7 +195,7 @@ public class Match3HelpersTests
 	[Fact]
 	public void TwoBombsInOneMoveShowTheChainAndTheirEnergyFillsTheBarWithARainbow()
 	{
-		StartAt(20);
+		StartAt(12);
 		Game.PlayLevel();
 		Game.Settle();
 
@@ -243,7 +238,7 @@ public class Match3HelpersTests
 	[Fact]
 	public void ATutorialDoneIsSkipped()
 	{
-		StartAt(21);
+		StartAt(13);
 		MonoSingleton<StorageController>.Instance.data.fueData.SaveFue("FUE_Hammer");
 		Game.PlayLevel();
 		Player.Run(60);
