@@ -8,10 +8,8 @@ namespace Match3Engine.Core.Chipset
     /// the number of its chips on the field, so scarce chips come more often. Example: weights
     /// 10 and 10 with 4 and 1 chips on the field give 2 and 5.
     /// </summary>
-    public class CountWeightChipset : IChipset
+    public class CountWeightChipset : WeightCustomChipset
     {
-        private readonly List<KeyValuePair<int, float>> _chips = new List<KeyValuePair<int, float>>();
-        private readonly List<KeyValuePair<int, float>> _extraChips = new List<KeyValuePair<int, float>>();
         private readonly Dictionary<int, int> _onField = new Dictionary<int, int>();
 
         public void OnCreate(int num)
@@ -28,76 +26,20 @@ namespace Match3Engine.Core.Chipset
             }
         }
 
-        public void AddChip(int num, int weight)
+        public override void Clear()
         {
-            Set(_chips, num, weight, true);
-        }
-
-        public void AddExtraChip(int num, int weight)
-        {
-            Set(_extraChips, num, weight, true);
-        }
-
-        public void RemoveChip(int num)
-        {
-            if (_chips.RemoveAll(x => x.Key == num) == 0)
-            {
-                _extraChips.RemoveAll(x => x.Key == num);
-            }
-        }
-
-        public bool HasChip(int num)
-        {
-            return _chips.Exists(x => x.Key == num) || _extraChips.Exists(x => x.Key == num);
-        }
-
-        /// <summary>
-        /// The weight as set, not counting the chips on the field. Throws when num is in neither
-        /// list.
-        /// </summary>
-        public float GetProbability(int num)
-        {
-            int index = _chips.FindIndex(x => x.Key == num);
-            if (index != -1)
-            {
-                return _chips[index].Value;
-            }
-            index = _extraChips.FindIndex(x => x.Key == num);
-            if (index != -1)
-            {
-                return _extraChips[index].Value;
-            }
-            throw new System.IndexOutOfRangeException();
-        }
-
-        public void SetProbability(int num, float weight)
-        {
-            if (!Set(_chips, num, weight, false) && !Set(_extraChips, num, weight, false))
-            {
-                throw new System.IndexOutOfRangeException();
-            }
-        }
-
-        public void Clear()
-        {
-            _chips.Clear();
-            _extraChips.Clear();
+            base.Clear();
             _onField.Clear();
         }
 
-        public int GetRandomChipId()
+        public override int GetRandomChipId()
         {
             return Draw(_chips.Concat(_extraChips).ToList());
         }
 
-        public int GetRandomSimpleChipId()
+        public override int GetRandomSimpleChipId()
         {
             return Draw(_chips);
-        }
-
-        public List<KeyValuePair<int, float>> GetColorWeightlist()
-        {
-            return new List<KeyValuePair<int, float>>(_chips);
         }
 
         private int Draw(List<KeyValuePair<int, float>> list)
@@ -111,21 +53,6 @@ namespace Match3Engine.Core.Chipset
             int count;
             _onField.TryGetValue(num, out count);
             return count;
-        }
-
-        private static bool Set(List<KeyValuePair<int, float>> list, int num, float weight, bool add)
-        {
-            int index = list.FindIndex(x => x.Key == num);
-            if (index != -1)
-            {
-                list[index] = new KeyValuePair<int, float>(num, weight);
-                return true;
-            }
-            if (add)
-            {
-                list.Add(new KeyValuePair<int, float>(num, weight));
-            }
-            return add;
         }
     }
 }

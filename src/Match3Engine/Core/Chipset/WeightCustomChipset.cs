@@ -10,8 +10,8 @@ namespace Match3Engine.Core.Chipset
     /// </summary>
     public class WeightCustomChipset : IChipset
     {
-        private readonly List<KeyValuePair<int, float>> _chips = new List<KeyValuePair<int, float>>();
-        private readonly List<KeyValuePair<int, float>> _extraChips = new List<KeyValuePair<int, float>>();
+        protected readonly List<KeyValuePair<int, float>> _chips = new List<KeyValuePair<int, float>>();
+        protected readonly List<KeyValuePair<int, float>> _extraChips = new List<KeyValuePair<int, float>>();
 
         public void AddChip(int num, int weight)
         {
@@ -62,13 +62,13 @@ namespace Match3Engine.Core.Chipset
             }
         }
 
-        public void Clear()
+        public virtual void Clear()
         {
             _chips.Clear();
             _extraChips.Clear();
         }
 
-        public int GetRandomChipId()
+        public virtual int GetRandomChipId()
         {
             foreach (KeyValuePair<int, float> extra in _extraChips)
             {
@@ -80,7 +80,7 @@ namespace Match3Engine.Core.Chipset
             return GetRandomSimpleChipId();
         }
 
-        public int GetRandomSimpleChipId()
+        public virtual int GetRandomSimpleChipId()
         {
             float[] weights = _chips.Select(x => x.Value).ToArray();
             return _chips[RandFuncs.Sample(weights)].Key;
