@@ -46,17 +46,13 @@ namespace Match3Engine
             get { return main && main.field != null ? main.field.height : 0; }
         }
 
+        /// <summary>
+        /// main keeps the last board after it is destroyed, as the behaviours that unsubscribe from
+        /// its generators in their own OnDestroy expect; `if (main)` tells it is gone.
+        /// </summary>
         void Awake()
         {
             main = this;
-        }
-
-        void OnDestroy()
-        {
-            if (main == this)
-            {
-                main = null;
-            }
         }
 
         /// <summary>
