@@ -434,27 +434,14 @@ namespace Match3Engine
             }
         }
 
-        /// <summary>
-        /// Top-most first, so the last added ability answers first.
-        /// </summary>
         List<Ability> Abilities()
         {
-            _abilities.RemoveAll(a => !a);
-            List<Ability> list = new List<Ability>(_abilities);
-            list.Reverse();
-            return list;
+            return Ability.TopFirst(_abilities);
         }
 
         bool AbilitiesLock(System.Func<Ability, bool> predicate)
         {
-            for (int i = 0; i < _abilities.Count; i++)
-            {
-                if (_abilities[i] && predicate(_abilities[i]))
-                {
-                    return true;
-                }
-            }
-            return false;
+            return Ability.AnyLocks(_abilities, predicate);
         }
 
         IEnumerator ImpulseRoutine(Vector3 offset, float duration, float delay)

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Products
@@ -7,26 +6,7 @@ namespace Products
     /// Several priced packs offered one after another, e.g. one deal per failed attempt.
     /// </summary>
     [CreateAssetMenu(menuName = "Products/Packs/NestedProductsPackWithPrice")]
-    public class NestedProductsPackWithPrice : BaseProductsPack
+    public class NestedProductsPackWithPrice : NestedProductsPack<ProductsPackWithPrice>
     {
-        [SerializeField] protected List<ProductsPackWithPrice> m_ChildPacks = new List<ProductsPackWithPrice>();
-
-        public List<ProductsPackWithPrice> ChildPacks
-        {
-            get { return m_ChildPacks; }
-        }
-
-        /// <summary>
-        /// The products of every child pack, in child order.
-        /// </summary>
-        public override List<BaseProduct> GetBaseProducts()
-        {
-            var products = new List<BaseProduct>();
-            for (int i = 0; i < m_ChildPacks.Count; i++)
-            {
-                products.AddRange(m_ChildPacks[i].GetBaseProducts());
-            }
-            return products;
-        }
     }
 }

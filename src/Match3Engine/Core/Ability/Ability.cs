@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Match3Engine.Core.Ability.Interact;
 using UnityEngine;
 
@@ -10,6 +11,25 @@ namespace Match3Engine.Core.Ability
     /// </summary>
     public abstract class Ability : MonoBehaviour, IAbility
     {
+        /// <summary>
+        /// A root's abilities, the destroyed ones dropped, top-most (last added) first.
+        /// </summary>
+        public static List<Ability> TopFirst(List<Ability> abilities)
+        {
+            abilities.RemoveAll(a => !a);
+            List<Ability> list = new List<Ability>(abilities);
+            list.Reverse();
+            return list;
+        }
+
+        /// <summary>
+        /// Whether any live ability of a root holds the lock the predicate asks about.
+        /// </summary>
+        public static bool AnyLocks(List<Ability> abilities, System.Func<Ability, bool> predicate)
+        {
+            return abilities.Exists(a => a && predicate(a));
+        }
+
         protected bool _lockSwap = true;
         protected bool _lockMatch;
         protected bool _lockGravity = true;
