@@ -12,7 +12,7 @@ using UnityEngine.UI;
 public static class HostProgram
 {
 	const string Usage = "usage: dotnet run --project host [-- [--data DIR] [--frames N] [--idle N]]\n" +
-		"input lines: tap X Y | drag X1 Y1 X2 Y2 | click NAME | key KEYCODE | wait FRAMES | quit";
+		"input lines: tap X Y | drag X1 Y1 X2 Y2 | press X Y FRAMES | click NAME[#N] | click PATH/END[#N] | key KEYCODE | wait FRAMES | quit";
 
 	public static int Main(string[] args)
 	{
@@ -128,10 +128,22 @@ public static class HostProgram
 		return steps + 2;
 	}
 
-	/// <summary>Clicks the active button of that name, as a tap on it would.</summary>
+	/// <summary>
+	/// Clicks the active button (or toggle) of that name, as a tap on it would; a name with a "/"
+	/// is the end of its object path, and "#N" picks the Nth (from 0) where several match.
+	/// </summary>
 	static void Click(string name)
 	{
-		Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name);
+		int index = 0;
+		int hash = name.LastIndexOf('#');
+		if (hash > 0)
+		{
+			index = int.Parse(name.Substring(hash + 1));
+			name = name.Substring(0, hash);
+		}
+		Selectable button = UnityEngine.Object.FindObjectsOfType<Selectable>()
+			.Where(b => b is IPointerClickHandler && (name.Contains('/') ? ("/" + PathOf(b.transform)).EndsWith("/" + name) : b.name == name))
+			.Skip(index).FirstOrDefault();
 		if (button == null)
 		{
 			Console.Error.WriteLine("no active button named " + name);
@@ -140,11 +152,16 @@ public static class HostProgram
 		// As Unity's event system does, an exception in a click handler is logged and the game goes on.
 		try
 		{
-			button.OnPointerClick(new PointerEventData(null));
+			((IPointerClickHandler)button).OnPointerClick(new PointerEventData(null));
 		}
 		catch (Exception e)
 		{
 			Debug.LogException(e);
 		}
+	}
+
+	static string PathOf(Transform t)
+	{
+		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 	}
 }

@@ -32,7 +32,7 @@ public static class Scenes
 				new JObject { ["name"] = "AudioManager", ["components"] = new JArray("AudioManager") })
 		}, go => go.GetComponentInChildren<GameServerUpdater>(true).enabled = false);
 		Player.CreateSceneObject("SceneLoader", Components("SceneLoader"));
-		Player.CreateSceneObject("UI", Components("UnityEngine.Canvas", "UnityEngine.UI.GraphicRaycaster", "UIMainController"));
+		Player.CreateSceneObject("UI", Components("UnityEngine.Canvas", "UnityEngine.UI.GraphicRaycaster", "UnityEngine.EventSystems.EventSystem", "UIMainController"));
 		Player.CreateSceneObject("Splash", new JObject
 		{
 			["components"] = new JArray("UISplashScreen"),

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 /// <summary>
 /// The zoo camera. It eases towards a target point or follows a target object, zooms between
@@ -65,6 +66,9 @@ public class CameraController : MonoSingleton<CameraController>
         _lerpValue = defaultLerpValue;
         _targetSize = MainCamera.orthographicSize;
         transform.rotation = Quaternion.Euler(45f, 0f, 0f);
+        // Taps on the map reach the objects under them through the camera's physics raycaster.
+        if (GetComponent<PhysicsRaycaster>() == null)
+            gameObject.AddComponent<PhysicsRaycaster>();
     }
 
     public void Enable()

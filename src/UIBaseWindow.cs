@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -40,7 +41,7 @@ public class UIBaseWindow : MonoBehaviour
 
     private bool m_EscapePrevented;
 
-    private Coroutine m_Animation;
+    private Tween m_Animation;
 
     private UIMainController m_Controller;
 
@@ -269,11 +270,15 @@ public class UIBaseWindow : MonoBehaviour
         EventHelper.SafeCall(OnCurrentWindowState, state);
     }
 
+    /// <summary>
+    /// A real-time tween rather than a coroutine, so that a window's own StopAllCoroutines does
+    /// not leave it half open or half closed.
+    /// </summary>
     private void PlayAnimation(float from, float to, WindowState endState)
     {
         if (m_Animation != null)
         {
-            StopCoroutine(m_Animation);
+            m_Animation.Kill();
             m_Animation = null;
         }
         if (!gameObject.activeInHierarchy || animationDuration <= 0f)
@@ -281,27 +286,19 @@ public class UIBaseWindow : MonoBehaviour
             FinishAnimation(to, endState);
             return;
         }
-        m_Animation = StartCoroutine(AnimationRoutine(from, to, endState));
-    }
-
-    private IEnumerator AnimationRoutine(float from, float to, WindowState endState)
-    {
-        float time = 0f;
-        while (time < animationDuration)
+        SetScale(from);
+        m_Animation = DOVirtual.DelayedCall(animationDuration, () =>
         {
-            SetScale(Mathf.Lerp(from, to, time / animationDuration));
-            yield return null;
-            time += Time.unscaledDeltaTime;
-        }
-        m_Animation = null;
-        FinishAnimation(to, endState);
+            m_Animation = null;
+            FinishAnimation(to, endState);
+        });
     }
 
     private void FinishAnimation(float scale, WindowState endState)
     {
         if (m_Animation != null)
         {
-            StopCoroutine(m_Animation);
+            m_Animation.Kill();
             m_Animation = null;
         }
         SetScale(scale);

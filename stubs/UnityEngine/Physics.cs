@@ -1,4 +1,4 @@
-// Stand-in for Unity's 3D physics queries (Physics, Ray, RaycastHit, Collider): ray casts against the 3D colliders in the scene.
+// Stand-in for Unity's 3D physics queries (Physics, Ray, RaycastHit, Collider, BoxCollider): ray casts against the 3D colliders in the scene.
 using System.Linq;
 
 namespace UnityEngine
@@ -37,10 +37,7 @@ namespace UnityEngine
 		public Collider collider => m_Collider;
 	}
 
-	/// <summary>
-	/// A 3D collider. The game uses no 3D collider shape, so a plain Collider has no volume and
-	/// no ray hits it.
-	/// </summary>
+	/// <summary>A 3D collider; a plain Collider has no volume and no ray hits it.</summary>
 	public class Collider : Component
 	{
 		[SerializeField]
@@ -57,6 +54,47 @@ namespace UnityEngine
 		{
 			distance = 0f;
 			return false;
+		}
+	}
+
+	/// <summary>A box of size around center, in the object's local space (so it turns and scales with it).</summary>
+	public class BoxCollider : Collider
+	{
+		public Vector3 center;
+
+		public Vector3 size = Vector3.one;
+
+		internal override bool Raycast(Ray ray, float maxDistance, out float distance)
+		{
+			distance = 0f;
+			Vector3 origin = transform.InverseTransformPoint(ray.origin);
+			Vector3 direction = transform.InverseTransformPoint(ray.origin + ray.direction) - origin;
+			float enter = float.NegativeInfinity;
+			float exit = float.PositiveInfinity;
+			for (int axis = 0; axis < 3; axis++)
+			{
+				float min = center[axis] - size[axis] * 0.5f;
+				float max = center[axis] + size[axis] * 0.5f;
+				if (Mathf.Abs(direction[axis]) < 1E-08f)
+				{
+					if (origin[axis] < min || origin[axis] > max)
+					{
+						return false;
+					}
+					continue;
+				}
+				float t1 = (min - origin[axis]) / direction[axis];
+				float t2 = (max - origin[axis]) / direction[axis];
+				enter = Mathf.Max(enter, Mathf.Min(t1, t2));
+				exit = Mathf.Min(exit, Mathf.Max(t1, t2));
+			}
+			if (enter > exit || exit < 0f)
+			{
+				return false;
+			}
+			// The local direction is the image of the world's unit direction, so t counts world units.
+			distance = Mathf.Max(enter, 0f);
+			return distance <= maxDistance;
 		}
 	}
 

@@ -10,7 +10,7 @@ namespace UnityEngine
 	/// <summary>
 	/// A text file loads as a TextAsset; a JSON file as a ScriptableObject of the asked type, or as a
 	/// prefab: { "components": [type names], "active": bool, "children": [{ "name": ..., ... }],
-	/// "fields": { name: value }, "events": { event: "ComponentType.Method" } }.
+	/// "fields": { name: value }, "events": { event: "ComponentType.Method" or "ComponentType.Method(argument)" } }.
 	/// A prefab is built as a placeholder: each null serialized reference field of a component it
 	/// names gets a blank child holding the field's type. A prefab, sprite or other art asked for
 	/// without a file is a blank placeholder of the asked type.
@@ -105,8 +105,9 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Builds a GameObject from a description, then wires its "events": { "onClick":
-		/// "ComponentType.Method" } to a method of a component on it or above it, as a serialized
-		/// persistent call.
+		/// "ComponentType.Method" } (or a list of them) to a method of a component on it or above it,
+		/// as a serialized persistent call; "ComponentType.Method(argument)" gives the call a fixed
+		/// argument.
 		/// </summary>
 		internal static GameObject Build(string name, JObject description)
 		{
@@ -115,8 +116,10 @@ namespace UnityEngine
 			foreach (var (target, part) in built)
 			{
 				foreach (JProperty wiring in (part["events"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
+				foreach (string wired in wiring.Value is JArray calls ? calls.Values<string>() : new[] { (string)wiring.Value })
 				{
-					string call = (string)wiring.Value;
+					int open = wired.IndexOf('(');
+					string call = open < 0 ? wired : wired.Substring(0, open);
 					int dot = call.LastIndexOf('.');
 					Type ownerType = FindType(call.Substring(0, dot)) ?? throw new ArgumentException("No component type " + call);
 					Component owner = null;
@@ -129,7 +132,7 @@ namespace UnityEngine
 						throw new ArgumentException("No " + ownerType + " on or above " + target.name);
 					}
 					UnityEngine.Events.UnityEventBase unityEvent = target.m_Components.Select(c => EventOf(c, wiring.Name)).FirstOrDefault(e => e != null) ?? throw new ArgumentException("No event " + wiring.Name + " on " + target.name);
-					unityEvent.m_PersistentCalls.Add(new UnityEngine.Events.PersistentCall { target = owner, methodName = call.Substring(dot + 1) });
+					unityEvent.m_PersistentCalls.Add(new UnityEngine.Events.PersistentCall { target = owner, methodName = call.Substring(dot + 1), argument = open < 0 ? null : wired.Substring(open + 1, wired.Length - open - 2) });
 				}
 			}
 			return go;

@@ -13,10 +13,13 @@ namespace UnityEngine
 		[NonSerialized]
 		internal readonly List<Transform> m_Children = new List<Transform>();
 
+		[SerializeField]
 		Vector3 m_LocalPosition;
 
+		[SerializeField]
 		Quaternion m_LocalRotation = Quaternion.identity;
 
+		[SerializeField]
 		Vector3 m_LocalScale = Vector3.one;
 
 		public Transform parent

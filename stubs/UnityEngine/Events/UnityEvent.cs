@@ -10,13 +10,46 @@ namespace UnityEngine.Events
 
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
-	/// <summary>A call set up in a scene or prefab: a method by name on a target object, cloned with it.</summary>
+	/// <summary>
+	/// A call set up in a scene or prefab: a method by name on a target object, cloned with it. It
+	/// takes the event's own arguments (a dynamic call) when the method has their parameters, else
+	/// the fixed argument given with it (a static call), else nothing.
+	/// </summary>
 	[Serializable]
 	internal class PersistentCall
 	{
 		public Object target;
 
 		public string methodName;
+
+		public string argument;
+
+		internal void Invoke(object[] args)
+		{
+			const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+			System.Reflection.MethodInfo[] methods = Array.FindAll(target.GetType().GetMethods(flags), m => m.Name == methodName);
+			System.Reflection.MethodInfo method = argument == null ? Array.Find(methods, m => m.GetParameters().Length == args.Length && args.Length > 0) : null;
+			object[] parameters = args;
+			if (method == null && argument != null)
+			{
+				method = Array.Find(methods, m => m.GetParameters().Length == 1);
+				Type type = method.GetParameters()[0].ParameterType;
+				parameters = new[] { type.IsEnum ? Enum.Parse(type, argument) : Convert.ChangeType(argument, type, System.Globalization.CultureInfo.InvariantCulture) };
+			}
+			else if (method == null)
+			{
+				method = Array.Find(methods, m => m.GetParameters().Length == 0);
+				parameters = null;
+			}
+			try
+			{
+				method.Invoke(target, parameters);
+			}
+			catch (System.Reflection.TargetInvocationException e)
+			{
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+			}
+		}
 	}
 
 	public abstract class UnityEventBase
@@ -35,15 +68,7 @@ namespace UnityEngine.Events
 			{
 				if (call.target)
 				{
-					System.Reflection.MethodInfo method = call.target.GetType().GetMethod(call.methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-					try
-					{
-						method.Invoke(call.target, null);
-					}
-					catch (System.Reflection.TargetInvocationException e)
-					{
-						System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-					}
+					call.Invoke(args);
 				}
 			}
 			foreach (Delegate listener in m_Listeners.ToArray())
