@@ -23,9 +23,18 @@ namespace UnityEngine
 
 		static string FindFile(string path)
 		{
-			string dir = Path.Combine(Root, Path.GetDirectoryName(path) ?? string.Empty);
+			string dir = Root;
+			foreach (string part in (Path.GetDirectoryName(path) ?? string.Empty).Split('/', StringSplitOptions.RemoveEmptyEntries))
+			{
+				// As in Unity, the folders of a Resources path match whatever their case.
+				dir = Directory.Exists(Path.Combine(dir, part)) ? Path.Combine(dir, part) : Directory.GetDirectories(dir).FirstOrDefault(d => string.Equals(Path.GetFileName(d), part, StringComparison.OrdinalIgnoreCase));
+				if (dir == null)
+				{
+					return null;
+				}
+			}
 			string file = Path.GetFileName(path);
-			return Directory.Exists(dir) ? Directory.GetFiles(dir).OrderBy(f => f).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == file) : null;
+			return Directory.GetFiles(dir).OrderBy(f => f).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == file);
 		}
 
 		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
@@ -200,7 +209,8 @@ namespace UnityEngine
 
 		/// <summary>
 		/// A serialized value of the description: a child path (or else an asset path) for a
-		/// reference field, an array of them for an array or list of references, else the value.
+		/// reference field, an array for an array or list, an object of field values for a
+		/// serialized class (whose reference fields are paths too), else the value.
 		/// </summary>
 		static void SetField(GameObject go, string fieldName, JToken value)
 		{
@@ -209,23 +219,40 @@ namespace UnityEngine
 				var field = Cloning.SerializedFields(component.GetType()).FirstOrDefault(f => f.Name == fieldName);
 				if (field != null)
 				{
-					Type type = field.FieldType;
-					Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
-					if (element != null && typeof(Object).IsAssignableFrom(element) && value is JArray paths)
-					{
-						Array items = Array.CreateInstance(element, paths.Count);
-						for (int i = 0; i < paths.Count; i++)
-						{
-							items.SetValue(Reference(go, (string)paths[i], element), i);
-						}
-						field.SetValue(component, type.IsArray ? items : Activator.CreateInstance(type, items));
-						return;
-					}
-					field.SetValue(component, typeof(Object).IsAssignableFrom(type) ? Reference(go, (string)value, type) : value.ToObject(type));
+					field.SetValue(component, Value(go, field.FieldType, value));
 					return;
 				}
 			}
 			throw new ArgumentException("No serialized field " + fieldName + " on " + go.name);
+		}
+
+		static object Value(GameObject go, Type type, JToken value)
+		{
+			Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+			if (typeof(Object).IsAssignableFrom(type))
+			{
+				return Reference(go, (string)value, type);
+			}
+			if (element != null && value is JArray values)
+			{
+				Array items = Array.CreateInstance(element, values.Count);
+				for (int i = 0; i < values.Count; i++)
+				{
+					items.SetValue(Value(go, element, values[i]), i);
+				}
+				return type.IsArray ? items : Activator.CreateInstance(type, items);
+			}
+			if (value is JObject fields && !type.IsValueType)
+			{
+				object item = Activator.CreateInstance(type, true);
+				foreach (JProperty property in fields.Properties())
+				{
+					var field = Cloning.SerializedFields(type).First(f => f.Name == property.Name);
+					field.SetValue(item, Value(go, field.FieldType, property.Value));
+				}
+				return item;
+			}
+			return value.ToObject(type);
 		}
 
 		/// <summary>The object at a child path of the prefab, as a reference inside the prefab; else the asset at that path.</summary>

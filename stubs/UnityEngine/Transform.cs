@@ -86,6 +86,11 @@ namespace UnityEngine
 		public Transform Find(string n)
 		{
 			Transform current = this;
+			if (n.Length == 0)
+			{
+				// As in Unity, an empty path names the transform itself.
+				return current;
+			}
 			foreach (string part in n.Split('/'))
 			{
 				current = current.m_Children.Find(c => c.name == part);
