@@ -6,8 +6,6 @@ using System.Globalization;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
 
 public static class HostProgram
 {
@@ -91,11 +89,13 @@ public static class HostProgram
 		switch (words[0])
 		{
 			case "tap":
-				return Drag(new Vector3(F(1), F(2)), new Vector3(F(1), F(2)), 0);
+				return HostInput.Drag(new Vector3(F(1), F(2)), new Vector3(F(1), F(2)), 0);
+			case "press":
+				return HostInput.Drag(new Vector3(F(1), F(2)), new Vector3(F(1), F(2)), int.Parse(words[3]));
 			case "drag":
-				return Drag(new Vector3(F(1), F(2)), new Vector3(F(3), F(4)), 5);
+				return HostInput.Drag(new Vector3(F(1), F(2)), new Vector3(F(3), F(4)), 5);
 			case "click":
-				Click(string.Join(" ", words.Skip(1)));
+				HostInput.Click(string.Join(" ", words.Skip(1)));
 				Player.Frame();
 				return 1;
 			case "key":
@@ -111,57 +111,5 @@ public static class HostProgram
 				Console.Error.WriteLine("unknown input: " + command + "\n" + Usage);
 				return 0;
 		}
-	}
-
-	/// <summary>Presses at one point, moves to another over some frames and releases there.</summary>
-	static int Drag(Vector3 from, Vector3 to, int steps)
-	{
-		Input.SetMouse(from, true);
-		Player.Frame();
-		for (int i = 1; i <= steps; i++)
-		{
-			Input.SetMouse(Vector3.Lerp(from, to, (float)i / steps), true);
-			Player.Frame();
-		}
-		Input.SetMouse(to, false);
-		Player.Frame();
-		return steps + 2;
-	}
-
-	/// <summary>
-	/// Clicks the active button (or toggle) of that name, as a tap on it would; a name with a "/"
-	/// is the end of its object path, and "#N" picks the Nth (from 0) where several match.
-	/// </summary>
-	static void Click(string name)
-	{
-		int index = 0;
-		int hash = name.LastIndexOf('#');
-		if (hash > 0)
-		{
-			index = int.Parse(name.Substring(hash + 1));
-			name = name.Substring(0, hash);
-		}
-		Selectable button = UnityEngine.Object.FindObjectsOfType<Selectable>()
-			.Where(b => b is IPointerClickHandler && (name.Contains('/') ? ("/" + PathOf(b.transform)).EndsWith("/" + name) : b.name == name))
-			.Skip(index).FirstOrDefault();
-		if (button == null)
-		{
-			Console.Error.WriteLine("no active button named " + name);
-			return;
-		}
-		// As Unity's event system does, an exception in a click handler is logged and the game goes on.
-		try
-		{
-			((IPointerClickHandler)button).OnPointerClick(new PointerEventData(null));
-		}
-		catch (Exception e)
-		{
-			Debug.LogException(e);
-		}
-	}
-
-	static string PathOf(Transform t)
-	{
-		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 	}
 }

@@ -3,8 +3,9 @@ using UnityEngine.EventSystems;
 
 /// <summary>
 /// The zoo camera. It eases towards a target point or follows a target object, zooms between
-/// minOrthographicSize and maxOrthographicSize, and pans when the player drags. It outlives scene
-/// loads and is switched off while a match-3 level is played.
+/// minOrthographicSize and maxOrthographicSize, and pans when the player drags; a long press on a
+/// customizable object reaches its CustomizeInteract. It outlives scene loads and is switched off
+/// while a match-3 level is played.
 /// </summary>
 public class CameraController : MonoSingleton<CameraController>
 {
@@ -30,6 +31,11 @@ public class CameraController : MonoSingleton<CameraController>
     /// </summary>
     public Vector3 focusOffset = new Vector3(0f, 20f, -20f);
 
+    /// <summary>
+    /// Screen pixels a press may move and still count as held in place.
+    /// </summary>
+    public float pressMoveTolerance = 10f;
+
     private Camera _camera;
     private float _lerpValue;
     private Vector3 _targetPosition;
@@ -38,6 +44,9 @@ public class CameraController : MonoSingleton<CameraController>
     private bool _lockRect;
     private bool _dragging;
     private Vector3 _lastMousePosition;
+    private CustomizeInteract _pressed;
+    private float _pressStartTime;
+    private Vector3 _pressPosition;
 
     public bool IsFreezed { get; set; }
 
@@ -157,7 +166,38 @@ public class CameraController : MonoSingleton<CameraController>
         }
 
         if (!IsFreezed)
+        {
+            UpdatePress();
             UpdateDrag();
+        }
+    }
+
+    /// <summary>
+    /// A press held on a customizable object reports its duration each frame; moving away or
+    /// releasing breaks it.
+    /// </summary>
+    private void UpdatePress()
+    {
+        if (Input.GetMouseButtonDown(0))
+        {
+            RaycastHit hit;
+            _pressed = Physics.Raycast(MainCamera.ScreenPointToRay(Input.mousePosition), out hit) ? hit.collider.GetComponentInParent<CustomizeInteract>() : null;
+            _pressStartTime = Time.unscaledTime;
+            _pressPosition = Input.mousePosition;
+            return;
+        }
+
+        if (_pressed == null)
+            return;
+
+        PointerEventData eventData = new PointerEventData(null) { position = Input.mousePosition };
+        if (!Input.GetMouseButton(0) || (Input.mousePosition - _pressPosition).magnitude > pressMoveTolerance)
+        {
+            _pressed.OnBreakPress(eventData);
+            _pressed = null;
+            return;
+        }
+        _pressed.OnPress(eventData, Time.unscaledTime - _pressStartTime);
     }
 
     /// <summary>

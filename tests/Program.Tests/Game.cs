@@ -119,12 +119,10 @@ public static class Game
 		return UnityEngine.Object.FindObjectsOfType<Button>().Any(b => b.name == name);
 	}
 
-	/// <summary>Taps the active button of that name and runs a frame.</summary>
+	/// <summary>Taps the active button of that name (or path end, as the host's click) and runs a frame.</summary>
 	public static void Click(string name)
 	{
-		Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name);
-		Assert.True(button != null, "no active button named " + name);
-		button.OnPointerClick(new PointerEventData(null));
+		Assert.True(HostInput.Click(name), "no active button named " + name);
 		Player.Frame();
 	}
 }

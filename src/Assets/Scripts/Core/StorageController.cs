@@ -156,6 +156,12 @@ namespace Assets.Scripts.Core
                     }
                     character = game.GetCharacterByName(saved.name, false);
                 }
+                else
+                {
+                    // One made before the save was read (by the save's repair) stands where it was saved.
+                    character.SetPosition(saved.position);
+                    character.SetRotation(saved.rotation);
+                }
                 if (character != null)
                 {
                     AddCharactersInCache(character);

@@ -1,0 +1,102 @@
+using Assets.Scripts.Core;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The zoo's map input and HUD, played from the host's input lines.</summary>
+public class ZooTests
+{
+	/// <summary>The gate on the screen after a start, as README gives it.</summary>
+	static readonly Vector3 GatePoint = new Vector3(540f, 1367f);
+
+	static UIGameWindow GameUI => MonoSingleton<UIMainController>.Instance.GetWindow<UIGameWindow>("GameUI");
+
+	static Building Gate => MonoSingleton<GameController>.Instance.Locations.GetBuildingByName("Gate");
+
+	static void StartInTheZoo(string save)
+	{
+		Game.Start(save);
+		Assert.True(Player.RunUntil(() => !Assets.Scripts.Cutscene.ActionManager.Instance.IsRunning && !CameraController.Instance.IsMovingToTarget, 1000), "the zoo's scene did not end");
+	}
+
+	[Fact]
+	public void ATapOnTheGateUnderConstructionOpensItsSpeedUp()
+	{
+		StartInTheZoo(Game.NewSaveFolder());
+		MonoSingleton<GameController>.Instance.AddCurrency(1, SoftCurrencyType.Stars);
+		Game.Click("JournalButton");
+		Game.Click("questJournal/questsContainer/elementTemplate(Clone)/button");
+		Assert.True(Player.RunUntil(() => Gate.CurrentState == Building.State.Building && !Assets.Scripts.Cutscene.ActionManager.Instance.IsRunning, 600), "the build did not start");
+
+		HostInput.Drag(GatePoint + new Vector3(400f, 0f), GatePoint + new Vector3(400f, 0f), 0);
+		Assert.False(Game.Window("SpeedUpPopup").IsWindowVisible());
+		HostInput.Drag(GatePoint, GatePoint, 0);
+		Assert.True(Game.Window("SpeedUpPopup").IsWindowVisible());
+	}
+
+	[Fact]
+	public void OnlyAPressHeldOnACustomizableBuildingOpensItsCustomization()
+	{
+		StartInTheZoo(Game.NewSaveFolder());
+		HostInput.Drag(GatePoint, GatePoint, 40);
+		Assert.False(Game.Window("CustomizeBuilding").IsWindowVisible());
+
+		Gate.MakeCustomizeable();
+		HostInput.Drag(GatePoint, GatePoint, 5);
+		Assert.False(Game.Window("CustomizeBuilding").IsWindowVisible());
+		HostInput.Drag(GatePoint, GatePoint + new Vector3(200f, 0f), 40);
+		Assert.False(Game.Window("CustomizeBuilding").IsWindowVisible());
+		HostInput.Drag(GatePoint, GatePoint, 40);
+		Assert.True(Game.Window("CustomizeBuilding").IsWindowVisible());
+	}
+
+	[Fact]
+	public void TheSettingsMusicToggleHandsItsValueToTheAudio()
+	{
+		StartInTheZoo(Game.NewSaveFolder());
+		Game.Click("SettingsButton");
+		Assert.True(Game.Window("Settings").IsWindowVisible());
+		Assert.True(MonoSingleton<AudioManager>.Instance.IsMusicOn());
+		Game.Click("_musicToggle");
+		Assert.False(MonoSingleton<AudioManager>.Instance.IsMusicOn());
+		Game.Click("_musicToggle");
+		Assert.True(MonoSingleton<AudioManager>.Instance.IsMusicOn());
+	}
+
+	[Fact]
+	public void TheHudCountsTheProgressAndTheHeartsTimerTicks()
+	{
+		StartInTheZoo(Game.NewSaveFolder());
+		GameController game = MonoSingleton<GameController>.Instance;
+		game.AddCurrency(2, SoftCurrencyType.Stars);
+		Assert.Equal("2", GameUI.currencyController.GetCurrencyItem(SoftCurrencyType.Stars).text.text);
+		Assert.Equal("HUD.HeartsFull", GameUI.heartsTimerTextElement.text);
+
+		game.RemoveOneHeart();
+		Assert.Equal(game.GetHearts().ToString(), GameUI.heartsCountTextElement.text);
+		Player.Run(31);
+		string first = GameUI.heartsTimerTextElement.text;
+		Assert.Matches("^[0-5][0-9]:[0-5][0-9]$", first);
+		// The recovery runs on the clock; the HUD reads it again each second of play.
+		System.Threading.Thread.Sleep(1100);
+		Player.Run(31);
+		Assert.Matches("^[0-5][0-9]:[0-5][0-9]$", GameUI.heartsTimerTextElement.text);
+		Assert.NotEqual(first, GameUI.heartsTimerTextElement.text);
+
+		Game.Click("HeartsButton");
+		Assert.True(Game.Window("GetMoreLives").IsWindowVisible());
+	}
+
+	[Fact]
+	public void ASecondStartShowsTheKeeperWhereHeWasLeftWithTheCameraOnHim()
+	{
+		string save = Game.NewSaveFolder();
+		StartInTheZoo(save);
+		MonoSingleton<GameController>.Instance.GetCharacterByName("Keeper").SetPosition(new Vector3(2f, 0f, 2f));
+		Application.Quit();
+
+		StartInTheZoo(save);
+		Vector3 keeper = MonoSingleton<GameController>.Instance.GetCharacterByName("Keeper").transform.position;
+		Assert.Equal(new Vector3(2f, 0f, 2f), keeper);
+		Assert.Equal(keeper + CameraController.Instance.focusOffset, CameraController.Instance.transform.position);
+	}
+}
