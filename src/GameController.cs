@@ -975,6 +975,11 @@ public class GameController : MonoSingleton<GameController>
 		{
 			return false;
 		}
+		// The recovery timer starts before HeartsChanged is raised, so its listeners show the new time.
+		if (!MonoSingleton<StorageController>.Instance.Progress.WaitingForNextHeart)
+		{
+			MonoSingleton<StorageController>.Instance.Progress.NextHeartRecoveryTime = DateTimeUtils.GetCurrentTime() + GameSettings.heartRecoveryTime;
+		}
 		RemoveOneHeart();
 		UpdateHearts();
 		return true;

@@ -22,7 +22,15 @@ public class GoogleSStorePaymentSystem : MobileStorePaymentSystem
         {
             return null;
         }
-        JSONNode payload = JSONNode.Parse(receipt.Payload);
+        JSONNode payload;
+        try
+        {
+            payload = JSONNode.Parse(receipt.Payload);
+        }
+        catch (System.FormatException)
+        {
+            return null;
+        }
         if (payload == null || payload.AsObject == null)
         {
             return null;
