@@ -179,8 +179,11 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// <summary>An asset's references to other assets (fields, arrays and lists of them) are their Resources paths.</summary>
-		static void LoadReferences(ScriptableObject asset, JObject data)
+		/// <summary>
+		/// An asset's references to other assets (fields, arrays and lists of them, and those of the
+		/// serialized items of its lists) are their Resources paths.
+		/// </summary>
+		static void LoadReferences(object asset, JObject data)
 		{
 			foreach (var field in Cloning.SerializedFields(asset.GetType()))
 			{
@@ -203,6 +206,16 @@ namespace UnityEngine
 						loaded.SetValue(Load((string)paths[i], element), i);
 					}
 					field.SetValue(asset, type.IsArray ? loaded : Activator.CreateInstance(type, loaded));
+				}
+				else if (element != null && !element.IsValueType && element != typeof(string) && value is JArray items && field.GetValue(asset) is System.Collections.IList list)
+				{
+					for (int i = 0; i < list.Count && i < items.Count; i++)
+					{
+						if (items[i] is JObject item && list[i] != null)
+						{
+							LoadReferences(list[i], item);
+						}
+					}
 				}
 			}
 		}
