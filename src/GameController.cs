@@ -196,6 +196,8 @@ public class GameController : MonoSingleton<GameController>
 		// Saved data is applied only after the controllers it feeds have been created above.
 		MonoSingleton<StorageController>.Instance.data.Apply();
 		MonoSingleton<QuestSystem>.Instance.RunZeroQuests();
+		// The businesses stand on the build zones of the location, so it is shown first.
+		Locations.LoadLocationAssets();
 		BuildManager.LoadBuildings();
 		if (!MonoSingleton<SharingManager>.HasInstance)
 		{
