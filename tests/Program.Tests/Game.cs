@@ -48,6 +48,8 @@ public static class Game
 		typeof(GlobalStorageController).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 		// The hammer's cool-down runs on the process's clock, which a new launch here starts anew.
 		typeof(Core.InputModule.Handlers.HammerBoosterHandlerVisitor).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+		// A new process opens the journal on its quests tab.
+		UIQuestJournalWindow.lastTab = UIQuestJournalWindow.Tabs.Quest;
 		Scenes.Register();
 		Player.Launch();
 	}

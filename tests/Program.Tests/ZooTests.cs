@@ -12,7 +12,7 @@ public class ZooTests
 
 	static Building Gate => MonoSingleton<GameController>.Instance.Locations.GetBuildingByName("Gate");
 
-	static void StartInTheZoo(string save)
+	internal static void StartInTheZoo(string save)
 	{
 		Game.Start(save);
 		Assert.True(Player.RunUntil(() => !Assets.Scripts.Cutscene.ActionManager.Instance.IsRunning && !CameraController.Instance.IsMovingToTarget, 1000), "the zoo's scene did not end");
