@@ -21,11 +21,26 @@ namespace UnityEngine
 
 		static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
 
+		/// <summary>As asset names in Unity, a path matches whatever its case.</summary>
 		static string FindFile(string path)
 		{
-			string dir = Path.Combine(Root, Path.GetDirectoryName(path) ?? string.Empty);
+			string dir = Root;
+			if (!Directory.Exists(dir))
+			{
+				return null;
+			}
+			foreach (string part in (Path.GetDirectoryName(path) ?? string.Empty).Split('/', '\\').Where(p => p.Length > 0))
+			{
+				string[] dirs = Directory.GetDirectories(dir).OrderBy(d => d, StringComparer.Ordinal).ToArray();
+				dir = dirs.FirstOrDefault(d => Path.GetFileName(d) == part) ?? dirs.FirstOrDefault(d => string.Equals(Path.GetFileName(d), part, StringComparison.OrdinalIgnoreCase));
+				if (dir == null)
+				{
+					return null;
+				}
+			}
 			string file = Path.GetFileName(path);
-			return Directory.Exists(dir) ? Directory.GetFiles(dir).OrderBy(f => f).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == file) : null;
+			string[] files = Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal).ToArray();
+			return files.FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == file) ?? files.FirstOrDefault(f => string.Equals(Path.GetFileNameWithoutExtension(f), file, StringComparison.OrdinalIgnoreCase));
 		}
 
 		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
