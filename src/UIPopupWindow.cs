@@ -17,9 +17,20 @@ public class UIPopupWindow : UIBaseWindow
         get { return true; }
     }
 
+    /// <summary>
+    /// The callback is reported at most once, whichever close reports it first.
+    /// </summary>
     public virtual void OpenPopup(Action<PopupCallbackParameters> callback = null, bool queue = false)
     {
-        _callback = callback;
+        bool reported = false;
+        _callback = callback == null ? null : (Action<PopupCallbackParameters>)(p =>
+        {
+            if (!reported)
+            {
+                reported = true;
+                callback(p);
+            }
+        });
         if (queue)
         {
             OpenWindowInQueue();
@@ -28,6 +39,17 @@ public class UIPopupWindow : UIBaseWindow
         {
             OpenWindow();
         }
+    }
+
+    /// <summary>
+    /// Closes without a choice: a callback not yet reported gets PopupCallbackType.None.
+    /// </summary>
+    public override void CloseWindow()
+    {
+        Action<PopupCallbackParameters> callback = _callback;
+        _callback = null;
+        base.CloseWindow();
+        EventHelper.SafeCall(callback, default(PopupCallbackParameters));
     }
 
     /// <summary>

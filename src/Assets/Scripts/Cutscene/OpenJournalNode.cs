@@ -40,8 +40,8 @@ namespace Assets.Scripts.Cutscene
                 if (gameWindow != null)
                 {
                     // The journal is opened through the game window, not on journalWindow
-                    // directly.
-                    gameWindow.OpenJournal();
+                    // directly, past the check that keeps the player out while a cutscene runs.
+                    gameWindow.ForceOpenJournal();
                 }
             }
         }
