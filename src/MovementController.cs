@@ -19,7 +19,6 @@ public class MovementController : MonoBehaviour
     private float _speed;
     private int _directionAfter = -1;
     private bool _destroyOnArrive;
-    private bool _ignoreWaypoints;
     private string _lastTargetPointName = string.Empty;
     private float _targetAngle;
     private bool _rotating;
@@ -49,17 +48,12 @@ public class MovementController : MonoBehaviour
     }
 
     /// <summary>
-    /// Walks to the navigation point of that name. While waypoints are ignored, or for an unknown
-    /// name, the character does not move.
+    /// Walks to the navigation point of that name. For an unknown name the character does not
+    /// move.
     /// </summary>
     public void MoveToTarget(string pointName, float speed, int directionAfter = -1, bool destroyOnArrive = false)
     {
         Vector3 position;
-        if (_ignoreWaypoints)
-        {
-            IsMoving = false;
-            return;
-        }
         if (PathfinderManager.Instance == null || !PathfinderManager.Instance.TryGetPoint(pointName, out position))
         {
             Debug.LogWarningFormat("{0}: no navigation point {1}", name, pointName);
@@ -90,12 +84,11 @@ public class MovementController : MonoBehaviour
     }
 
     /// <summary>
-    /// While set, walks to named navigation points are refused, so idle wandering stops and only
-    /// moves to explicit positions place the character.
+    /// Walks here always go straight to their target, named point or position, so there are no
+    /// waypoints to leave out; a cutscene's walks are the same with or without the flag.
     /// </summary>
     public void SetIgnoreWaypoints(bool ignore)
     {
-        _ignoreWaypoints = ignore;
     }
 
     /// <summary>

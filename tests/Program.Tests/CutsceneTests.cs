@@ -7,6 +7,41 @@ public class CutsceneTests
 {
 	static ActionManager Actions => ActionManager.Instance;
 
+	/// <summary>From the zoo, once its opening scene has ended, plays a one-stage cutscene of these nodes.</summary>
+	static void Play(string nodes)
+	{
+		Assert.True(Player.RunUntil(() => !Actions.IsRunning, 1000), "the zoo's scene did not end");
+		var cutscene = (QuestObject)NodeAssetReader.Read("{ \"$type\": \"QuestObject\", \"stages\": [ { \"$type\": \"ActionStageNode\", \"action\": [ " + nodes.Replace('\'', '"') + " ] } ] }");
+		Actions.PlayQuestObject(cutscene, new Quest(), false);
+	}
+
+	static bool Ends(int frames = 300) => Player.RunUntil(() => !Actions.IsRunning, frames);
+
+	static CharacterSystem.BaseCharacter Character(string name) => MonoSingleton<GameController>.Instance.GetCharacterByName(name, false);
+
+	[Fact]
+	public void CharacterNodesRunToTheirEnd()
+	{
+		Game.Start(Game.NewSaveFolder());
+		Play(@"{ '$type': 'AddCharacterWithBoxNode', 'boxName': 'SpawnBox', 'characterName': 'Lion', 'direction': 2, 'positionx': 3, 'positiony': 1 },
+			{ '$type': 'SetParentCharacterNode', 'characterName': 'Keeper', 'parentCharacterName': 'Lion', 'attachPointIndex': 0, 'speed': 0.5 },
+			{ '$type': 'CharacterChangeSkinNode', 'characterName': 'Keeper', 'skinName': 'winter' },
+			{ '$type': 'AnimWithDirectionNode', 'CharacterName': 'Keeper', 'Animation': 'Wave', 'Time': 0.5, 'DirectionToLook': 4 },
+			{ '$type': 'ShowBubbleIconsNode', 'CharacterName': 'Keeper', 'icons': [ 0, 2 ], 'Duration': 0.5 },
+			{ '$type': 'ShowRandomBubbleTextNode', 'CharacterName': 'Keeper', 'TextKeys': [ 'Keeper.Hello' ], 'Duration': 0.5 },
+			{ '$type': 'SetParentCharacterNode', 'characterName': 'Keeper', 'parentCharacterName': 'Lion', 'parentType': 1, 'position': { 'x': 1, 'y': 0, 'z': 1 } },
+			{ '$type': 'GoToRandomPointNode', 'CharacterName': 'Lion', 'points': [ { 'x': 2, 'y': 0, 'z': 2 } ], 'Speed': 4 },
+			{ '$type': 'GoToRandomNamedPointNode', 'CharacterName': 'Keeper', 'points': [ 'Fountain' ], 'Speed': 4 }");
+		Assert.True(Player.RunUntil(() => Character("Lion") && Character("Keeper").transform.parent == Character("Lion").transform.Find("back"), 200), "the keeper did not get onto the lion");
+		Assert.True(Player.RunUntil(() => Object.FindObjectOfType<UIIconsBubble>() is var b && b && b.icons[1].gameObject.activeSelf && !b.icons[2].gameObject.activeSelf, 200), "no icons bubble");
+		Assert.True(Ends(), "the character nodes did not end: " + string.Join("\n", Game.Errors));
+		Assert.Equal("winter", Character("Keeper").skinManager.GetCurrentSkin().name);
+		Assert.Null(Character("Keeper").transform.parent);
+		Assert.Equal(new Vector3(2, 0, 2), Character("Lion").transform.position);
+		Assert.Equal(GameObject.Find("Fountain").transform.position, Character("Keeper").transform.position);
+		Assert.Empty(Game.Errors);
+	}
+
 	[Fact]
 	public void ClaimingTheGatePlaysItsFinishToTheEnd()
 	{

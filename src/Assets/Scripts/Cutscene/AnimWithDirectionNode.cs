@@ -6,19 +6,24 @@ namespace Assets.Scripts.Cutscene
     public class AnimWithDirectionNode : AnimationNode
     {
         /// <summary>
-        /// Replaces AnimationNode.Start entirely, including the base.Start call.
+        /// Replaces AnimationNode.Start entirely; only the node's own running state is kept from it.
         /// </summary>
         public override void Start()
         {
+            CurrentState = DoNotWaitForFinish ? State.RunningDetached : State.Running;
             var mCharacterName = CharacterName;
 
             if (ParentStage != null && ParentStage.ActionOwner != null && string.IsNullOrEmpty(CharacterName))
                 ParentStage.ActionOwner.TryRenameCharacterName(ref mCharacterName);
 
             BaseCharacter foundCharacter = MonoSingleton<GameController>.Instance.GetCharacterByName(mCharacterName, true);
-            // A missing character returns without playing anything.
+            // A missing character ends the node without playing anything.
             if (foundCharacter == null)
+            {
+                Finish();
                 return;
+            }
+            character = foundCharacter;
 
             foundCharacter.MovementController.SetDirection(DirectionToLook);
             // Count 0 and forward play are fixed here, so PlayCount and PlayInReverse have no

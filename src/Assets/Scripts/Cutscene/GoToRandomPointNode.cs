@@ -28,6 +28,7 @@ namespace Assets.Scripts.Cutscene
 
         public override void Start()
         {
+            base.Start();
             var actorName = CharacterName;
             // support for rename of character name
             if (ParentStage != null && ParentStage.ActionOwner != null && string.IsNullOrEmpty(CharacterName))
