@@ -20,6 +20,50 @@ public class CutsceneTests
 	static CharacterSystem.BaseCharacter Character(string name) => MonoSingleton<GameController>.Instance.GetCharacterByName(name, false);
 
 	[Fact]
+	public void WindowNodesWaitForThePlayer()
+	{
+		Game.Start(Game.NewSaveFolder());
+		Play(@"{ '$type': 'ShowCutSceneNode' },
+			{ '$type': 'DialogueAnimationNode', 'dialogueObjectName': 'Keeper', 'type': 0, 'actionValue': 'Talk' },
+			{ '$type': 'ChangeDialogueSpriteNode', 'dialogueObjectName': 'Keeper', 'spriteName': 'Keeper' },
+			{ '$type': 'ShowTextNode', 'CharacterName': 'Keeper', 'Text': 'Test.Line' },
+			{ '$type': 'PauseNode', 'WaitForAnyKey': true },
+			{ '$type': 'HideCutSceneNode' },
+			{ '$type': 'SetUserStringNode', 'inputStringKey': 'name', 'localizationTextKey': 'Test.AskName', 'characterLimit': 12 },
+			{ '$type': 'OpenPopupNode', 'NameId': 'AreaRewardPopup' },
+			{ '$type': 'OpenJournalNode' },
+			{ '$type': 'WaitForWindowStateNode', 'm_WindowId': 'Journal', 'm_State': 2 }");
+		Assert.True(Player.RunUntil(() => Game.IsActive("DialogueAcceptButton"), 300), "no dialogue line: " + string.Join("\n", Game.Errors));
+		Assert.Equal(1, Object.FindObjectOfType<DialogueGameObject>().imageRoot.childCount);
+		Player.Run(30);
+		Game.Click("DialogueAcceptButton");
+		Assert.True(Player.RunUntil(() => Game.IsActive("SubmitButton"), 100), "no name asked");
+		Game.Click("SubmitButton");
+		Assert.True(Player.RunUntil(() => Game.IsActive("TakeRewardButton"), 100), "no popup");
+		Game.Click("TakeRewardButton");
+		Assert.True(Ends(), "the window nodes did not end");
+		Assert.Equal("Sam", MonoSingleton<GameController>.Instance.GetUserInput("name"));
+		Assert.True(Game.Window("Journal").IsWindowCompletelyOpen());
+		Assert.Empty(Game.Errors);
+	}
+
+	[Fact]
+	public void BuildingNodesActOnTheZoo()
+	{
+		Game.Start(Game.NewSaveFolder());
+		GameController game = MonoSingleton<GameController>.Instance;
+		Play(@"{ '$type': 'BuildingCraftStageNode', 'BuildingName': 'Gate', 'CraftStage': 'gate_painted' },
+			{ '$type': 'InteractFindObjectNode', 'buildingNames': [ 'LionsEnclosure' ], 'Duration': -1, 'skipNodes': [ { '$ref': 'wait' } ] },
+			{ '$id': 'wait', '$type': 'PauseNode', 'WaitForAnyKey': true }");
+		Assert.False(Ends(60), "the cutscene did not wait for the enclosure");
+		Transform gate = game.Locations.GetBuildingByName("Gate").Object.craftRoot;
+		Assert.True(gate.Find("gate_painted").gameObject.activeSelf && !gate.Find("gate_scaffold").gameObject.activeSelf);
+		game.Locations.GetBuildingByName("LionsEnclosure").Object.buildingInteract.OnPointerClick(null);
+		Assert.True(Ends(), "the enclosure's tap did not end the cutscene");
+		Assert.Empty(Game.Errors);
+	}
+
+	[Fact]
 	public void CharacterNodesRunToTheirEnd()
 	{
 		Game.Start(Game.NewSaveFolder());
