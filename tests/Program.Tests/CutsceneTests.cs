@@ -64,6 +64,20 @@ public class CutsceneTests
 	}
 
 	[Fact]
+	public void ConditionsWaitForTheKeepersSkin()
+	{
+		Game.Start(Game.NewSaveFolder());
+		Play(@"{ '$type': 'SkipWithConditionsNode', 'Duration': -1, 'skipNodes': [ { '$ref': 'wait' } ], 'conditions': [
+				{ '$type': 'CharacterSkinConditionNode', 'CharacterName': 'Keeper', 'SkinName': 'winter', 'Exists': true },
+				{ '$type': 'CompleteQuestConditionNode', 'QuestName': 'Q1_Arrival', 'isComplete': true } ] },
+			{ '$type': 'SetSkinByQuestNode', 'skinDatas': [ { 'characterName': 'Keeper', 'skinName': 'winter', 'questId': 'Q1_Arrival' } ] },
+			{ '$id': 'wait', '$type': 'PauseNode', 'WaitForAnyKey': true }");
+		Assert.True(Ends(), "the skin condition did not end the wait: " + string.Join("\n", Game.Errors));
+		Assert.Equal("winter", Character("Keeper").skinManager.GetCurrentSkin().name);
+		Assert.Empty(Game.Errors);
+	}
+
+	[Fact]
 	public void CharacterNodesRunToTheirEnd()
 	{
 		Game.Start(Game.NewSaveFolder());
