@@ -47,7 +47,6 @@ public class UIPopupWindow : UIBaseWindow
     public override void CloseWindow()
     {
         Action<PopupCallbackParameters> callback = _callback;
-        _callback = null;
         base.CloseWindow();
         EventHelper.SafeCall(callback, default(PopupCallbackParameters));
     }
