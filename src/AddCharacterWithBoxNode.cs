@@ -43,14 +43,14 @@ public class AddCharacterWithBoxNode : ActionNode
 
 		GameObject newBox = Object.Instantiate ( obj );
 		newBox.transform.position = characterPosition;
-		// -1 keeps the prefab rotation and returns before spawnBox is assigned or hooked.
+		spawnBox = newBox.GetComponent<SpawnBox>();
+		spawnBox.OnComplete += AddCharacter;
+		// -1 keeps the prefab rotation.
 		if(direction == -1)
 		{
 			return;
 		}
 		newBox.transform.rotation = Quaternion.Euler ( 0f, CharacterSystem.MovementController.GetAngleFromDirection ( direction ), 0f );
-		spawnBox = newBox.GetComponent<SpawnBox>();
-		spawnBox.OnComplete += AddCharacter;
 	}
 
 	private void AddCharacter ()

@@ -81,7 +81,7 @@ public class CutsceneTests
 	public void CharacterNodesRunToTheirEnd()
 	{
 		Game.Start(Game.NewSaveFolder());
-		Play(@"{ '$type': 'AddCharacterWithBoxNode', 'boxName': 'SpawnBox', 'characterName': 'Lion', 'direction': 2, 'positionx': 3, 'positiony': 1 },
+		Play(@"{ '$type': 'AddCharacterWithBoxNode', 'boxName': 'SpawnBox', 'characterName': 'Lion', 'direction': -1, 'positionx': 3, 'positiony': 1 },
 			{ '$type': 'SetParentCharacterNode', 'characterName': 'Keeper', 'parentCharacterName': 'Lion', 'attachPointIndex': 0, 'speed': 0.5 },
 			{ '$type': 'CharacterChangeSkinNode', 'characterName': 'Keeper', 'skinName': 'winter' },
 			{ '$type': 'AnimWithDirectionNode', 'CharacterName': 'Keeper', 'Animation': 'Wave', 'Time': 0.5, 'DirectionToLook': 4 },
