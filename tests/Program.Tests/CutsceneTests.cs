@@ -112,7 +112,7 @@ public class CutsceneTests
 		Assert.True(Player.RunUntil(() => !Actions.IsRunning, 600) && gate.SkipTimer(), "the build did not start");
 		int coins = game.GetCoins();
 		Player.Frame();
-		game.Locations.GetBuildingByName("Gate").OnBuildingClick();
+		game.Locations.GetBuildingByName("Gate").Object.buildingInteract.OnPointerClick(null);
 
 		Assert.True(Player.RunUntil(() => Game.Window("GameUI").GetComponentInChildren<UIDialogueBubble>() is var b && b && b.dialogueTextElement.text == "Q1_Gate.Done", 30), "no bubble");
 		Assert.True(Player.RunUntil(() => Game.IsActive("DialogueAcceptButton"), 300), "no dialogue");
