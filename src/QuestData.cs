@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using Assets.Scripts.Quests;
 
 /// <summary>
-/// Save section of the quests: each quest's status and the start of its build timer. The current
+/// Save section of the quests: each quest's status, the building of its build timer and the start
+/// of that timer. The current
 /// chapter follows from the statuses; currentChapter keeps its id for reports.
 /// </summary>
 [Serializable]
@@ -15,6 +16,7 @@ public class QuestData : BaseData
         public string id;
         public Quest.State status;
         public int startTime;
+        public string timedBuilding;
     }
 
     public string currentChapter;
@@ -27,7 +29,7 @@ public class QuestData : BaseData
         quests.Clear();
         foreach (KeyValuePair<string, Quest> pair in questSystem.AllQuests)
         {
-            quests.Add(new SQuest { id = pair.Key, status = pair.Value.Status, startTime = pair.Value.StartTime });
+            quests.Add(new SQuest { id = pair.Key, status = pair.Value.Status, startTime = pair.Value.StartTime, timedBuilding = pair.Value.TimedBuilding });
         }
         if (questSystem.Chapters.Count > 0)
         {
@@ -52,6 +54,7 @@ public class QuestData : BaseData
             }
             quest.Status = saved.status;
             quest.StartTime = saved.startTime;
+            quest.TimedBuilding = saved.timedBuilding ?? string.Empty;
         }
     }
 }

@@ -162,9 +162,10 @@ namespace UnityEngine
 			{
 				SetField(go, value.Name, value.Value);
 			}
+			var described = ((description["fields"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>()).Select(p => p.Name).ToList();
 			foreach (Component component in go.m_Components.ToArray())
 			{
-				FillReferences(component, new List<Type> { component.GetType() });
+				FillReferences(component, new List<Type> { component.GetType() }, described);
 				FillDefaults(component, 0);
 			}
 			return go;
@@ -200,7 +201,8 @@ namespace UnityEngine
 
 		/// <summary>
 		/// A serialized value of the description: a child path (or else an asset path) for a
-		/// reference field, an array of them for an array or list of references, else the value.
+		/// reference field, an array of them for an array or list of references, null for a
+		/// reference left empty (no placeholder), else the value.
 		/// </summary>
 		static void SetField(GameObject go, string fieldName, JToken value)
 		{
@@ -221,7 +223,7 @@ namespace UnityEngine
 						field.SetValue(component, type.IsArray ? items : Activator.CreateInstance(type, items));
 						return;
 					}
-					field.SetValue(component, typeof(Object).IsAssignableFrom(type) ? Reference(go, (string)value, type) : value.ToObject(type));
+					field.SetValue(component, value.Type == JTokenType.Null ? null : typeof(Object).IsAssignableFrom(type) ? Reference(go, (string)value, type) : value.ToObject(type));
 					return;
 				}
 			}
@@ -244,12 +246,12 @@ namespace UnityEngine
 		/// the game's own behaviours starts inactive, as hidden parts of a prefab do, until code
 		/// shows it.
 		/// </summary>
-		static void FillReferences(Component component, List<Type> path)
+		static void FillReferences(Component component, List<Type> path, List<string> described = null)
 		{
 			foreach (var field in Cloning.SerializedFields(component.GetType()))
 			{
 				Type type = field.FieldType;
-				if (!(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) || type.ContainsGenericParameters || (field.GetValue(component) as Object))
+				if (!(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) || type.ContainsGenericParameters || (field.GetValue(component) as Object) || described?.Contains(field.Name) == true)
 				{
 					continue;
 				}
