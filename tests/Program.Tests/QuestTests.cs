@@ -2,8 +2,6 @@ using System.Linq;
 using Assets.Scripts.Cutscene;
 using Assets.Scripts.Quests;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using Xunit;
 
 public class QuestTests
@@ -14,28 +12,23 @@ public class QuestTests
 
 	static UIQuestJournalWindow Journal => MonoSingleton<UIMainController>.Instance.GetWindow<UIQuestJournalWindow>("Journal");
 
-	/// <summary>Starts the zoo, lets its opening scene end and opens the journal as the HUD does.</summary>
+	/// <summary>Starts the zoo, lets its opening scene end and opens the journal with the HUD's button.</summary>
 	static void OpenJournal(string save, bool newStart = true)
 	{
 		if (newStart)
 		{
 			Game.Start(save);
 		}
-		Assert.True(Player.RunUntil(() => !ActionManager.Instance.IsRunning, 1000), "the zoo's scene did not end");
-		MonoSingleton<UIMainController>.Instance.GetWindow<UIGameWindow>("GameUI").OpenJournal();
-		Player.Run(30);
+		Assert.True(Player.RunUntil(() => !ActionManager.Instance.IsRunning && !CameraController.Instance.IsMovingToTarget, 1000), "the zoo's scene did not end");
+		Click("JournalButton");
 	}
 
-	/// <summary>Clicks the active button or toggle whose object path ends so.</summary>
-	static void Click(string pathEnd)
+	/// <summary>Clicks as the host does and lets the game run.</summary>
+	static void Click(string name)
 	{
-		var target = Object.FindObjectsOfType<Selectable>().FirstOrDefault(s => Path(s.transform).EndsWith(pathEnd));
-		Assert.True(target != null, "nothing active at " + pathEnd);
-		((IPointerClickHandler)target).OnPointerClick(new PointerEventData(null));
+		Game.Click(name);
 		Player.Run(30);
 	}
-
-	static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 
 	static bool Listed(string id) => Object.FindObjectsOfType<Assets.Scripts.Quests.Elements.UIQuestElement>().Any(e => e.Quest?.Id == id);
 
@@ -59,9 +52,9 @@ public class QuestTests
 		Assert.True(Quest("Q1_Gate").GetRemainingTime() > 0);
 		OpenJournal(save, false);
 		Click("questJournal/questsContainer/elementTemplate(Clone)/button");
-		Game.Click("SpeedUpButton");
+		Click("SpeedUpButton");
 		Assert.Equal(Building.State.WaitingForButton, gate.CurrentState);
-		gate.OnBuildingClick();
+		HostInput.Drag(new Vector3(540f, 1367f), new Vector3(540f, 1367f), 0);
 		Assert.Equal(Assets.Scripts.Quests.Quest.State.Complete, Quest("Q1_Gate").Status);
 		ActionManager.Instance.Stop();
 		OpenJournal(save, false);
