@@ -158,9 +158,13 @@ namespace UnityEngine
 			{
 				BuildObject((string)child["name"], child, built).transform.SetParentRaw(go.transform);
 			}
+			// A field given null stays empty, with no placeholder.
 			foreach (JProperty value in (description["fields"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
 			{
-				SetField(go, value.Name, value.Value);
+				if (value.Value.Type != JTokenType.Null)
+				{
+					SetField(go, value.Name, value.Value);
+				}
 			}
 			var described = ((description["fields"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>()).Select(p => p.Name).ToList();
 			foreach (Component component in go.m_Components.ToArray())
@@ -201,8 +205,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// A serialized value of the description: a child path (or else an asset path) for a
-		/// reference field, an array of them for an array or list of references, null for a
-		/// reference left empty (no placeholder), else the value.
+		/// reference field, an array of them for an array or list of references, else the value.
 		/// </summary>
 		static void SetField(GameObject go, string fieldName, JToken value)
 		{
@@ -223,7 +226,7 @@ namespace UnityEngine
 						field.SetValue(component, type.IsArray ? items : Activator.CreateInstance(type, items));
 						return;
 					}
-					field.SetValue(component, value.Type == JTokenType.Null ? null : typeof(Object).IsAssignableFrom(type) ? Reference(go, (string)value, type) : value.ToObject(type));
+					field.SetValue(component, typeof(Object).IsAssignableFrom(type) ? Reference(go, (string)value, type) : value.ToObject(type));
 					return;
 				}
 			}

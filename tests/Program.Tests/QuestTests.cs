@@ -52,7 +52,7 @@ public class QuestTests
 		Assert.True(Quest("Q1_Gate").GetRemainingTime() > 0);
 		OpenJournal(save, false);
 		Click("questJournal/questsContainer/elementTemplate(Clone)/button");
-		Click("SpeedUpButton");
+		Click("SpeedUpPopup/AcceptButton");
 		Assert.Equal(Building.State.WaitingForButton, gate.CurrentState);
 		HostInput.Drag(new Vector3(540f, 1367f), new Vector3(540f, 1367f), 0);
 		Assert.Equal(Assets.Scripts.Quests.Quest.State.Complete, Quest("Q1_Gate").Status);
