@@ -173,13 +173,18 @@ namespace UnityEngine
 			{
 				BuildObject((string)child["name"], child, built).transform.SetParentRaw(go.transform);
 			}
+			// A field given null stays empty, with no placeholder.
 			foreach (JProperty value in (description["fields"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
 			{
-				SetField(go, value.Name, value.Value);
+				if (value.Value.Type != JTokenType.Null)
+				{
+					SetField(go, value.Name, value.Value);
+				}
 			}
+			var described = ((description["fields"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>()).Select(p => p.Name).ToList();
 			foreach (Component component in go.m_Components.ToArray())
 			{
-				FillReferences(component, new List<Type> { component.GetType() });
+				FillReferences(component, new List<Type> { component.GetType() }, described);
 				FillDefaults(component, 0);
 			}
 			return go;
@@ -259,12 +264,12 @@ namespace UnityEngine
 		/// the game's own behaviours starts inactive, as hidden parts of a prefab do, until code
 		/// shows it.
 		/// </summary>
-		static void FillReferences(Component component, List<Type> path)
+		static void FillReferences(Component component, List<Type> path, List<string> described = null)
 		{
 			foreach (var field in Cloning.SerializedFields(component.GetType()))
 			{
 				Type type = field.FieldType;
-				if (!(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) || type.ContainsGenericParameters || (field.GetValue(component) as Object))
+				if (!(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) || type.ContainsGenericParameters || (field.GetValue(component) as Object) || described?.Contains(field.Name) == true)
 				{
 					continue;
 				}
