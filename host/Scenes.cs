@@ -31,7 +31,9 @@ public static class Scenes
 				new JObject { ["name"] = "GameServerAPI", ["components"] = new JArray("GameServerAPI", "GameServerUpdater") },
 				new JObject { ["name"] = "AudioManager", ["components"] = new JArray("AudioManager") })
 		}, go => go.GetComponentInChildren<GameServerUpdater>(true).enabled = false);
-		Player.CreateSceneObject("SceneLoader", Components("SceneLoader"));
+		// The analytics ride on the scene loader, which survives scene loads; they wait for the login's answer.
+		Player.CreateSceneObject("SceneLoader", Components("SceneLoader", "BraredexBackofficeAnalyticsController", "CyleTra.CyleTraController",
+			"AnalyticsController", "SoomlaTraceBackController"));
 		Player.CreateSceneObject("UI", Components("UnityEngine.Canvas", "UnityEngine.UI.GraphicRaycaster", "UIMainController"));
 		Player.CreateSceneObject("Splash", new JObject
 		{

@@ -53,6 +53,18 @@ namespace GameServerStandIn
 		/// </summary>
 		public static bool AcceptDeposits { get; set; }
 
+		/// <summary>Stand-in only: the backoffice events received so far, oldest first.</summary>
+		public static IReadOnlyList<JToken> BackofficeEvents
+		{
+			get
+			{
+				lock (s_Lock)
+				{
+					return s_BackofficeEvents.ToArray();
+				}
+			}
+		}
+
 		/// <summary>Starts listening on 127.0.0.1:port; a running server is stopped first. What it kept stays.</summary>
 		public static void Start(int port)
 		{
