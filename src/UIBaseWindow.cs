@@ -145,7 +145,13 @@ public class UIBaseWindow : MonoBehaviour
     public virtual void CloseWindow()
     {
         InitWindow(m_Controller);
-        if (m_CurrentState == WindowState.Closed || m_CurrentState == WindowState.CloseAnimation)
+        if (m_CurrentState == WindowState.Closed)
+        {
+            // A window shown by activating its object (the Facebook backdrop) is hidden again.
+            gameObject.SetActive(false);
+            return;
+        }
+        if (m_CurrentState == WindowState.CloseAnimation)
         {
             return;
         }

@@ -35,6 +35,15 @@ public class UILivesPopup : UIPopupWindow
         CloseWindow(new PopupCallbackParameters { CallbackType = PopupCallbackType.Accepted });
     }
 
+    /// <summary>
+    /// Sends lives to Facebook friends.
+    /// </summary>
+    public void OnSendLivesButtonClick()
+    {
+        OnCloseButtonClick();
+        MonoSingleton<UIMainController>.Instance.GetWindow<UISendLivesPopup>("SendLivesPopup").OpenPopup();
+    }
+
     private void UpdateTimer()
     {
         int seconds = Mathf.Max(0, GameController.Instance.GetInfinityLivesTimeLeft());

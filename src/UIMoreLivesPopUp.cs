@@ -62,6 +62,15 @@ public class UIMoreLivesPopUp : UIPopupWindow
         CloseWindow(new PopupCallbackParameters { CallbackType = PopupCallbackType.Denied });
     }
 
+    /// <summary>
+    /// Asks Facebook friends for lives instead.
+    /// </summary>
+    public void OnAskFriendsButtonClick()
+    {
+        OnCloseButtonClick();
+        MonoSingleton<UIMainController>.Instance.GetWindow<UIAskLivesPopup>("AskLivesPopup").OpenPopup();
+    }
+
     public override void TryCloseWindowByEscapeButton()
     {
         OnCloseButtonClick();

@@ -3,8 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The start screen shown after the splash. Its start button starts the game (the Loading object
-/// then replaces the buttons) and its Facebook button starts it after a Facebook login. The window
-/// closes once the game has left the splash screen.
+/// then replaces the buttons) and its Facebook button (a FacebookLoginButton) starts it after a
+/// Facebook login. The window closes once the game has left the splash screen.
 /// </summary>
 public class UIStartScreenWindow : UIBaseWindow
 {
@@ -21,7 +21,6 @@ public class UIStartScreenWindow : UIBaseWindow
     {
         base.CreateWindow();
         StartButton.GetComponent<Button>().onClick.AddListener(OnStartButtonClick);
-        FacebookButton.GetComponent<Button>().onClick.AddListener(OnFacebookButtonClick);
         MonoSingleton<SceneLoader>.Instance.OnSceneChanged += OnSceneChanged;
     }
 
@@ -40,11 +39,6 @@ public class UIStartScreenWindow : UIBaseWindow
     {
         SetButtonsShown(false);
         MonoSingleton<SceneLoader>.Instance.StartGame();
-    }
-
-    private void OnFacebookButtonClick()
-    {
-        MonoSingleton<SceneLoader>.Instance.StartFacebook();
     }
 
     private void SetButtonsShown(bool shown)
