@@ -1,4 +1,5 @@
 using System;
+using Assets.Scripts.Core;
 using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.UI;
@@ -48,5 +49,24 @@ public class SocialTests
 		{
 			FacebookActions.OnFbLogin -= onLogin;
 		}
+	}
+
+	[Fact]
+	public void TheLoginReminderShowsFromItsLevelAndNotAgainBeforeItsLevelsPass()
+	{
+		Game.Start(Game.NewSaveFolder());
+		Assert.True(Player.RunUntil(() => !Assets.Scripts.Cutscene.ActionManager.Instance.IsRunning, 1000), "the zoo's scene did not end");
+		MonoSingleton<GameController>.Instance.SetMatch3Level(10);
+		MonoSingleton<Tooltips.TooltipsController>.Instance.ShowTooltip();
+		Assert.True(Game.Window("FacebookLoginPopUp").IsWindowVisible());
+		Game.Click("FbLoginButton");
+		Assert.True(Player.RunUntil(() => Game.Window("FacebookLoginPopUp").IsWindowCompletelyClosed(), 60));
+		Assert.Equal(1, MonoSingleton<StorageController>.Instance.Progress.FacebookReminderAttemtsCount);
+
+		// Three levels on (the push tooltip takes the first call) it waits.
+		MonoSingleton<GameController>.Instance.SetMatch3Level(13);
+		MonoSingleton<Tooltips.TooltipsController>.Instance.ShowTooltip();
+		MonoSingleton<Tooltips.TooltipsController>.Instance.ShowTooltip();
+		Assert.False(Game.Window("FacebookLoginPopUp").IsWindowVisible());
 	}
 }
