@@ -34,7 +34,7 @@ public static class Scenes
 		// The analytics ride on the scene loader, which survives scene loads; they wait for the login's answer.
 		Player.CreateSceneObject("SceneLoader", Components("SceneLoader", "BraredexBackofficeAnalyticsController", "CyleTra.CyleTraController",
 			"AnalyticsController", "SoomlaTraceBackController"));
-		Player.CreateSceneObject("UI", Components("UnityEngine.Canvas", "UnityEngine.UI.GraphicRaycaster", "UIMainController"));
+		Player.CreateSceneObject("UI", Components("UnityEngine.Canvas", "UnityEngine.UI.GraphicRaycaster", "UnityEngine.EventSystems.EventSystem", "UIMainController"));
 		Player.CreateSceneObject("Splash", new JObject
 		{
 			["components"] = new JArray("UISplashScreen"),
