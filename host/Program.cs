@@ -11,13 +11,14 @@ using UnityEngine.UI;
 
 public static class HostProgram
 {
-	const string Usage = "usage: dotnet run --project host [-- [--data DIR] [--frames N] [--idle N]]\n" +
+	const string Usage = "usage: dotnet run --project host [-- [--data DIR] [--frames N] [--idle N] [--no-server] | --server]\n" +
 		"input lines: tap X Y | drag X1 Y1 X2 Y2 | click NAME | key KEYCODE | wait FRAMES | quit";
 
 	public static int Main(string[] args)
 	{
 		int maxFrames = int.MaxValue;
 		int idleFrames = 300;
+		bool startServer = true;
 		for (int i = 0; i < args.Length; i++)
 		{
 			switch (args[i])
@@ -31,6 +32,11 @@ public static class HostProgram
 				case "--idle":
 					idleFrames = int.Parse(args[++i]);
 					break;
+				case "--no-server":
+					startServer = false;
+					break;
+				case "--server":
+					return Serve();
 				default:
 					Console.Error.WriteLine(Usage);
 					return 2;
@@ -51,7 +57,10 @@ public static class HostProgram
 		}) { IsBackground = true };
 		reader.Start();
 
-		GameServerStandIn.LocalGameServer.Start(GameServerStandIn.LocalGameServer.DefaultPort);
+		if (startServer)
+		{
+			GameServerStandIn.LocalGameServer.Start(GameServerStandIn.LocalGameServer.DefaultPort);
+		}
 		Scenes.Register();
 		Player.Launch();
 		int frames = 0;
@@ -74,6 +83,18 @@ public static class HostProgram
 		if (!Player.QuitRequested)
 		{
 			Application.Quit();
+		}
+		GameServerStandIn.LocalGameServer.Stop();
+		return 0;
+	}
+
+	/// <summary>Runs only the stand-in game server, for games started with --no-server, until its input ends.</summary>
+	static int Serve()
+	{
+		GameServerStandIn.LocalGameServer.Start(GameServerStandIn.LocalGameServer.DefaultPort);
+		Console.WriteLine("game server stand-in on " + GameServerStandIn.LocalGameServer.Url);
+		while (Console.In.ReadLine() != null)
+		{
 		}
 		GameServerStandIn.LocalGameServer.Stop();
 		return 0;

@@ -38,6 +38,10 @@ public class UIBaseWindow : MonoBehaviour
 
     private bool m_Created;
 
+    /// <summary>
+    /// Set in the description of a window that must be answered, or by PreventWindowEscape.
+    /// </summary>
+    [SerializeField]
     private bool m_EscapePrevented;
 
     private Coroutine m_Animation;

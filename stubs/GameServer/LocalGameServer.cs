@@ -245,10 +245,7 @@ namespace GameServerStandIn
 				}
 			}
 
-			if (account.Session != null)
-			{
-				s_AccountsBySession.Remove(account.Session);
-			}
+			// Each login (each device) keeps its own session.
 			account.Session = Guid.NewGuid().ToString("N");
 			s_AccountsBySession[account.Session] = account;
 
@@ -264,7 +261,7 @@ namespace GameServerStandIn
 			});
 		}
 
-		/// <summary>"Session sid" for the session of the last login, "Bearer token" for the game token.</summary>
+		/// <summary>"Session sid" for the session of a login, "Bearer token" for the game token.</summary>
 		static Account Authorize(string authorization)
 		{
 			if (string.IsNullOrEmpty(authorization))

@@ -92,8 +92,9 @@ namespace Assets.Scripts.Core
         }
 
         /// <summary>
-        /// Writes the save. A call while WaitForReapply is set waits for the flag to clear, unless
-        /// force: then only the progress is brought up to date and written.
+        /// Writes the save and sends it to the game server, which logs in again first while offline.
+        /// A call while WaitForReapply is set waits for the flag to clear, unless force: then only
+        /// the progress is brought up to date and written.
         /// </summary>
         public void SaveAll(bool force = false)
         {
@@ -121,10 +122,7 @@ namespace Assets.Scripts.Core
             data.progressData.LastSaveDate = now;
             LocalStorage.SaveUserProgress(data);
             LocalStorage.SetLastSaveDate(now);
-            if (GameServer.Instance.IsOnline())
-            {
-                GameServer.Instance.UploadSave(data);
-            }
+            GameServer.Instance.UploadSave(data);
         }
 
         /// <summary>
