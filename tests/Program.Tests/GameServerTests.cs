@@ -34,11 +34,15 @@ public class GameServerTests
 		CallAsAnotherDevice("state.save", new JObject { ["state"] = stored["state"], ["previous"] = long.Parse((string)stored["date"]) });
 	}
 
-	/// <summary>The coins of the account's save on the server, or null while it has none.</summary>
+	/// <summary>The coins of a saved progress; the stored save's on the server (null while it has none).</summary>
+	static JToken Coins(JToken progress)
+	{
+		return progress?["Currencys"].FirstOrDefault(c => (int)c["type"] == (int)SoftCurrencyType.Coins)?["value"];
+	}
+
 	static int? ServerCoins()
 	{
-		JToken currencies = CallAsAnotherDevice("state.load", new JObject())?.SelectToken("state.progressData.Currencys");
-		return (int?)currencies?.FirstOrDefault(c => (int)c["type"] == (int)SoftCurrencyType.Coins)?["value"];
+		return (int?)Coins(CallAsAnotherDevice("state.load", new JObject())?.SelectToken("state.progressData"));
 	}
 
 	static string CopyOf(string folder)
@@ -86,7 +90,7 @@ public class GameServerTests
 		Game.Start(Game.NewSaveFolder());
 		Assert.True(MonoSingleton<GameController>.Instance.TrySpendCoins(100));
 		Assert.True(Player.RunUntil(() => ServerCoins() == 200, 100));
-		SaveFromAnotherDevice(progress => progress["Currencys"].First(c => (int)c["type"] == (int)SoftCurrencyType.Coins)["value"] = 50);
+		SaveFromAnotherDevice(progress => Coins(progress).Replace(50));
 		Assert.True(MonoSingleton<GameController>.Instance.TrySpendCoins(100));
 		Assert.True(Player.RunUntil(() => Game.IsActive("SelectCurrentGameButton"), 100), "the resolver did not open");
 		Game.Click("SelectCurrentGameButton");
@@ -109,7 +113,7 @@ public class GameServerTests
 			GameServerStandIn.LocalGameServer.Start(GameServerStandIn.LocalGameServer.DefaultPort);
 		}
 		Assert.True(MonoSingleton<GameController>.Instance.TrySpendCoins(120));
-		Assert.True(Player.RunUntil(() => GameServer.Instance.IsOnline() && ServerCoins() == 180, 100), GameServer.Instance.GetAccount().LinkingState + " " + ServerCoins());
+		Assert.True(Player.RunUntil(() => GameServer.Instance.IsOnline() && ServerCoins() == 180, 100), "not uploaded");
 	}
 
 	[Fact]
