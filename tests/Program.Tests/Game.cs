@@ -44,8 +44,9 @@ public static class Game
 		Player.Reset();
 		Errors.Clear();
 		Application.persistentDataPath = saveFolder;
-		// A new process makes the game's storage and server client anew, and with them the save folder and account they keep.
+		// A new process makes the game's storage anew, and with it the save folder it keeps.
 		typeof(GlobalStorageController).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+		// And its game server client, with the account of that save folder.
 		typeof(GameServer).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 		// The hammer's cool-down runs on the process's clock, which a new launch here starts anew.
 		typeof(Core.InputModule.Handlers.HammerBoosterHandlerVisitor).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
