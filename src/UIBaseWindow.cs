@@ -39,6 +39,10 @@ public class UIBaseWindow : MonoBehaviour
 
     private bool m_Created;
 
+    /// <summary>
+    /// Set in the description of a window that must be answered, or by PreventWindowEscape.
+    /// </summary>
+    [SerializeField]
     private bool m_EscapePrevented;
 
     private Tween m_Animation;
