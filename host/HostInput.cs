@@ -44,10 +44,14 @@ public static class HostInput
 			Console.Error.WriteLine("no active button named " + name);
 			return false;
 		}
-		// As Unity's event system does, an exception in a click handler is logged and the game goes on.
+		// As Unity's event system does, every click handler of the object is clicked; an exception in
+		// a click handler is logged and the game goes on.
 		try
 		{
-			((IPointerClickHandler)button).OnPointerClick(new PointerEventData(null));
+			foreach (IPointerClickHandler handler in button.GetComponents<IPointerClickHandler>())
+			{
+				handler.OnPointerClick(new PointerEventData(null));
+			}
 		}
 		catch (Exception e)
 		{

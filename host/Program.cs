@@ -9,7 +9,7 @@ using UnityEngine;
 
 public static class HostProgram
 {
-	const string Usage = "usage: dotnet run --project host [-- [--data DIR] [--frames N] [--idle N]]\n" +
+	const string Usage = "usage: dotnet run --project host [-- [--data DIR] [--frames N] [--idle N] [--test]]\n" +
 		"input lines: tap X Y | drag X1 Y1 X2 Y2 | press X Y FRAMES | click NAME[#N] | click PATH/END[#N] | key KEYCODE | wait FRAMES | quit";
 
 	public static int Main(string[] args)
@@ -28,6 +28,10 @@ public static class HostProgram
 					break;
 				case "--idle":
 					idleFrames = int.Parse(args[++i]);
+					break;
+				case "--test":
+					// The game server's test mode: the settings show the test tools.
+					GameServerStandIn.LocalGameServer.TestMode = true;
 					break;
 				default:
 					Console.Error.WriteLine(Usage);

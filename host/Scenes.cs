@@ -23,15 +23,30 @@ public static class Scenes
 
 	static void SplashScreen()
 	{
-		// The server client and the audio ride on the game controller, which survives scene loads.
+		// The ambient player follows the scene loader from its Awake.
+		Player.CreateSceneObject("SceneLoader", Components("SceneLoader"));
+		// The server client and the audio ride on the game controller, which survives scene loads:
+		// the music looping its (blank) clip, and the ambient player's two players, each a source and a
+		// mixer snapshot.
 		Player.CreateSceneObject("GameController", new JObject
 		{
 			["components"] = new JArray("GameController"),
 			["children"] = new JArray(
 				new JObject { ["name"] = "GameServerAPI", ["components"] = new JArray("GameServerAPI", "GameServerUpdater") },
-				new JObject { ["name"] = "AudioManager", ["components"] = new JArray("AudioManager") })
-		}, go => go.GetComponentInChildren<GameServerUpdater>(true).enabled = false);
-		Player.CreateSceneObject("SceneLoader", Components("SceneLoader"));
+				JObject.Parse(@"{ ""name"": ""AudioManager"", ""components"": [""AudioManager""], ""children"": [
+					{ ""name"": ""gameMusic"", ""components"": [""UnityEngine.AudioSource""], ""fields"": { ""m_Clip"": ""audio/Music"", ""m_Loop"": true } },
+					{ ""name"": ""ambientPlayers"", ""components"": [""AmbientSoundPlayerController""], ""fields"": { ""transitionDuration"": 2 }, ""children"": [
+						{ ""name"": ""player1"", ""components"": [""UnityEngine.AudioSource""] }, { ""name"": ""player2"", ""components"": [""UnityEngine.AudioSource""] }] }] }"))
+		}, go =>
+		{
+			go.GetComponentInChildren<GameServerUpdater>(true).enabled = false;
+			AmbientSoundPlayerController ambient = go.GetComponentInChildren<AmbientSoundPlayerController>(true);
+			foreach (var (player, name) in new[] { (ambient.player1, "player1"), (ambient.player2, "player2") })
+			{
+				player.source = ambient.transform.Find(name).GetComponent<AudioSource>();
+				player.snaphot = Resources.Load<UnityEngine.Audio.AudioMixerSnapshot>("audio/" + name);
+			}
+		});
 		Player.CreateSceneObject("UI", Components("UnityEngine.Canvas", "UnityEngine.UI.GraphicRaycaster", "UnityEngine.EventSystems.EventSystem", "UIMainController"));
 		Player.CreateSceneObject("Splash", new JObject
 		{

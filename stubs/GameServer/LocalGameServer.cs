@@ -53,6 +53,9 @@ namespace GameServerStandIn
 		/// </summary>
 		public static bool AcceptDeposits { get; set; }
 
+		/// <summary>The server's test (QA) mode, sent with each loaded save; off unless the host or a test sets it.</summary>
+		public static bool TestMode { get; set; }
+
 		/// <summary>Starts listening on 127.0.0.1:port; a running server is stopped first. What it kept stays.</summary>
 		public static void Start(int port)
 		{
@@ -180,7 +183,7 @@ namespace GameServerStandIn
 						["ts"] = Now().ToString(),
 						["uls"] = false,
 						["debug"] = false,
-						["qa"] = false
+						["qa"] = TestMode
 					});
 				case "state.save":
 					return Save(account, body);

@@ -26,6 +26,10 @@ namespace UnityEngine
 		[SerializeField]
 		float m_Volume = 1f;
 
+		/// <summary>A looping source (set in its scene or prefab) plays its clip until stopped.</summary>
+		[SerializeField]
+		bool m_Loop;
+
 		bool m_Playing;
 
 		float m_PlayEnd;
@@ -49,7 +53,7 @@ namespace UnityEngine
 			get
 			{
 				float now = Time.unscaledTime;
-				return m_Playing && now < m_PlayEnd || now < m_OneShotEnd;
+				return m_Playing && (m_Loop || now < m_PlayEnd) || now < m_OneShotEnd;
 			}
 		}
 

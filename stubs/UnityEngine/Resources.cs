@@ -58,7 +58,8 @@ namespace UnityEngine
 		{
 			string name = Path.GetFileName(path);
 			string text = file != null ? File.ReadAllText(file) : null;
-			if (type == typeof(TextAsset))
+			// A text file asked for as any asset is a TextAsset, as Unity imports it.
+			if (type == typeof(TextAsset) || type == typeof(Object) && file != null && Path.GetExtension(file) != ".json")
 			{
 				return text != null ? new TextAsset(text) { name = name } : null;
 			}
@@ -107,7 +108,8 @@ namespace UnityEngine
 		/// Builds a GameObject from a description, then wires its "events": { "onClick":
 		/// "ComponentType.Method" } (or a list of them) to a method of a component on it or above it,
 		/// as a serialized persistent call; "ComponentType.Method(argument)" gives the call a fixed
-		/// argument.
+		/// argument, and "PATH/ComponentType.Method" (or "PATH/GameObject.SetActive(true)") calls the
+		/// object at that path from the root.
 		/// </summary>
 		internal static GameObject Build(string name, JObject description)
 		{
@@ -121,9 +123,11 @@ namespace UnityEngine
 					int open = wired.IndexOf('(');
 					string call = open < 0 ? wired : wired.Substring(0, open);
 					int dot = call.LastIndexOf('.');
-					Type ownerType = FindType(call.Substring(0, dot)) ?? throw new ArgumentException("No component type " + call);
-					Component owner = null;
-					for (Transform t = target.transform; (object)t != null && owner == null; t = t.m_Parent)
+					int slash = call.LastIndexOf('/', dot);
+					Transform from = slash < 0 ? target.transform : go.transform.Find(call.Substring(0, slash)) ?? throw new ArgumentException("No object " + call);
+					Type ownerType = FindType(call.Substring(slash + 1, dot - slash - 1)) ?? throw new ArgumentException("No component type " + call);
+					Object owner = ownerType == typeof(GameObject) ? from.gameObject : null;
+					for (Transform t = from; (object)t != null && owner == null; t = t.m_Parent)
 					{
 						owner = t.gameObject.GetComponent(ownerType);
 					}
