@@ -50,16 +50,28 @@ public class ZooTests
 	}
 
 	[Fact]
-	public void TheSettingsMusicToggleHandsItsValueToTheAudio()
+	public void TheSettingsTogglesHandTheirValuesToTheAudioAndAreKeptAcrossAStart()
 	{
-		StartInTheZoo(Game.NewSaveFolder());
+		string save = Game.NewSaveFolder();
+		StartInTheZoo(save);
 		Game.Click("SettingsButton");
 		Assert.True(Game.Window("Settings").IsWindowVisible());
-		Assert.True(MonoSingleton<AudioManager>.Instance.IsMusicOn());
+		Assert.False(Game.IsActive("testButton"));
 		Game.Click("_musicToggle");
+		Game.Click("_soundToggle");
 		Assert.False(MonoSingleton<AudioManager>.Instance.IsMusicOn());
+		Assert.False(MonoSingleton<AudioManager>.Instance.ambientPlayers.player1.source.isPlaying || MonoSingleton<AudioManager>.Instance.ambientPlayers.player2.source.isPlaying);
+		Application.Quit();
+
+		StartInTheZoo(save);
+		AudioManager audio = MonoSingleton<AudioManager>.Instance;
+		Assert.False(audio.IsMusicOn() || audio.IsSoundOn() || audio.gameMusic.isPlaying || audio.sceneAudioSource.enabled);
+		Game.Click("SettingsButton");
 		Game.Click("_musicToggle");
-		Assert.True(MonoSingleton<AudioManager>.Instance.IsMusicOn());
+		Game.Click("_soundToggle");
+		Assert.True(audio.gameMusic.isPlaying && audio.sceneAudioSource.enabled);
+		Assert.True(audio.ambientPlayers.player1.source.isPlaying || audio.ambientPlayers.player2.source.isPlaying);
+		Assert.Empty(Game.Errors);
 	}
 
 	[Fact]
