@@ -48,8 +48,8 @@ public static class Game
 		typeof(GlobalStorageController).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 		// The hammer's cool-down runs on the process's clock, which a new launch here starts anew.
 		typeof(Core.InputModule.Handlers.HammerBoosterHandlerVisitor).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
-		// So do its game server client, which asks the server for the save (and its test mode) anew,
-		// and the language it reads from the save folder's PlayerPrefs, with its texts.
+		// A new process also makes the game server client anew (it asks for the save and the server's
+		// test mode again) and reads the language and its texts from the save folder's PlayerPrefs.
 		typeof(GameServer).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 		typeof(Language).GetField("s_Current", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 		((System.Collections.IDictionary)typeof(Language).GetField("s_Sheets", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Clear();
