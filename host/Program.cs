@@ -9,7 +9,7 @@ using UnityEngine;
 
 public static class HostProgram
 {
-	const string Usage = "usage: dotnet run --project host [-- [--data DIR] [--frames N] [--idle N] [--no-server] | --server]\n" +
+	const string Usage = "usage: dotnet run --project host [-- [--data DIR] [--frames N] [--idle N] [--no-server] [--test] | --server]\n" +
 		"input lines: tap X Y | drag X1 Y1 X2 Y2 | press X Y FRAMES | click NAME[#N] | click PATH/END[#N] | key KEYCODE | wait FRAMES | quit";
 
 	public static int Main(string[] args)
@@ -35,6 +35,10 @@ public static class HostProgram
 					break;
 				case "--server":
 					return Serve();
+				case "--test":
+					// The game server's test mode: the settings show the test tools.
+					GameServerStandIn.LocalGameServer.TestMode = true;
+					break;
 				default:
 					Console.Error.WriteLine(Usage);
 					return 2;

@@ -49,6 +49,11 @@ public static class Game
 		typeof(GameServer).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 		// The hammer's cool-down runs on the process's clock, which a new launch here starts anew.
 		typeof(Core.InputModule.Handlers.HammerBoosterHandlerVisitor).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+		// A new process also makes the game server client anew (it asks for the save and the server's
+		// test mode again) and reads the language and its texts from the save folder's PlayerPrefs.
+		typeof(GameServer).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+		typeof(Language).GetField("s_Current", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+		((System.Collections.IDictionary)typeof(Language).GetField("s_Sheets", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Clear();
 		Scenes.Register();
 		Player.Launch();
 	}
