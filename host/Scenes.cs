@@ -23,13 +23,11 @@ public static class Scenes
 
 	static void SplashScreen()
 	{
-		// The ambient player follows the scene loader from its Awake. The analytics ride on the scene
-		// loader, which survives scene loads; they wait for the login's answer.
-		Player.CreateSceneObject("SceneLoader", Components("SceneLoader", "BraredexBackofficeAnalyticsController", "CyleTra.CyleTraController",
-			"AnalyticsController", "SoomlaTraceBackController"));
-		// The server client and the audio ride on the game controller, which survives scene loads:
-		// the music looping its (blank) clip, and the ambient player's two players, each a source and a
-		// mixer snapshot.
+		// The ambient player follows the scene loader from its Awake.
+		Player.CreateSceneObject("SceneLoader", Components("SceneLoader"));
+		// The server client, the audio and the analytics ride on the game controller, which survives
+		// scene loads: the music looping its (blank) clip, and the ambient player's two players, each a
+		// source and a mixer snapshot; the analytics wait for the login's answer.
 		Player.CreateSceneObject("GameController", new JObject
 		{
 			["components"] = new JArray("GameController"),
@@ -38,7 +36,9 @@ public static class Scenes
 				JObject.Parse(@"{ ""name"": ""AudioManager"", ""components"": [""AudioManager""], ""children"": [
 					{ ""name"": ""gameMusic"", ""components"": [""UnityEngine.AudioSource""], ""fields"": { ""m_Clip"": ""audio/Music"", ""m_Loop"": true } },
 					{ ""name"": ""ambientPlayers"", ""components"": [""AmbientSoundPlayerController""], ""fields"": { ""transitionDuration"": 2 }, ""children"": [
-						{ ""name"": ""player1"", ""components"": [""UnityEngine.AudioSource""] }, { ""name"": ""player2"", ""components"": [""UnityEngine.AudioSource""] }] }] }"))
+						{ ""name"": ""player1"", ""components"": [""UnityEngine.AudioSource""] }, { ""name"": ""player2"", ""components"": [""UnityEngine.AudioSource""] }] }] }"),
+				new JObject { ["name"] = "Analytics", ["components"] = new JArray("BraredexBackofficeAnalyticsController", "CyleTra.CyleTraController",
+					"AnalyticsController", "SoomlaTraceBackController") })
 		}, go =>
 		{
 			go.GetComponentInChildren<GameServerUpdater>(true).enabled = false;

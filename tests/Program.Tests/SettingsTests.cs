@@ -14,12 +14,12 @@ public class SettingsTests
 		string save = Game.NewSaveFolder();
 		Game.Start(save);
 		Game.Click("SettingsButton");
-		Assert.Equal("Log in", Settings.transform.Find("_fbButtonText").GetComponent<TMPro.TMP_Text>().text);
+		Assert.Equal("Log in", Settings.transform.Find("SettingsFacebookButton/Text").GetComponent<TMPro.TMP_Text>().text);
 		Game.Click("LanguageButton");
 		Game.Click("languageBtnTmplate(Clone)/button#1");
 		Assert.False(Settings.languageMenu.activeSelf);
 		Assert.Equal("RU", Settings.transform.Find("_languageCodeTextElement").GetComponent<TMPro.TMP_Text>().text);
-		Assert.Equal("Войти", Settings.transform.Find("_fbButtonText").GetComponent<TMPro.TMP_Text>().text);
+		Assert.Equal("Войти", Settings.transform.Find("SettingsFacebookButton/Text").GetComponent<TMPro.TMP_Text>().text);
 		Application.Quit();
 
 		Game.Start(save);
