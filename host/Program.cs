@@ -9,13 +9,14 @@ using UnityEngine;
 
 public static class HostProgram
 {
-	const string Usage = "usage: dotnet run --project host [-- [--data DIR] [--frames N] [--idle N]]\n" +
+	const string Usage = "usage: dotnet run --project host [-- [--data DIR] [--frames N] [--idle N] [--no-server] [--test] | --server]\n" +
 		"input lines: tap X Y | drag X1 Y1 X2 Y2 | press X Y FRAMES | click NAME[#N] | click PATH/END[#N] | key KEYCODE | wait FRAMES | quit";
 
 	public static int Main(string[] args)
 	{
 		int maxFrames = int.MaxValue;
 		int idleFrames = 300;
+		bool startServer = true;
 		for (int i = 0; i < args.Length; i++)
 		{
 			switch (args[i])
@@ -28,6 +29,15 @@ public static class HostProgram
 					break;
 				case "--idle":
 					idleFrames = int.Parse(args[++i]);
+					break;
+				case "--no-server":
+					startServer = false;
+					break;
+				case "--server":
+					return Serve();
+				case "--test":
+					// The game server's test mode: the settings show the test tools.
+					GameServerStandIn.LocalGameServer.TestMode = true;
 					break;
 				default:
 					Console.Error.WriteLine(Usage);
@@ -49,7 +59,10 @@ public static class HostProgram
 		}) { IsBackground = true };
 		reader.Start();
 
-		GameServerStandIn.LocalGameServer.Start(GameServerStandIn.LocalGameServer.DefaultPort);
+		if (startServer)
+		{
+			GameServerStandIn.LocalGameServer.Start(GameServerStandIn.LocalGameServer.DefaultPort);
+		}
 		Scenes.Register();
 		Player.Launch();
 		int frames = 0;
@@ -72,6 +85,18 @@ public static class HostProgram
 		if (!Player.QuitRequested)
 		{
 			Application.Quit();
+		}
+		GameServerStandIn.LocalGameServer.Stop();
+		return 0;
+	}
+
+	/// <summary>Runs only the stand-in game server, for games started with --no-server, until its input ends.</summary>
+	static int Serve()
+	{
+		GameServerStandIn.LocalGameServer.Start(GameServerStandIn.LocalGameServer.DefaultPort);
+		Console.WriteLine("game server stand-in on " + GameServerStandIn.LocalGameServer.Url);
+		while (Console.In.ReadLine() != null)
+		{
 		}
 		GameServerStandIn.LocalGameServer.Stop();
 		return 0;

@@ -39,6 +39,10 @@ public class UIBaseWindow : MonoBehaviour
 
     private bool m_Created;
 
+    /// <summary>
+    /// Set in the description of a window that must be answered, or by PreventWindowEscape.
+    /// </summary>
+    [SerializeField]
     private bool m_EscapePrevented;
 
     private Tween m_Animation;
@@ -146,7 +150,13 @@ public class UIBaseWindow : MonoBehaviour
     public virtual void CloseWindow()
     {
         InitWindow(m_Controller);
-        if (m_CurrentState == WindowState.Closed || m_CurrentState == WindowState.CloseAnimation)
+        if (m_CurrentState == WindowState.Closed)
+        {
+            // A window shown by activating its object (the Facebook backdrop) is hidden again.
+            gameObject.SetActive(false);
+            return;
+        }
+        if (m_CurrentState == WindowState.CloseAnimation)
         {
             return;
         }

@@ -53,6 +53,21 @@ namespace GameServerStandIn
 		/// </summary>
 		public static bool AcceptDeposits { get; set; }
 
+		/// <summary>Stand-in only: the backoffice events received so far, oldest first.</summary>
+		public static IReadOnlyList<JToken> BackofficeEvents
+		{
+			get
+			{
+				lock (s_Lock)
+				{
+					return s_BackofficeEvents.ToArray();
+				}
+			}
+		}
+
+		/// <summary>The server's test (QA) mode, sent with each loaded save; off unless the host or a test sets it.</summary>
+		public static bool TestMode { get; set; }
+
 		/// <summary>Starts listening on 127.0.0.1:port; a running server is stopped first. What it kept stays.</summary>
 		public static void Start(int port)
 		{
@@ -180,7 +195,7 @@ namespace GameServerStandIn
 						["ts"] = Now().ToString(),
 						["uls"] = false,
 						["debug"] = false,
-						["qa"] = false
+						["qa"] = TestMode
 					});
 				case "state.save":
 					return Save(account, body);
@@ -245,10 +260,7 @@ namespace GameServerStandIn
 				}
 			}
 
-			if (account.Session != null)
-			{
-				s_AccountsBySession.Remove(account.Session);
-			}
+			// Each login (each device) keeps its own session.
 			account.Session = Guid.NewGuid().ToString("N");
 			s_AccountsBySession[account.Session] = account;
 
@@ -264,7 +276,7 @@ namespace GameServerStandIn
 			});
 		}
 
-		/// <summary>"Session sid" for the session of the last login, "Bearer token" for the game token.</summary>
+		/// <summary>"Session sid" for the session of a login, "Bearer token" for the game token.</summary>
 		static Account Authorize(string authorization)
 		{
 			if (string.IsNullOrEmpty(authorization))

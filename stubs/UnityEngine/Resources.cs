@@ -21,20 +21,26 @@ namespace UnityEngine
 
 		static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
 
+		/// <summary>As asset names in Unity, a path matches whatever its case.</summary>
 		static string FindFile(string path)
 		{
 			string dir = Root;
-			foreach (string part in (Path.GetDirectoryName(path) ?? string.Empty).Split('/', StringSplitOptions.RemoveEmptyEntries))
+			if (!Directory.Exists(dir))
 			{
-				// As in Unity, the folders of a Resources path match whatever their case.
-				dir = Directory.Exists(Path.Combine(dir, part)) ? Path.Combine(dir, part) : Directory.GetDirectories(dir).FirstOrDefault(d => string.Equals(Path.GetFileName(d), part, StringComparison.OrdinalIgnoreCase));
+				return null;
+			}
+			foreach (string part in (Path.GetDirectoryName(path) ?? string.Empty).Split('/', '\\').Where(p => p.Length > 0))
+			{
+				string[] dirs = Directory.GetDirectories(dir).OrderBy(d => d, StringComparer.Ordinal).ToArray();
+				dir = dirs.FirstOrDefault(d => Path.GetFileName(d) == part) ?? dirs.FirstOrDefault(d => string.Equals(Path.GetFileName(d), part, StringComparison.OrdinalIgnoreCase));
 				if (dir == null)
 				{
 					return null;
 				}
 			}
 			string file = Path.GetFileName(path);
-			return Directory.GetFiles(dir).OrderBy(f => f).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == file);
+			string[] files = Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal).ToArray();
+			return files.FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == file) ?? files.FirstOrDefault(f => string.Equals(Path.GetFileNameWithoutExtension(f), file, StringComparison.OrdinalIgnoreCase));
 		}
 
 		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
@@ -67,7 +73,8 @@ namespace UnityEngine
 		{
 			string name = Path.GetFileName(path);
 			string text = file != null ? File.ReadAllText(file) : null;
-			if (type == typeof(TextAsset))
+			// A text file asked for as any asset is a TextAsset, as Unity imports it.
+			if (type == typeof(TextAsset) || type == typeof(Object) && file != null && Path.GetExtension(file) != ".json")
 			{
 				return text != null ? new TextAsset(text) { name = name } : null;
 			}
@@ -116,7 +123,8 @@ namespace UnityEngine
 		/// Builds a GameObject from a description, then wires its "events": { "onClick":
 		/// "ComponentType.Method" } (or a list of them) to a method of a component on it or above it,
 		/// as a serialized persistent call; "ComponentType.Method(argument)" gives the call a fixed
-		/// argument.
+		/// argument, and "PATH/ComponentType.Method" (or "PATH/GameObject.SetActive(true)") calls the
+		/// object at that path from the root.
 		/// </summary>
 		internal static GameObject Build(string name, JObject description)
 		{
@@ -130,9 +138,11 @@ namespace UnityEngine
 					int open = wired.IndexOf('(');
 					string call = open < 0 ? wired : wired.Substring(0, open);
 					int dot = call.LastIndexOf('.');
-					Type ownerType = FindType(call.Substring(0, dot)) ?? throw new ArgumentException("No component type " + call);
-					Component owner = null;
-					for (Transform t = target.transform; (object)t != null && owner == null; t = t.m_Parent)
+					int slash = call.LastIndexOf('/', dot);
+					Transform from = slash < 0 ? target.transform : go.transform.Find(call.Substring(0, slash)) ?? throw new ArgumentException("No object " + call);
+					Type ownerType = FindType(call.Substring(slash + 1, dot - slash - 1)) ?? throw new ArgumentException("No component type " + call);
+					Object owner = ownerType == typeof(GameObject) ? from.gameObject : null;
+					for (Transform t = from; (object)t != null && owner == null; t = t.m_Parent)
 					{
 						owner = t.gameObject.GetComponent(ownerType);
 					}
@@ -167,13 +177,18 @@ namespace UnityEngine
 			{
 				BuildObject((string)child["name"], child, built).transform.SetParentRaw(go.transform);
 			}
+			// A field given null stays empty, with no placeholder.
 			foreach (JProperty value in (description["fields"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
 			{
-				SetField(go, value.Name, value.Value);
+				if (value.Value.Type != JTokenType.Null)
+				{
+					SetField(go, value.Name, value.Value);
+				}
 			}
+			var described = ((description["fields"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>()).Select(p => p.Name).ToList();
 			foreach (Component component in go.m_Components.ToArray())
 			{
-				FillReferences(component, new List<Type> { component.GetType() });
+				FillReferences(component, new List<Type> { component.GetType() }, described);
 				FillDefaults(component, 0);
 			}
 			return go;
@@ -284,12 +299,12 @@ namespace UnityEngine
 		/// the game's own behaviours starts inactive, as hidden parts of a prefab do, until code
 		/// shows it.
 		/// </summary>
-		static void FillReferences(Component component, List<Type> path)
+		static void FillReferences(Component component, List<Type> path, List<string> described = null)
 		{
 			foreach (var field in Cloning.SerializedFields(component.GetType()))
 			{
 				Type type = field.FieldType;
-				if (!(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) || type.ContainsGenericParameters || (field.GetValue(component) as Object))
+				if (!(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) || type.ContainsGenericParameters || (field.GetValue(component) as Object) || described?.Contains(field.Name) == true)
 				{
 					continue;
 				}

@@ -38,7 +38,7 @@ public class BuildingsTests
 		ZooTests.StartInTheZoo(save);
 		Assert.True(Controller.BuildManager.available);
 		Game.Click("JournalButton");
-		Click("_journalBusinessTab");
+		Click("BusinessTab");
 	}
 
 	[Fact]
@@ -57,12 +57,8 @@ public class BuildingsTests
 		Assert.True(Player.RunUntil(() => Game.IsActive("LocationCloud(Clone)"), 60), "no cloud over the gate");
 
 		Press(GatePoint, 0);
-		Assert.True(Player.RunUntil(() => Game.Window("CustomizeBuilding").IsWindowVisible(), 600), "the gate's customization did not open");
+		Assert.True(Player.RunUntil(() => Gate.CurrentSkin == "gate_repaired", 60), "the gate was not claimed");
 		Assert.True(Gate.Object.GetComponentInChildren<BuildingParticlesTransition>().gameObject.activeSelf);
-		Click("elementTemplate(Clone)/button#0");
-		Click("acceptButton");
-		Assert.Equal(Building.State.Customizeable, Gate.CurrentState);
-		Assert.Equal("gate_wood", Gate.CurrentSkin);
 		Assert.Equal(coins - Controller.GameSettings.GetSpeedUpPrice(60), Controller.GetCoins());
 	}
 
@@ -183,6 +179,7 @@ public class BuildingsTests
 		TrainingItem lionJump = MonoSingleton<TrainingController>.Instance.trainingItems[0];
 		Assert.Equal(CutsceneState.Available, lionJump.cutsceneState);
 		Game.Click("JournalButton");
+		Click("TrainingTab");
 		Click("trainingContainer/elementTemplate(Clone)/cutsceneButton");
 		Assert.True(ActionManager.Instance.IsRunning);
 		Assert.Equal(CutsceneState.Viewed, lionJump.cutsceneState);
