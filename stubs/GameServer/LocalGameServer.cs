@@ -14,8 +14,8 @@ namespace GameServerStandIn
 	/// <summary>
 	/// Whoever runs the game starts it (Start(port)) before the game's first request; the game finds
 	/// it through the server address in its settings. Requests under "/v2/" are the game server's
-	/// methods (the schedules of special events and offers are public and empty, since nothing here
-	/// plans any), answered in the envelope the game parses ({"status":"ok","data":...}, or a status
+	/// methods (the schedules of special events and offers are public and come from
+	/// Schedule.json beside it, see Schedule), answered in the envelope the game parses ({"status":"ok","data":...}, or a status
 	/// other than "ok" with "code" and "gameErrorMessage"); any other POST of a JSON array is a
 	/// batch of backoffice events, answered with one status per event.
 	/// </summary>
@@ -44,6 +44,10 @@ namespace GameServerStandIn
 
 		static int s_NextAccountId = 1;
 
+		static JObject s_Schedule;
+
+		static long s_StartedAt;
+
 		/// <summary>The base address the game's settings name ("http://127.0.0.1:port/"), or null while stopped.</summary>
 		public static string Url { get; private set; }
 
@@ -57,6 +61,11 @@ namespace GameServerStandIn
 		public static void Start(int port)
 		{
 			Stop();
+			if (s_Schedule == null)
+			{
+				s_Schedule = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServer", "Schedule.json")));
+				s_StartedAt = Now();
+			}
 			var listener = new HttpListener();
 			string url = "http://127.0.0.1:" + port + "/";
 			listener.Prefixes.Add(url);
@@ -156,9 +165,13 @@ namespace GameServerStandIn
 				case "link.login":
 					return Login(body as JObject ?? new JObject());
 				case "events.list":
-					return Ok(new JArray());
+					return Ok(Running((JArray)s_Schedule["events"], x => x.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)));
 				case "offers.list":
-					return Ok(new JObject { ["segments"] = new JArray(), ["list"] = new JArray() });
+					return Ok(new JObject
+					{
+						["segments"] = Running((JArray)s_Schedule["offers"]["segments"], ToMilliseconds),
+						["list"] = Running((JArray)s_Schedule["offers"]["list"], ToMilliseconds)
+					});
 			}
 
 			Account account = Authorize(authorization);
@@ -345,6 +358,42 @@ namespace GameServerStandIn
 				});
 			}
 			return answer.ToString(Formatting.None);
+		}
+
+		/// <summary>
+		/// The items of a schedule list that run now: "start" and "end" in the file are seconds after
+		/// the server's first start (a missing one is open), and are answered in the format the game
+		/// reads for that list.
+		/// </summary>
+		static JArray Running(JArray items, Func<DateTime, JToken> format)
+		{
+			var running = new JArray();
+			long now = Now();
+			foreach (JObject item in items)
+			{
+				var copy = (JObject)item.DeepClone();
+				bool isRunning = true;
+				foreach (string bound in new[] { "start", "end" })
+				{
+					if (item[bound] == null)
+					{
+						continue;
+					}
+					long at = s_StartedAt + (long)item[bound] * 1000L;
+					isRunning &= bound == "start" ? at <= now : now < at;
+					copy[bound] = format(DateTimeOffset.FromUnixTimeMilliseconds(at).UtcDateTime);
+				}
+				if (isRunning)
+				{
+					running.Add(copy);
+				}
+			}
+			return running;
+		}
+
+		static JToken ToMilliseconds(DateTime date)
+		{
+			return new DateTimeOffset(date).ToUnixTimeMilliseconds();
 		}
 
 		static string Ok(JToken data)
