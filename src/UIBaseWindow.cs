@@ -108,6 +108,11 @@ public class UIBaseWindow : MonoBehaviour
         {
             return;
         }
+        // A window of the controller gets the running events' parts for it before it opens.
+        if (m_Controller != null && MonoSingleton<GameController>.HasInstance && MonoSingleton<GameController>.Instance.EventController != null)
+        {
+            MonoSingleton<GameController>.Instance.EventController.AddUIEventWindows(name);
+        }
         gameObject.SetActive(true);
         if (m_Controller != null)
         {

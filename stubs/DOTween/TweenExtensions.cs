@@ -38,10 +38,10 @@ namespace DG.Tweening
 			return t;
 		}
 
-		/// <summary>True while the tween is alive and playing (its delay included).</summary>
+		/// <summary>True while the tween is alive and playing (its delay included); false for no tween.</summary>
 		public static bool IsPlaying(this Tween t)
 		{
-			return t.m_Active && t.m_Playing;
+			return t != null && t.m_Active && t.m_Playing;
 		}
 
 		/// <summary>The duration with all loops (infinity for endless loops), delay excluded.</summary>

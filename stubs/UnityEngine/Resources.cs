@@ -225,10 +225,10 @@ namespace UnityEngine
 			throw new ArgumentException("No serialized field " + fieldName + " on " + go.name);
 		}
 
-		/// <summary>The object at a child path of the prefab, as a reference inside the prefab; else the asset at that path.</summary>
+		/// <summary>The object at a child path of the prefab ("." for itself), as a reference inside the prefab; else the asset at that path.</summary>
 		static Object Reference(GameObject go, string path, Type type)
 		{
-			Transform child = go.transform.Find(path);
+			Transform child = path == "." ? go.transform : go.transform.Find(path);
 			if (child == null)
 			{
 				return Load(path, type);

@@ -13,6 +13,7 @@ namespace UnityEngine
 		[NonSerialized]
 		internal readonly List<Transform> m_Children = new List<Transform>();
 
+		[SerializeField]
 		Vector3 m_LocalPosition;
 
 		Quaternion m_LocalRotation = Quaternion.identity;
