@@ -1,0 +1,85 @@
+using LineEvent;
+using Match3Engine;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>
+/// The events of the game server stand-in's schedule (stubs/GameServer/Schedule.json), started
+/// in the zoo and played from their notifications and popups.
+/// </summary>
+public class EventsTests
+{
+	static EventController Events => MonoSingleton<GameController>.Instance.EventController;
+
+	/// <summary>From a new start, opens the event's popup with its notification in the zoo.</summary>
+	static void OpenEvent(string save, string notification, string popup)
+	{
+		Game.Start(save);
+		Assert.True(Player.RunUntil(() => Game.IsActive(notification + "(Clone)") && !Assets.Scripts.Cutscene.ActionManager.Instance.IsRunning, 600),
+			"no notification " + notification + ": " + string.Join("\n", Game.Errors));
+		Game.Click(notification + "(Clone)");
+		Assert.True(Game.Window(popup).IsWindowVisible(), popup + " did not open");
+	}
+
+	/// <summary>Plays the event's level 1 board (the first level's) from its task window.</summary>
+	static void PlayFirstBoard(string playButton, bool win)
+	{
+		Game.Click(playButton);
+		Game.Click("PlayButton");
+		Assert.True(Player.RunUntil(() => FieldAssistant.main && MonoSingleton<FieldCamera>.Instance.IsFieldShown && !ControlAssistant.IsInputLocked, 600), "the level did not start");
+		Game.Drag(5, 4, 5, 3);
+		Game.Settle();
+		if (win)
+		{
+			Game.Drag(2, 1, 2, 0);
+			Assert.True(Player.RunUntil(Game.Window("LevelComplete").IsWindowCompletelyOpen, 900), "the level was not completed");
+		}
+	}
+
+	[Fact]
+	public void TheScheduledEventsStartInTheZooAndTheLineEventsLevelMovesItsProgressAndGivesItsChest()
+	{
+		string save = Game.NewSaveFolder();
+		OpenEvent(save, "LineNotification", "LinePopup");
+		Assert.True(Events.HasEvent("infinity_levels") && Events.HasEvent("check_point"));
+		Assert.True(Game.IsActive("InfinityLevelsNotification(Clone)") && Game.IsActive("CheckPointNotification(Clone)"));
+		var line = (LineEventItem)Events.GetByKey("line");
+		Assert.Equal(0, line.CurrentLevel);
+
+		PlayFirstBoard("LinePlayButton", true);
+		Assert.Equal(1, line.CurrentLevel);
+		int coins = MonoSingleton<GameController>.Instance.GetCoins();
+		// Level 1 is the reward's first key level: its chest flies out and pays its 50 coins.
+		Assert.True(Player.RunUntil(() => MonoSingleton<GameController>.Instance.GetCoins() == coins + 50, 600), "the chest paid nothing");
+		Game.Click("continueButton");
+		Assert.True(Player.RunUntil(() => SceneManager.GetActiveScene().name == "ZooScene" && Game.Window("SceneLoadingScreen").IsWindowCompletelyClosed(), 600));
+		Assert.Empty(Game.Errors);
+		Application.Quit();
+
+		Game.Start(save);
+		Assert.True(Player.RunUntil(() => Events.HasEvent("line"), 300));
+		Assert.Equal(1, ((LineEventItem)Events.GetByKey("line")).CurrentLevel);
+	}
+
+	[Fact]
+	public void LeavingTheCheckPointLevelAsksFirstAndOnlyTheAcceptLeaves()
+	{
+		OpenEvent(Game.NewSaveFolder(), "CheckPointNotification", "CheckPointEventPopup");
+		PlayFirstBoard("CheckPointPlayButton", false);
+		Assert.Equal("checkpoint", LevelLoadController.LevelKey);
+
+		Game.Click("QuitButton");
+		Game.Click("QuitLevelButton");
+		Assert.True(Game.Window("CheckPointPopup").IsWindowVisible());
+		Game.Click("CheckPointStayButton");
+		Player.RunUntil(() => false, 30);
+		Assert.True(FieldAssistant.main, "the level was left");
+		Assert.False(Game.Window("CheckPointPopup").IsWindowVisible());
+
+		Game.Click("QuitLevelButton");
+		Game.Click("CheckPointLeaveButton");
+		Assert.True(Player.RunUntil(() => SceneManager.GetActiveScene().name == "ZooScene", 600), "the level was not left");
+		Assert.Empty(Game.Errors);
+	}
+}
