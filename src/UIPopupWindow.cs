@@ -31,6 +31,14 @@ public class UIPopupWindow : UIBaseWindow
     }
 
     /// <summary>
+    /// The button of a popup that only confirms what it shows: closes it as accepted.
+    /// </summary>
+    public void OnAcceptButtonAction()
+    {
+        CloseWindow(new PopupCallbackParameters { CallbackType = PopupCallbackType.Accepted });
+    }
+
+    /// <summary>
     /// Closes the popup, then reports the parameters to the callback. The callback is taken first,
     /// so a CloseWindow override that reports on its own does not report a second time.
     /// </summary>

@@ -1102,6 +1102,11 @@ namespace Match3Engine
             if (MonoSingleton<GameController>.HasInstance && MonoSingleton<GameController>.Instance.EventController != null)
             {
                 _taskLogics.AddRange(MonoSingleton<GameController>.Instance.EventController.GetMatch3TaskLogics());
+                // The level's own windows get the events' parts now, so that those hear the level start.
+                foreach (string windowId in new[] { "LevelComplete", "QuitMatch3PopUp", "OutOfMoves" })
+                {
+                    MonoSingleton<GameController>.Instance.EventController.AddUIEventWindows(windowId);
+                }
             }
 
             foreach (IMatch3TaskLogic taskLogic in _taskLogics)

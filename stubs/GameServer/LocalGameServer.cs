@@ -57,6 +57,18 @@ namespace GameServerStandIn
 		/// </summary>
 		public static bool AcceptDeposits { get; set; }
 
+		/// <summary>
+		/// Stand-in only, for tests: moves the schedule's clock on (or back), as if the server had
+		/// started that much earlier.
+		/// </summary>
+		public static void Advance(TimeSpan time)
+		{
+			lock (s_Lock)
+			{
+				s_StartedAt -= (long)time.TotalMilliseconds;
+			}
+		}
+
 		/// <summary>Starts listening on 127.0.0.1:port; a running server is stopped first. What it kept stays.</summary>
 		public static void Start(int port)
 		{
@@ -212,12 +224,14 @@ namespace GameServerStandIn
 				case "track.deposit":
 					return Deposit(account, body);
 				case "tournament.list":
+					return Ok(Tournaments(account));
 				case "tournament.score":
 				case "tournament.score_by_id":
+					return AddScore(account, (string)body["userTournamentId"], (int?)body["add"] ?? 0);
 				case "tournament.lb":
-					return Ok(new JArray());
+					return Ok(LeaderBoards(account, (string)body["type"]));
 				case "tournament.finish":
-					return Error(404, "no such tournament");
+					return Finish(account, (string)body["id"]);
 				case "requests.list":
 					return Ok(new JArray(account.Inbox).ToString(Formatting.None));
 				case "requests.ask":
@@ -337,6 +351,127 @@ namespace GameServerStandIn
 			return Ok(new JObject { ["id"] = account.Id + "." + account.Deposits.Count, ["test"] = false });
 		}
 
+		/// <summary>
+		/// The player's tournaments ("tournaments" of the schedule): each running one, and each ended
+		/// one the player scored in and has not finished; n is the place among the players who scored.
+		/// </summary>
+		static JArray Tournaments(Account account)
+		{
+			var list = new JArray();
+			foreach (JObject tournament in s_Schedule["tournaments"])
+			{
+				string id = (string)tournament["id"];
+				string status = TournamentStatus(tournament);
+				if (status == "active" || status == "end" && account.Scores.ContainsKey(id) && !account.Finished.Contains(id))
+				{
+					list.Add(UserTournament(account, tournament, status));
+				}
+			}
+			return list;
+		}
+
+		/// <summary>"active" from its start to its end, "end" after it, null before it.</summary>
+		static string TournamentStatus(JObject tournament)
+		{
+			long now = Now();
+			if (now < s_StartedAt + (long)tournament["start"] * 1000L)
+			{
+				return null;
+			}
+			return now < s_StartedAt + (long)tournament["end"] * 1000L ? "active" : "end";
+		}
+
+		static JObject UserTournament(Account account, JObject tournament, string status)
+		{
+			string id = (string)tournament["id"];
+			int score;
+			account.Scores.TryGetValue(id, out score);
+			return new JObject
+			{
+				["id"] = id,
+				["type"] = tournament["type"],
+				["st"] = status,
+				["n"] = Ranked(id).IndexOf(account) + 1,
+				["s"] = score,
+				["et"] = (s_StartedAt + (long)tournament["end"] * 1000L) / 1000L
+			};
+		}
+
+		/// <summary>The accounts that scored in the tournament, best first (the first to play first among equals).</summary>
+		static List<Account> Ranked(string id)
+		{
+			var ranked = new List<Account>();
+			foreach (Account account in s_AccountsByToken.Values)
+			{
+				if (account.Scores.ContainsKey(id))
+				{
+					ranked.Add(account);
+				}
+			}
+			ranked.Sort((a, b) => b.Scores[id] != a.Scores[id] ? b.Scores[id].CompareTo(a.Scores[id]) : int.Parse(a.Id).CompareTo(int.Parse(b.Id)));
+			return ranked;
+		}
+
+		/// <summary>Adds to the player's score in every running tournament, or in the one named; answers the player's tournaments.</summary>
+		static string AddScore(Account account, string id, int add)
+		{
+			foreach (JObject tournament in s_Schedule["tournaments"])
+			{
+				string tournamentId = (string)tournament["id"];
+				if (TournamentStatus(tournament) == "active" && (id == null || id == tournamentId))
+				{
+					int score;
+					account.Scores.TryGetValue(tournamentId, out score);
+					account.Scores[tournamentId] = score + add;
+				}
+			}
+			return Ok(Tournaments(account));
+		}
+
+		/// <summary>The boards of the running tournaments (of one type when it is given): every player who scored, ranked.</summary>
+		static JArray LeaderBoards(Account account, string type)
+		{
+			var boards = new JArray();
+			foreach (JObject tournament in s_Schedule["tournaments"])
+			{
+				string id = (string)tournament["id"];
+				if (TournamentStatus(tournament) != "active" || type != null && type != (string)tournament["type"])
+				{
+					continue;
+				}
+				var list = new JArray();
+				List<Account> ranked = Ranked(id);
+				for (int i = 0; i < ranked.Count; i++)
+				{
+					list.Add(new JObject
+					{
+						["id"] = int.Parse(ranked[i].Id),
+						["rank"] = i + 1,
+						["name"] = "Player " + ranked[i].Id,
+						["score"] = ranked[i].Scores[id],
+						["avatar"] = string.Empty,
+						["fb"] = string.Empty,
+						["mine"] = ranked[i] == account
+					});
+				}
+				boards.Add(new JObject { ["type"] = tournament["type"], ["id"] = id, ["totalCount"] = ranked.Count, ["list"] = list });
+			}
+			return boards;
+		}
+
+		/// <summary>Closes the player's ended tournament: answered with its place, then no longer listed.</summary>
+		static string Finish(Account account, string id)
+		{
+			foreach (JObject tournament in s_Schedule["tournaments"])
+			{
+				if ((string)tournament["id"] == id && TournamentStatus(tournament) == "end" && account.Scores.ContainsKey(id) && account.Finished.Add(id))
+				{
+					return Ok(UserTournament(account, tournament, "taken"));
+				}
+			}
+			return Error(404, "no such tournament");
+		}
+
 		/// <summary>Keeps the events and confirms each by name and client time.</summary>
 		static string Backoffice(JToken body)
 		{
@@ -434,6 +569,8 @@ namespace GameServerStandIn
 			public readonly List<JToken> Inbox = new List<JToken>();
 			public readonly List<JToken> Events = new List<JToken>();
 			public readonly List<JToken> Deposits = new List<JToken>();
+			public readonly Dictionary<string, int> Scores = new Dictionary<string, int>();
+			public readonly HashSet<string> Finished = new HashSet<string>();
 		}
 	}
 }

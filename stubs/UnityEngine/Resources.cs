@@ -218,11 +218,30 @@ namespace UnityEngine
 						field.SetValue(component, type.IsArray ? items : Activator.CreateInstance(type, items));
 						return;
 					}
-					field.SetValue(component, typeof(Object).IsAssignableFrom(type) ? Reference(go, (string)value, type) : value.ToObject(type));
+					field.SetValue(component, typeof(Object).IsAssignableFrom(type) ? Reference(go, (string)value, type) : value.ToObject(type, Newtonsoft.Json.JsonSerializer.Create(new Newtonsoft.Json.JsonSerializerSettings { Converters = { new ReferenceConverter(go) } })));
 					return;
 				}
 			}
 			throw new ArgumentException("No serialized field " + fieldName + " on " + go.name);
+		}
+
+		/// <summary>Reads the references inside a serialized value (an array of [Serializable] objects, say) as Reference does.</summary>
+		sealed class ReferenceConverter : Newtonsoft.Json.JsonConverter
+		{
+			readonly GameObject m_Prefab;
+
+			public ReferenceConverter(GameObject prefab) => m_Prefab = prefab;
+
+			public override bool CanConvert(Type objectType) => typeof(Object).IsAssignableFrom(objectType);
+
+			public override bool CanWrite => false;
+
+			public override object ReadJson(Newtonsoft.Json.JsonReader reader, Type objectType, object existingValue, Newtonsoft.Json.JsonSerializer serializer)
+			{
+				return reader.Value is string path ? Reference(m_Prefab, path, objectType) : null;
+			}
+
+			public override void WriteJson(Newtonsoft.Json.JsonWriter writer, object value, Newtonsoft.Json.JsonSerializer serializer) => throw new NotSupportedException();
 		}
 
 		/// <summary>The object at a child path of the prefab ("." for itself), as a reference inside the prefab; else the asset at that path.</summary>

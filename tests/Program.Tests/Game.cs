@@ -46,6 +46,8 @@ public static class Game
 		Application.persistentDataPath = saveFolder;
 		// A new process makes the game's storage anew, and with it the save folder it keeps.
 		typeof(GlobalStorageController).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+		// And its game-server client, which keeps the account of that save.
+		typeof(GameServer).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 		// The hammer's cool-down runs on the process's clock, which a new launch here starts anew.
 		typeof(Core.InputModule.Handlers.HammerBoosterHandlerVisitor).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 		Scenes.Register();
