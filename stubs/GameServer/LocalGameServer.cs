@@ -69,22 +69,47 @@ namespace GameServerStandIn
 			}
 		}
 
-		/// <summary>Starts listening on 127.0.0.1:port; a running server is stopped first. What it kept stays.</summary>
+		/// <summary>
+		/// Starts listening on 127.0.0.1:port; a running server is stopped first. What it kept stays;
+		/// the schedule starts anew. Where another run's server holds the port, that one is used.
+		/// </summary>
 		public static void Start(int port)
 		{
 			Stop();
 			if (s_Schedule == null)
 			{
 				s_Schedule = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServer", "Schedule.json")));
-				s_StartedAt = Now();
+			}
+			s_StartedAt = Now();
+			string url = "http://127.0.0.1:" + port + "/";
+			if (IsTaken(port))
+			{
+				// Another run's stand-in listens there already: it answers this game too, as one server would.
+				Url = url;
+				return;
 			}
 			var listener = new HttpListener();
-			string url = "http://127.0.0.1:" + port + "/";
 			listener.Prefixes.Add(url);
 			listener.Start();
 			s_Listener = listener;
 			Url = url;
 			Task.Run(() => Listen(listener));
+		}
+
+		static bool IsTaken(int port)
+		{
+			using (var client = new System.Net.Sockets.TcpClient())
+			{
+				try
+				{
+					client.Connect(IPAddress.Loopback, port);
+					return true;
+				}
+				catch (System.Net.Sockets.SocketException)
+				{
+					return false;
+				}
+			}
 		}
 
 		public static void Stop()
@@ -497,7 +522,7 @@ namespace GameServerStandIn
 
 		/// <summary>
 		/// The items of a schedule list that run now: "start" and "end" in the file are seconds after
-		/// the server's first start (a missing one is open), and are answered in the format the game
+		/// the server's start (a missing one is open), and are answered in the format the game
 		/// reads for that list.
 		/// </summary>
 		static JArray Running(JArray items, Func<DateTime, JToken> format)

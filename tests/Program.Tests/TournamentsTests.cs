@@ -23,6 +23,8 @@ public class TournamentsTests
 	[Fact]
 	public void TwoAccountsScoresAreRankedAndTheEndedDayGivesThePlacesReward()
 	{
+		// A new start of the server starts its schedule anew, so that the day runs.
+		GameServerStandIn.LocalGameServer.Start(GameServerStandIn.LocalGameServer.DefaultPort);
 		StartWithTournaments(Game.NewSaveFolder());
 		Tournaments.AddScores(30);
 		Assert.True(Player.RunUntil(() => Day.Position > 0, 300), "the score was not sent");
@@ -43,27 +45,20 @@ public class TournamentsTests
 		Application.Quit();
 
 		GameServerStandIn.LocalGameServer.Advance(TimeSpan.FromMinutes(11));
-		try
-		{
-			Game.Start(save);
-			int coins = MonoSingleton<GameController>.Instance.GetCoins();
-			Assert.True(Player.RunUntil(() => Game.IsActive("TournamentResultButton"), 1000), "no result: " + string.Join("\n", Game.Errors));
-			Assert.Equal("1", Game.Window("TournamentResultPopup").GetComponent<UITournamentResultPopup>().rankText.text);
-			Game.Click("TournamentResultButton");
-			Game.Click("RewardTakeButton");
-			Assert.Equal(coins + 100, MonoSingleton<GameController>.Instance.GetCoins());
-			Assert.Empty(Game.Errors);
-			Assert.True(Player.RunUntil(() => !Assets.Scripts.Cutscene.ActionManager.Instance.IsRunning, 300));
-			Application.Quit();
+		Game.Start(save);
+		int coins = MonoSingleton<GameController>.Instance.GetCoins();
+		Assert.True(Player.RunUntil(() => Game.IsActive("TournamentResultButton"), 1000), "no result: " + string.Join("\n", Game.Errors));
+		Assert.Equal("1", Game.Window("TournamentResultPopup").GetComponent<UITournamentResultPopup>().rankText.text);
+		Game.Click("TournamentResultButton");
+		Game.Click("RewardTakeButton");
+		Assert.Equal(coins + 100, MonoSingleton<GameController>.Instance.GetCoins());
+		Assert.Empty(Game.Errors);
+		Assert.True(Player.RunUntil(() => !Assets.Scripts.Cutscene.ActionManager.Instance.IsRunning, 300));
+		Application.Quit();
 
-			// Finished, the tournament is not shown again.
-			Game.Start(save);
-			Player.RunUntil(() => Game.IsActive("TournamentResultButton"), 300);
-			Assert.False(Game.IsActive("TournamentResultButton"));
-		}
-		finally
-		{
-			GameServerStandIn.LocalGameServer.Advance(TimeSpan.FromMinutes(-11));
-		}
+		// Finished, the tournament is not shown again.
+		Game.Start(save);
+		Player.RunUntil(() => Game.IsActive("TournamentResultButton"), 300);
+		Assert.False(Game.IsActive("TournamentResultButton"));
 	}
 }
