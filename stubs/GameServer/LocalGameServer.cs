@@ -80,7 +80,8 @@ namespace GameServerStandIn
 			{
 				s_Schedule = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServer", "Schedule.json")));
 			}
-			s_StartedAt = Now();
+			// On a whole second, so that a time the game reads in seconds has passed here too.
+			s_StartedAt = Now() / 1000L * 1000L;
 			string url = "http://127.0.0.1:" + port + "/";
 			if (IsTaken(port))
 			{
