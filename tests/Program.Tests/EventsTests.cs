@@ -58,7 +58,7 @@ public class EventsTests
 		Application.Quit();
 
 		Game.Start(save);
-		Assert.True(Player.RunUntil(() => Events.HasEvent("line"), 300));
+		Assert.True(Player.RunUntil(() => Game.IsActive("LineNotification(Clone)"), 300), "no notification at the next start");
 		Assert.Equal(1, ((LineEventItem)Events.GetByKey("line")).CurrentLevel);
 	}
 
