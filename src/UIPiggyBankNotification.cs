@@ -15,9 +15,10 @@ public class UIPiggyBankNotification : UIEventNotification
 	{
 		m_PiggyBankItem = (PiggyBank.PiggyBankEventItem) item;
 		
-		base.Init(item);
-		
+		// Listening before the base starts the timer, so its first tick shows the balance.
 		m_Balance.OnValueChanged.AddListener(OnBalanceChanged);
+		
+		base.Init(item);
 	}
 
 	protected void OnBalanceChanged(int prevValue, int newValue)
