@@ -1,0 +1,118 @@
+using System.Linq;
+using Match3Engine;
+using PiggyBank;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The special offers of the game server stand-in's schedule, the piggy bank event, and the
+/// lizard's run-away window of level 14 (a lizard on the top row gets away on the first move).
+/// </summary>
+public class OffersTests
+{
+	static GameController Controller => MonoSingleton<GameController>.Instance;
+
+	static UIGameWindow GameUI => MonoSingleton<UIMainController>.Instance.GetWindow<UIGameWindow>("GameUI");
+
+	[Fact]
+	public void AScheduledOfferShowsInTheZooReachesBillingUnpaidAndItsPackIsInTheBank()
+	{
+		Game.Start(Game.NewSaveFolder());
+		Controller.SetMatch3Level(2);
+		Controller.SpecialOffers.UpdateSpecialOfferNotificationOnDefaultLocation();
+		UIBaseWindow popup = Game.Window("SpecialOfferPopup");
+		Assert.True(popup.IsWindowVisible());
+		Assert.Equal(1, GameUI.notificationsPanel.saleNotificationContainer.transform.childCount);
+
+		int coins = Controller.GetCoins();
+		Game.Click("BuyButton");
+		Assert.Equal(coins, Controller.GetCoins());
+		Game.Click("CloseButton");
+		Player.Run(30);
+		Assert.False(popup.IsWindowVisible());
+
+		GameUI.OnCoinsButtonClick();
+		Player.Run(30);
+		UIBaseWindow pack = Game.Window("CoinsPackOfferPopup");
+		Assert.True(pack.IsWindowVisible());
+		Assert.Equal(Game.Window("BankPopup"), pack.ParentWindow);
+		Assert.Equal("0.99 USD", pack.GetComponentsInChildren<TMPro.TMP_Text>().Single(t => t.name == "_newPriceTextElement").text);
+	}
+
+	[Fact]
+	public void AWonLevelFillsThePiggyBankAndItsNotificationShowsTheBalance()
+	{
+		Game.Start(Game.NewSaveFolder());
+		var piggyBank = (PiggyBankEventItem)Controller.EventController.GetByKey("PandaBank");
+		Assert.Equal(0, piggyBank.Balance);
+		int coins = Controller.GetCoins();
+		Game.PlayLevel();
+		Game.Drag(5, 4, 5, 3);
+		Game.Settle();
+		Game.Drag(2, 1, 2, 0);
+		Assert.True(Player.RunUntil(() => Game.IsActive("continueButton"), 900), "the level was not completed");
+		Game.Click("continueButton");
+		Assert.True(Player.RunUntil(() => Game.IsActive("PiggyBankNotification(Clone)"), 900), "the zoo did not come back");
+		Assert.Equal(Controller.GetCoins() - coins, piggyBank.Balance);
+		Assert.True(Player.RunUntil(() => Object.FindObjectsOfType<UIPiggyBankNotification>().Any(x => x.coinsInfo.text == piggyBank.Balance.ToString()), 60), "the notification did not show the balance");
+	}
+
+	[Fact]
+	public void ThePiggyBankPopupAsksBeforeBreakingABankNotFullAndReachesBillingUnpaid()
+	{
+		Game.Start(Game.NewSaveFolder());
+		Assert.True(Player.RunUntil(() => !Assets.Scripts.Cutscene.ActionManager.Instance.IsRunning, 1000), "the zoo's scene did not end");
+		var piggyBank = (PiggyBankEventItem)Controller.EventController.GetByKey("PandaBank");
+		piggyBank.Balance = 100;
+		int coins = Controller.GetCoins();
+		Game.Click("PiggyBankNotification(Clone)");
+		Player.Run(30);
+		Game.Click("PiggyBankBuyButton");
+		Assert.True(Game.Window("PiggyBankConfirmPopup").IsWindowVisible());
+		Game.Click("PiggyBankBreakButton");
+		Assert.Equal(coins, Controller.GetCoins());
+		Assert.Equal(100, piggyBank.Balance);
+	}
+
+	static UIBaseWindow LizardGetsAway()
+	{
+		Game.Start(Game.NewSaveFolder());
+		Controller.SetMatch3Level(14);
+		Game.PlayLevel();
+		Game.Drag(2, 0, 2, 1);
+		UIBaseWindow window = Game.Window("LizardRunAway");
+		Assert.True(Player.RunUntil(window.IsWindowVisible, 600), "the lizard window did not open");
+		return window;
+	}
+
+	[Fact]
+	public void TheLizardWindowPaysForItsDealOrOpensTheBankWhenTheCoinsAreShort()
+	{
+		UIBaseWindow window = LizardGetsAway();
+		Lizard lizard = Object.FindObjectOfType<Lizard>();
+		Assert.Equal(5, lizard.GetChip().parentSlot.slot.y);
+
+		Game.Click("ReturnLizardsButton");
+		Assert.True(Game.Window("BankPopup").IsWindowVisible());
+		Assert.Equal(300, Controller.GetCoins());
+
+		Game.Window("BankPopup").CloseWindow();
+		Controller.AddRewardCoins(1000);
+		Game.Click("ReturnLizardsButton");
+		Player.Run(30);
+		Assert.False(window.IsWindowVisible());
+		Assert.Equal(400, Controller.GetCoins());
+		Assert.Equal(2, lizard.GetChip().parentSlot.slot.y);
+	}
+
+	[Fact]
+	public void ClosingTheLizardWindowGivesTheLevelUpForAHeart()
+	{
+		LizardGetsAway();
+		int hearts = Controller.GetHearts();
+		Game.Click("GiveUpButton");
+		Player.Run(30);
+		Assert.Equal(hearts - 1, Controller.GetHearts());
+		Assert.True(Game.Window("TryLevelAgain").IsWindowVisible());
+	}
+}
