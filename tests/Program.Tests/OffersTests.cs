@@ -115,4 +115,23 @@ public class OffersTests
 		Assert.Equal(hearts - 1, Controller.GetHearts());
 		Assert.True(Game.Window("TryLevelAgain").IsWindowVisible());
 	}
+
+	[Theory]
+	[InlineData("TakeButton")]
+	[InlineData("AdvertisementGift")]
+	public void TheRewardPopupGrantsItsPackWhenTakenOrWhenItsGiftIsOpened(string button)
+	{
+		Game.Start(Game.NewSaveFolder());
+		var popup = MonoSingleton<UIMainController>.Instance.GetWindow<UIRewardPopup>("RewardPopup");
+		Game.PlayLevel();
+		popup.GiftsPack = Controller.ProductPackStorage.GetPack<Products.NestedProductsPackWithPrice>("OutOfMovesProducts").ChildPacks[1];
+		bool granted = false;
+		popup.OpenPopup(x => granted = x.CallbackType == PopupCallbackType.Accepted, false);
+		int moves = SessionAssistant.MovesCount;
+		Player.Run(30);
+		Game.Click(button);
+		Assert.True(Player.RunUntil(() => granted, 300), "the pack was not granted: " + popup.IsWindowVisible() + string.Join("\n", Game.Errors));
+		Assert.Equal(moves + 5, SessionAssistant.MovesCount);
+		Assert.Empty(Game.Errors);
+	}
 }
