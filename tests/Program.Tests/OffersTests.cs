@@ -117,7 +117,7 @@ public class OffersTests
 	}
 
 	[Theory]
-	[InlineData("TakeButton")]
+	[InlineData("RewardTakeButton")]
 	[InlineData("AdvertisementGift")]
 	public void TheRewardPopupGrantsItsPackWhenTakenOrWhenItsGiftIsOpened(string button)
 	{
