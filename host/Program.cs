@@ -6,13 +6,11 @@ using System.Globalization;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
 
 public static class HostProgram
 {
 	const string Usage = "usage: dotnet run --project host [-- [--data DIR] [--frames N] [--idle N]]\n" +
-		"input lines: tap X Y | drag X1 Y1 X2 Y2 | click NAME | key KEYCODE | wait FRAMES | quit";
+		"input lines: tap X Y | drag X1 Y1 X2 Y2 | press X Y FRAMES | click NAME[#N] | click PATH/END[#N] | key KEYCODE | wait FRAMES | quit";
 
 	public static int Main(string[] args)
 	{
@@ -91,11 +89,13 @@ public static class HostProgram
 		switch (words[0])
 		{
 			case "tap":
-				return Drag(new Vector3(F(1), F(2)), new Vector3(F(1), F(2)), 0);
+				return HostInput.Drag(new Vector3(F(1), F(2)), new Vector3(F(1), F(2)), 0);
+			case "press":
+				return HostInput.Drag(new Vector3(F(1), F(2)), new Vector3(F(1), F(2)), int.Parse(words[3]));
 			case "drag":
-				return Drag(new Vector3(F(1), F(2)), new Vector3(F(3), F(4)), 5);
+				return HostInput.Drag(new Vector3(F(1), F(2)), new Vector3(F(3), F(4)), 5);
 			case "click":
-				Click(string.Join(" ", words.Skip(1)));
+				HostInput.Click(string.Join(" ", words.Skip(1)));
 				Player.Frame();
 				return 1;
 			case "key":
@@ -110,41 +110,6 @@ public static class HostProgram
 			default:
 				Console.Error.WriteLine("unknown input: " + command + "\n" + Usage);
 				return 0;
-		}
-	}
-
-	/// <summary>Presses at one point, moves to another over some frames and releases there.</summary>
-	static int Drag(Vector3 from, Vector3 to, int steps)
-	{
-		Input.SetMouse(from, true);
-		Player.Frame();
-		for (int i = 1; i <= steps; i++)
-		{
-			Input.SetMouse(Vector3.Lerp(from, to, (float)i / steps), true);
-			Player.Frame();
-		}
-		Input.SetMouse(to, false);
-		Player.Frame();
-		return steps + 2;
-	}
-
-	/// <summary>Clicks the active button of that name, as a tap on it would.</summary>
-	static void Click(string name)
-	{
-		Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name);
-		if (button == null)
-		{
-			Console.Error.WriteLine("no active button named " + name);
-			return;
-		}
-		// As Unity's event system does, an exception in a click handler is logged and the game goes on.
-		try
-		{
-			button.OnPointerClick(new PointerEventData(null));
-		}
-		catch (Exception e)
-		{
-			Debug.LogException(e);
 		}
 	}
 }

@@ -16,8 +16,10 @@ namespace UnityEngine
 		[SerializeField]
 		Vector3 m_LocalPosition;
 
+		[SerializeField]
 		Quaternion m_LocalRotation = Quaternion.identity;
 
+		[SerializeField]
 		Vector3 m_LocalScale = Vector3.one;
 
 		public Transform parent
