@@ -36,7 +36,7 @@ public class OffersTests
 		UIBaseWindow pack = Game.Window("CoinsPackOfferPopup");
 		Assert.True(pack.IsWindowVisible());
 		Assert.Equal(Game.Window("BankPopup"), pack.ParentWindow);
-		Assert.Equal("0.99 USD", pack.GetComponentsInChildren<TMPro.TMP_Text>().Single(t => t.name == "_newPriceTextElement").text);
+		Assert.Equal("2.49 USD", pack.GetComponentsInChildren<TMPro.TMP_Text>().Single(t => t.name == "_newPriceTextElement").text);
 	}
 
 	[Fact]
