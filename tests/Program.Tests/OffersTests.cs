@@ -5,8 +5,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The special offers of the game server stand-in's schedule, the piggy bank event, and the
-/// lizard's run-away window of level 14 (a lizard on the top row gets away on the first move).
+/// The special offers of the game server stand-in's schedule, the piggy bank event, the lizard's
+/// run-away window of level 14 (a lizard on the top row gets away on the first move), and the
+/// reward popup (here with the out-of-moves pack of moves and a hammer, in a level).
 /// </summary>
 public class OffersTests
 {
@@ -122,15 +123,15 @@ public class OffersTests
 	public void TheRewardPopupGrantsItsPackWhenTakenOrWhenItsGiftIsOpened(string button)
 	{
 		Game.Start(Game.NewSaveFolder());
-		var popup = MonoSingleton<UIMainController>.Instance.GetWindow<UIRewardPopup>("RewardPopup");
 		Game.PlayLevel();
+		var popup = MonoSingleton<UIMainController>.Instance.GetWindow<UIRewardPopup>("RewardPopup");
 		popup.GiftsPack = Controller.ProductPackStorage.GetPack<Products.NestedProductsPackWithPrice>("OutOfMovesProducts").ChildPacks[1];
 		bool granted = false;
 		popup.OpenPopup(x => granted = x.CallbackType == PopupCallbackType.Accepted, false);
 		int moves = SessionAssistant.MovesCount;
 		Player.Run(30);
 		Game.Click(button);
-		Assert.True(Player.RunUntil(() => granted, 300), "the pack was not granted: " + popup.IsWindowVisible() + string.Join("\n", Game.Errors));
+		Assert.True(Player.RunUntil(() => granted, 300), "the pack was not granted");
 		Assert.Equal(moves + 5, SessionAssistant.MovesCount);
 		Assert.Empty(Game.Errors);
 	}
