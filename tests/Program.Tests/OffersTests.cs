@@ -59,7 +59,7 @@ public class OffersTests
 	}
 
 	[Fact]
-	public void ThePiggyBankPopupAsksBeforeBreakingABankNotFullAndReachesBillingUnpaid()
+	public void ThePiggyBankPopupAsksBeforeBreakingABankNotFullAndPaysItsBalanceOutOnlyWhenPaid()
 	{
 		Game.Start(Game.NewSaveFolder());
 		Assert.True(Player.RunUntil(() => !Assets.Scripts.Cutscene.ActionManager.Instance.IsRunning, 1000), "the zoo's scene did not end");
@@ -73,6 +73,20 @@ public class OffersTests
 		Game.Click("PiggyBankBreakButton");
 		Assert.Equal(coins, Controller.GetCoins());
 		Assert.Equal(100, piggyBank.Balance);
+
+		UnityEngine.Purchasing.StandardPurchasingModule.TestApprove("piggy_bank_1", "{\"json\":\"{}\",\"signature\":\"s\"}");
+		GameServerStandIn.LocalGameServer.AcceptDeposits = true;
+		try
+		{
+			Game.Click("PiggyBankBuyButton");
+			Game.Click("PiggyBankBreakButton");
+			Assert.True(Player.RunUntil(() => Controller.GetCoins() == coins + 100, 100), "the piggy bank was not paid out");
+			Assert.Equal(0, piggyBank.Balance);
+		}
+		finally
+		{
+			GameServerStandIn.LocalGameServer.AcceptDeposits = false;
+		}
 	}
 
 	static UIBaseWindow LizardGetsAway()
