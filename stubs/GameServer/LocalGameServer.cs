@@ -14,8 +14,8 @@ namespace GameServerStandIn
 	/// <summary>
 	/// Whoever runs the game starts it (Start(port)) before the game's first request; the game finds
 	/// it through the server address in its settings. Requests under "/v2/" are the game server's
-	/// methods (the schedules of special events and offers are public and empty, since nothing here
-	/// plans any), answered in the envelope the game parses ({"status":"ok","data":...}, or a status
+	/// methods (the schedules of special events and offers are public and come from
+	/// Schedule.json beside it, see Schedule), answered in the envelope the game parses ({"status":"ok","data":...}, or a status
 	/// other than "ok" with "code" and "gameErrorMessage"); any other POST of a JSON array is a
 	/// batch of backoffice events, answered with one status per event.
 	/// </summary>
@@ -44,6 +44,10 @@ namespace GameServerStandIn
 
 		static int s_NextAccountId = 1;
 
+		static JObject s_Schedule;
+
+		static long s_StartedAt;
+
 		/// <summary>The base address the game's settings name ("http://127.0.0.1:port/"), or null while stopped.</summary>
 		public static string Url { get; private set; }
 
@@ -68,17 +72,60 @@ namespace GameServerStandIn
 		/// <summary>The server's test (QA) mode, sent with each loaded save; off unless the host or a test sets it.</summary>
 		public static bool TestMode { get; set; }
 
-		/// <summary>Starts listening on 127.0.0.1:port; a running server is stopped first. What it kept stays.</summary>
+		/// <summary>
+		/// Stand-in only, for tests: moves the schedule's clock on (or back), as if the server had
+		/// started that much earlier.
+		/// </summary>
+		public static void Advance(TimeSpan time)
+		{
+			lock (s_Lock)
+			{
+				s_StartedAt -= (long)time.TotalMilliseconds;
+			}
+		}
+
+		/// <summary>
+		/// Starts listening on 127.0.0.1:port; a running server is stopped first. What it kept stays;
+		/// the schedule starts anew. Where another run's server holds the port, that one is used.
+		/// </summary>
 		public static void Start(int port)
 		{
 			Stop();
-			var listener = new HttpListener();
+			if (s_Schedule == null)
+			{
+				s_Schedule = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServer", "Schedule.json")));
+			}
+			// On a whole second, so that a time the game reads in seconds has passed here too.
+			s_StartedAt = Now() / 1000L * 1000L;
 			string url = "http://127.0.0.1:" + port + "/";
+			if (IsTaken(port))
+			{
+				// Another run's stand-in listens there already: it answers this game too, as one server would.
+				Url = url;
+				return;
+			}
+			var listener = new HttpListener();
 			listener.Prefixes.Add(url);
 			listener.Start();
 			s_Listener = listener;
 			Url = url;
 			Task.Run(() => Listen(listener));
+		}
+
+		static bool IsTaken(int port)
+		{
+			using (var client = new System.Net.Sockets.TcpClient())
+			{
+				try
+				{
+					client.Connect(IPAddress.Loopback, port);
+					return true;
+				}
+				catch (System.Net.Sockets.SocketException)
+				{
+					return false;
+				}
+			}
 		}
 
 		public static void Stop()
@@ -171,9 +218,13 @@ namespace GameServerStandIn
 				case "link.login":
 					return Login(body as JObject ?? new JObject());
 				case "events.list":
-					return Ok(new JArray());
+					return Ok(Running((JArray)s_Schedule["events"], x => x.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)));
 				case "offers.list":
-					return Ok(new JObject { ["segments"] = new JArray(), ["list"] = new JArray() });
+					return Ok(new JObject
+					{
+						["segments"] = Running((JArray)s_Schedule["offers"]["segments"], ToMilliseconds),
+						["list"] = Running((JArray)s_Schedule["offers"]["list"], ToMilliseconds)
+					});
 			}
 
 			Account account = Authorize(authorization);
@@ -214,12 +265,14 @@ namespace GameServerStandIn
 				case "track.deposit":
 					return Deposit(account, body);
 				case "tournament.list":
+					return Ok(Tournaments(account));
 				case "tournament.score":
 				case "tournament.score_by_id":
+					return AddScore(account, (string)body["userTournamentId"], (int?)body["add"] ?? 0);
 				case "tournament.lb":
-					return Ok(new JArray());
+					return Ok(LeaderBoards(account, (string)body["type"]));
 				case "tournament.finish":
-					return Error(404, "no such tournament");
+					return Finish(account, (string)body["id"]);
 				case "requests.list":
 					return Ok(new JArray(account.Inbox).ToString(Formatting.None));
 				case "requests.ask":
@@ -336,6 +389,127 @@ namespace GameServerStandIn
 			return Ok(new JObject { ["id"] = account.Id + "." + account.Deposits.Count, ["test"] = false });
 		}
 
+		/// <summary>
+		/// The player's tournaments ("tournaments" of the schedule): each running one, and each ended
+		/// one the player scored in and has not finished; n is the place among the players who scored.
+		/// </summary>
+		static JArray Tournaments(Account account)
+		{
+			var list = new JArray();
+			foreach (JObject tournament in s_Schedule["tournaments"])
+			{
+				string id = (string)tournament["id"];
+				string status = TournamentStatus(tournament);
+				if (status == "active" || status == "end" && account.Scores.ContainsKey(id) && !account.Finished.Contains(id))
+				{
+					list.Add(UserTournament(account, tournament, status));
+				}
+			}
+			return list;
+		}
+
+		/// <summary>"active" from its start to its end, "end" after it, null before it.</summary>
+		static string TournamentStatus(JObject tournament)
+		{
+			long now = Now();
+			if (now < s_StartedAt + (long)tournament["start"] * 1000L)
+			{
+				return null;
+			}
+			return now < s_StartedAt + (long)tournament["end"] * 1000L ? "active" : "end";
+		}
+
+		static JObject UserTournament(Account account, JObject tournament, string status)
+		{
+			string id = (string)tournament["id"];
+			int score;
+			account.Scores.TryGetValue(id, out score);
+			return new JObject
+			{
+				["id"] = id,
+				["type"] = tournament["type"],
+				["st"] = status,
+				["n"] = Ranked(id).IndexOf(account) + 1,
+				["s"] = score,
+				["et"] = (s_StartedAt + (long)tournament["end"] * 1000L) / 1000L
+			};
+		}
+
+		/// <summary>The accounts that scored in the tournament, best first (the first to play first among equals).</summary>
+		static List<Account> Ranked(string id)
+		{
+			var ranked = new List<Account>();
+			foreach (Account account in s_AccountsByToken.Values)
+			{
+				if (account.Scores.ContainsKey(id))
+				{
+					ranked.Add(account);
+				}
+			}
+			ranked.Sort((a, b) => b.Scores[id] != a.Scores[id] ? b.Scores[id].CompareTo(a.Scores[id]) : int.Parse(a.Id).CompareTo(int.Parse(b.Id)));
+			return ranked;
+		}
+
+		/// <summary>Adds to the player's score in every running tournament, or in the one named; answers the player's tournaments.</summary>
+		static string AddScore(Account account, string id, int add)
+		{
+			foreach (JObject tournament in s_Schedule["tournaments"])
+			{
+				string tournamentId = (string)tournament["id"];
+				if (TournamentStatus(tournament) == "active" && (id == null || id == tournamentId))
+				{
+					int score;
+					account.Scores.TryGetValue(tournamentId, out score);
+					account.Scores[tournamentId] = score + add;
+				}
+			}
+			return Ok(Tournaments(account));
+		}
+
+		/// <summary>The boards of the running tournaments (of one type when it is given): every player who scored, ranked.</summary>
+		static JArray LeaderBoards(Account account, string type)
+		{
+			var boards = new JArray();
+			foreach (JObject tournament in s_Schedule["tournaments"])
+			{
+				string id = (string)tournament["id"];
+				if (TournamentStatus(tournament) != "active" || type != null && type != (string)tournament["type"])
+				{
+					continue;
+				}
+				var list = new JArray();
+				List<Account> ranked = Ranked(id);
+				for (int i = 0; i < ranked.Count; i++)
+				{
+					list.Add(new JObject
+					{
+						["id"] = int.Parse(ranked[i].Id),
+						["rank"] = i + 1,
+						["name"] = "Player " + ranked[i].Id,
+						["score"] = ranked[i].Scores[id],
+						["avatar"] = string.Empty,
+						["fb"] = string.Empty,
+						["mine"] = ranked[i] == account
+					});
+				}
+				boards.Add(new JObject { ["type"] = tournament["type"], ["id"] = id, ["totalCount"] = ranked.Count, ["list"] = list });
+			}
+			return boards;
+		}
+
+		/// <summary>Closes the player's ended tournament: answered with its place, then no longer listed.</summary>
+		static string Finish(Account account, string id)
+		{
+			foreach (JObject tournament in s_Schedule["tournaments"])
+			{
+				if ((string)tournament["id"] == id && TournamentStatus(tournament) == "end" && account.Scores.ContainsKey(id) && account.Finished.Add(id))
+				{
+					return Ok(UserTournament(account, tournament, "taken"));
+				}
+			}
+			return Error(404, "no such tournament");
+		}
+
 		/// <summary>Keeps the events and confirms each by name and client time.</summary>
 		static string Backoffice(JToken body)
 		{
@@ -357,6 +531,42 @@ namespace GameServerStandIn
 				});
 			}
 			return answer.ToString(Formatting.None);
+		}
+
+		/// <summary>
+		/// The items of a schedule list that run now: "start" and "end" in the file are seconds after
+		/// the server's start (a missing one is open), and are answered in the format the game
+		/// reads for that list.
+		/// </summary>
+		static JArray Running(JArray items, Func<DateTime, JToken> format)
+		{
+			var running = new JArray();
+			long now = Now();
+			foreach (JObject item in items)
+			{
+				var copy = (JObject)item.DeepClone();
+				bool isRunning = true;
+				foreach (string bound in new[] { "start", "end" })
+				{
+					if (item[bound] == null)
+					{
+						continue;
+					}
+					long at = s_StartedAt + (long)item[bound] * 1000L;
+					isRunning &= bound == "start" ? at <= now : now < at;
+					copy[bound] = format(DateTimeOffset.FromUnixTimeMilliseconds(at).UtcDateTime);
+				}
+				if (isRunning)
+				{
+					running.Add(copy);
+				}
+			}
+			return running;
+		}
+
+		static JToken ToMilliseconds(DateTime date)
+		{
+			return new DateTimeOffset(date).ToUnixTimeMilliseconds();
 		}
 
 		static string Ok(JToken data)
@@ -397,6 +607,8 @@ namespace GameServerStandIn
 			public readonly List<JToken> Inbox = new List<JToken>();
 			public readonly List<JToken> Events = new List<JToken>();
 			public readonly List<JToken> Deposits = new List<JToken>();
+			public readonly Dictionary<string, int> Scores = new Dictionary<string, int>();
+			public readonly HashSet<string> Finished = new HashSet<string>();
 		}
 	}
 }

@@ -237,8 +237,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// A serialized value of the description: a child path (or else an asset path) for a
-		/// reference field, an array for an array or list, an object of field values for a
-		/// serialized class (whose reference fields are paths too), else the value.
+		/// reference field, an array of them for an array or list of references, else the value.
 		/// </summary>
 		static void SetField(GameObject go, string fieldName, JToken value)
 		{
@@ -247,46 +246,48 @@ namespace UnityEngine
 				var field = Cloning.SerializedFields(component.GetType()).FirstOrDefault(f => f.Name == fieldName);
 				if (field != null)
 				{
-					field.SetValue(component, Value(go, field.FieldType, value));
+					Type type = field.FieldType;
+					Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+					if (element != null && typeof(Object).IsAssignableFrom(element) && value is JArray paths)
+					{
+						Array items = Array.CreateInstance(element, paths.Count);
+						for (int i = 0; i < paths.Count; i++)
+						{
+							items.SetValue(Reference(go, (string)paths[i], element), i);
+						}
+						field.SetValue(component, type.IsArray ? items : Activator.CreateInstance(type, items));
+						return;
+					}
+					field.SetValue(component, typeof(Object).IsAssignableFrom(type) ? Reference(go, (string)value, type) : value.ToObject(type, Newtonsoft.Json.JsonSerializer.Create(new Newtonsoft.Json.JsonSerializerSettings { Converters = { new ReferenceConverter(go) } })));
 					return;
 				}
 			}
 			throw new ArgumentException("No serialized field " + fieldName + " on " + go.name);
 		}
 
-		static object Value(GameObject go, Type type, JToken value)
+		/// <summary>Reads the references inside a serialized value (an array of [Serializable] objects, say) as Reference does.</summary>
+		sealed class ReferenceConverter : Newtonsoft.Json.JsonConverter
 		{
-			Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
-			if (typeof(Object).IsAssignableFrom(type))
+			readonly GameObject m_Prefab;
+
+			public ReferenceConverter(GameObject prefab) => m_Prefab = prefab;
+
+			public override bool CanConvert(Type objectType) => typeof(Object).IsAssignableFrom(objectType);
+
+			public override bool CanWrite => false;
+
+			public override object ReadJson(Newtonsoft.Json.JsonReader reader, Type objectType, object existingValue, Newtonsoft.Json.JsonSerializer serializer)
 			{
-				return Reference(go, (string)value, type);
+				return reader.Value is string path ? Reference(m_Prefab, path, objectType) : null;
 			}
-			if (element != null && value is JArray values)
-			{
-				Array items = Array.CreateInstance(element, values.Count);
-				for (int i = 0; i < values.Count; i++)
-				{
-					items.SetValue(Value(go, element, values[i]), i);
-				}
-				return type.IsArray ? items : Activator.CreateInstance(type, items);
-			}
-			if (value is JObject fields && !type.IsValueType)
-			{
-				object item = Activator.CreateInstance(type, true);
-				foreach (JProperty property in fields.Properties())
-				{
-					var field = Cloning.SerializedFields(type).First(f => f.Name == property.Name);
-					field.SetValue(item, Value(go, field.FieldType, property.Value));
-				}
-				return item;
-			}
-			return value.ToObject(type);
+
+			public override void WriteJson(Newtonsoft.Json.JsonWriter writer, object value, Newtonsoft.Json.JsonSerializer serializer) => throw new NotSupportedException();
 		}
 
-		/// <summary>The object at a child path of the prefab, as a reference inside the prefab; else the asset at that path.</summary>
+		/// <summary>The object at a child path of the prefab ("." for itself), as a reference inside the prefab; else the asset at that path.</summary>
 		static Object Reference(GameObject go, string path, Type type)
 		{
-			Transform child = go.transform.Find(path);
+			Transform child = path == "." ? go.transform : go.transform.Find(path);
 			if (child == null)
 			{
 				return Load(path, type);
