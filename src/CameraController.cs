@@ -151,6 +151,7 @@ public class CameraController : MonoSingleton<CameraController>
             return;
 
         UpdateZoom();
+        UpdatePress();
 
         if (_targetTransform != null)
         {
@@ -166,22 +167,19 @@ public class CameraController : MonoSingleton<CameraController>
         }
 
         if (!IsFreezed)
-        {
-            UpdatePress();
             UpdateDrag();
-        }
     }
 
     /// <summary>
     /// A press held on a customizable object reports its duration each frame; moving away or
-    /// releasing breaks it.
+    /// releasing breaks it, even while the camera moves. A frozen camera starts no press.
     /// </summary>
     private void UpdatePress()
     {
         if (Input.GetMouseButtonDown(0))
         {
             RaycastHit hit;
-            _pressed = Physics.Raycast(MainCamera.ScreenPointToRay(Input.mousePosition), out hit) ? hit.collider.GetComponentInParent<CustomizeInteract>() : null;
+            _pressed = !IsFreezed && Physics.Raycast(MainCamera.ScreenPointToRay(Input.mousePosition), out hit) ? hit.collider.GetComponentInParent<CustomizeInteract>() : null;
             _pressStartTime = Time.unscaledTime;
             _pressPosition = Input.mousePosition;
             return;

@@ -111,4 +111,18 @@ public class ZooTests
 		Assert.Equal(new Vector3(2f, 0f, 2f), keeper);
 		Assert.Equal(keeper + CameraController.Instance.focusOffset, CameraController.Instance.transform.position);
 	}
+
+	[Fact]
+	public void OnceAnAreaIsUnlockedTheAdditionalButtonPlaysItsLevelGroup()
+	{
+		StartInTheZoo(Game.NewSaveFolder());
+		Assert.False(Game.IsActive("AdditionalPlayButton"));
+		MonoSingleton<GameController>.Instance.Journal.UnlockAnimalArea("Lions");
+		GameUI.UpdateMatch3Button();
+		Game.Click("AdditionalPlayButton");
+		Assert.True(Game.Window("TasksForLevel").IsWindowVisible());
+		Game.Click("PlayButton");
+		Assert.True(Player.RunUntil(() => Match3Engine.FieldAssistant.main && Match3Engine.LevelLoadController.Match3Type == Match3Engine.Match3Type.Additional, 600),
+			"the additional level did not start: " + string.Join("\n", Game.Errors));
+	}
 }
