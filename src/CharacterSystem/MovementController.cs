@@ -16,14 +16,5 @@ namespace CharacterSystem
             int index = ((direction % DIRECTIONS_COUNT) + DIRECTIONS_COUNT) % DIRECTIONS_COUNT;
             return (180f + index * 45f) % 360f;
         }
-
-        /// <summary>
-        /// The direction nearest to a yaw in degrees.
-        /// </summary>
-        public static int GetDirectionFromAngle(float angle)
-        {
-            float fromSouth = ((angle - 180f) % 360f + 360f) % 360f;
-            return UnityEngine.Mathf.RoundToInt(fromSouth / 45f) % DIRECTIONS_COUNT;
-        }
     }
 }

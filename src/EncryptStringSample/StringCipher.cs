@@ -42,10 +42,6 @@ namespace EncryptStringSample
         public static string Decrypt(string cipherText, string passPhrase)
         {
             byte[] all = Convert.FromBase64String(cipherText);
-            if (all.Length < SaltSize + IvSize)
-            {
-                throw new CryptographicException("Cipher text too short");
-            }
             byte[] salt = new byte[SaltSize];
             byte[] iv = new byte[IvSize];
             Buffer.BlockCopy(all, 0, salt, 0, SaltSize);

@@ -49,7 +49,11 @@ public class BuildingsTests
 		Game.Click("JournalButton");
 		Click("questJournal/questsContainer/elementTemplate(Clone)/button");
 		Assert.True(Player.RunUntil(() => Gate.CurrentState == Building.State.Building && !ActionManager.Instance.IsRunning, 600), "the build did not start");
+		Vector3 offGate = CameraController.Instance.MainCamera.WorldToScreenPoint(GatePoint) + new Vector3(400f, 0f);
+		HostInput.Drag(offGate, offGate, 0);
+		Assert.False(Game.Window("SpeedUpPopup").IsWindowVisible());
 		Press(GatePoint, 0);
+		Assert.True(Game.Window("SpeedUpPopup").IsWindowVisible());
 		int coins = Controller.GetCoins();
 		Game.Click("AcceptButton");
 		Assert.Equal(coins - Controller.GameSettings.GetSpeedUpPrice(60), Controller.GetCoins());

@@ -44,14 +44,13 @@ public static class Game
 		Player.Reset();
 		Errors.Clear();
 		Application.persistentDataPath = saveFolder;
-		// A new process makes the game's storage and server client anew, and with them the save folder and account they keep.
+		// A new process makes the game's storage and server client anew, and with them the save folder and account they keep
+		// (the client asks for the save and the server's test mode again).
 		typeof(GlobalStorageController).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 		typeof(GameServer).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 		// The hammer's cool-down runs on the process's clock, which a new launch here starts anew.
 		typeof(Core.InputModule.Handlers.HammerBoosterHandlerVisitor).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
-		// A new process also makes the game server client anew (it asks for the save and the server's
-		// test mode again) and reads the language and its texts from the save folder's PlayerPrefs.
-		typeof(GameServer).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+		// A new process reads the language and its texts from the save folder's PlayerPrefs.
 		typeof(Language).GetField("s_Current", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 		((System.Collections.IDictionary)typeof(Language).GetField("s_Sheets", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Clear();
 		// A new process opens the journal on its quests tab, and plays the main levels.

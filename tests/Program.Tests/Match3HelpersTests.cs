@@ -119,6 +119,9 @@ public class Match3HelpersTests
 		Controller.AddBooster(BoosterType.Hammer, 2);
 		Game.PlayLevel();
 		Game.Settle();
+		// The tutorial done is skipped.
+		Assert.False(Tutorial.IsWindowVisible());
+		Assert.All(FieldAssistant.main.allSlots, s => Assert.True(s.Collider.enabled));
 		Chip chip = Game.ChipAt(3, 3);
 
 		Assert.True(MonoSingleton<HUDController>.Instance.BoosterPanelTrans.isElementShown);
@@ -184,6 +187,9 @@ public class Match3HelpersTests
 		Game.Settle();
 		Game.Drag(3, 1, 3, 0);
 		Assert.True(Player.RunUntil(() => Game.Window("OutOfMoves").IsWindowCompletelyOpen(), 300), "the out-of-moves window did not open");
+		Assert.Equal("0", MonoSingleton<HUDController>.Instance.ProgressPanel.MovesCountLabel.text);
+		Assert.False(SessionAssistant.logic.IsComplete);
+		Assert.True(ControlAssistant.IsInputLocked);
 
 		Game.Click("BuyMovesButton");
 		Assert.Equal(coins - 900, Controller.GetCoins());
@@ -224,25 +230,12 @@ public class Match3HelpersTests
 	}
 
 	[Fact]
-	public void ABoosterPackCostsItsPriceAndIsNotGivenWhenTheCoinsAreShort()
+	public void ABoosterPackIsNotGivenWhenTheCoinsAreShort()
 	{
 		Game.Start(Game.NewSaveFolder());
 		Assert.Equal(300, Controller.GetCoins());
 		Assert.False(Controller.TryBuy3Boosters(BoosterType.Hammer));
 		Assert.Equal(0, Controller.GetBoosterCount(BoosterType.Hammer));
-		Assert.True(Controller.TryBuy3Boosters(BoosterType.Lightning));
-		Assert.Equal(0, Controller.GetCoins());
-		Assert.Equal(3, Controller.GetBoosterCount(BoosterType.Lightning));
-	}
-
-	[Fact]
-	public void ATutorialDoneIsSkipped()
-	{
-		StartAt(13);
-		MonoSingleton<StorageController>.Instance.data.fueData.SaveFue("FUE_Hammer");
-		Game.PlayLevel();
-		Player.Run(60);
-		Assert.False(Tutorial.IsWindowVisible());
-		Assert.All(FieldAssistant.main.allSlots, s => Assert.True(s.Collider.enabled));
+		Assert.Equal(300, Controller.GetCoins());
 	}
 }

@@ -63,6 +63,7 @@ public class Match3Tests
 		Game.Start(save);
 		Assert.Equal(2, Controller.GetMatch3Level());
 		Assert.Equal(coins + 50 + converted, Controller.GetCoins());
+		Assert.Equal((coins + 50 + converted).ToString(), MonoSingleton<UIMainController>.Instance.GetWindow<UIGameWindow>("GameUI").currencyController.GetCurrencyItem(SoftCurrencyType.Coins).text.text);
 	}
 
 	[Fact]
@@ -125,19 +126,6 @@ public class Match3Tests
 		Assert.Equal(slots.Select(s => level[s.x, s.y].fruit).OrderBy(id => id), slots.Select(s => s.GetChip().id).OrderBy(id => id));
 		Assert.NotNull(SessionAssistant.main.FindMove());
 		Assert.Empty(SessionAssistant.main.GetSolutions());
-	}
-
-	[Fact]
-	public void RunningOutOfMovesOpensTheOutOfMovesWindow()
-	{
-		StartLevel(3);
-		Game.Drag(0, 4, 0, 3);
-		Game.Settle();
-		Game.Drag(3, 1, 3, 0);
-		Assert.True(Player.RunUntil(() => Game.Window("OutOfMoves").IsWindowCompletelyOpen(), 300), "the out-of-moves window did not open");
-		Assert.Equal("0", Panel.MovesCountLabel.text);
-		Assert.False(SessionAssistant.logic.IsComplete);
-		Assert.True(ControlAssistant.IsInputLocked);
 	}
 
 	[Fact]

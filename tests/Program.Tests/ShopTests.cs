@@ -1,13 +1,12 @@
 using GameServerStandIn;
 using Match3Engine;
-using TMPro;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
 /// <summary>
 /// Hearts and the bank: the more-lives popup opened by the level's play button with no hearts,
-/// its timer, and the bank's products bought through the billing stand-in.
+/// and the bank's products bought through the billing stand-in.
 /// </summary>
 public class ShopTests
 {
@@ -52,23 +51,6 @@ public class ShopTests
 		Assert.Equal(0, Controller.GetCoins());
 		Assert.True(Player.RunUntil(() => FieldAssistant.main, 600), "the level did not start after the refill");
 		Assert.Empty(Game.Errors);
-	}
-
-	[Fact]
-	public void TheHeartsTimerStartsAtTheRecoveryTimeAndCountsDown()
-	{
-		StartInTheZoo();
-		Assert.True(Controller.TrySubstractHeart());
-		Assert.Contains(GameUI.heartsTimerTextElement.text, new[] { "30:00", "29:59" });
-
-		GameUI.OnHeartsButtonClick();
-		TMP_Text timer = Game.Window("GetMoreLives").GetComponent<UIMoreLivesPopUp>().timerTextElement;
-		string first = timer.text;
-		System.Threading.Thread.Sleep(1100);
-		Player.Run(31);
-		Assert.NotEqual(first, timer.text);
-		Game.Click("CloseLivesButton");
-		Assert.True(Closes("GetMoreLives"));
 	}
 
 	[Fact]

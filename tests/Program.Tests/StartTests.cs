@@ -7,18 +7,10 @@ public class StartTests
 	static UIGameWindow GameUI => MonoSingleton<UIMainController>.Instance.GetWindow<UIGameWindow>("GameUI");
 
 	[Fact]
-	public void BootsToTheZooAndKeepsProgressAcrossRuns()
+	public void BootsToTheZooWithTheCoinsOnTheHud()
 	{
-		string save = Game.NewSaveFolder();
-		Game.Start(save);
+		Game.Start(Game.NewSaveFolder());
 		Assert.Equal("300", GameUI.currencyController.GetCurrencyItem(SoftCurrencyType.Coins).text.text);
-		Assert.True(MonoSingleton<GameController>.Instance.TrySpendCoins(120));
-		Assert.Equal("180", GameUI.currencyController.GetCurrencyItem(SoftCurrencyType.Coins).text.text);
-		Application.Quit();
-
-		Game.Start(save);
-		Assert.Equal(180, MonoSingleton<GameController>.Instance.GetCoins());
-		Assert.Equal("180", GameUI.currencyController.GetCurrencyItem(SoftCurrencyType.Coins).text.text);
 		Assert.Empty(Game.Errors);
 	}
 

@@ -19,21 +19,6 @@ public class ZooTests
 	}
 
 	[Fact]
-	public void ATapOnTheGateUnderConstructionOpensItsSpeedUp()
-	{
-		StartInTheZoo(Game.NewSaveFolder());
-		MonoSingleton<GameController>.Instance.AddCurrency(1, SoftCurrencyType.Stars);
-		Game.Click("JournalButton");
-		Game.Click("questJournal/questsContainer/elementTemplate(Clone)/button");
-		Assert.True(Player.RunUntil(() => Gate.CurrentState == Building.State.Building && !Assets.Scripts.Cutscene.ActionManager.Instance.IsRunning, 600), "the build did not start");
-
-		HostInput.Drag(GatePoint + new Vector3(400f, 0f), GatePoint + new Vector3(400f, 0f), 0);
-		Assert.False(Game.Window("SpeedUpPopup").IsWindowVisible());
-		HostInput.Drag(GatePoint, GatePoint, 0);
-		Assert.True(Game.Window("SpeedUpPopup").IsWindowVisible());
-	}
-
-	[Fact]
 	public void OnlyAPressHeldOnACustomizableBuildingOpensItsCustomization()
 	{
 		StartInTheZoo(Game.NewSaveFolder());
@@ -75,19 +60,18 @@ public class ZooTests
 	}
 
 	[Fact]
-	public void TheHudCountsTheProgressAndTheHeartsTimerTicks()
+	public void TheHudCountsTheProgressAndTheHeartsTimersStartAtTheRecoveryTimeAndTick()
 	{
 		StartInTheZoo(Game.NewSaveFolder());
 		GameController game = MonoSingleton<GameController>.Instance;
 		game.AddCurrency(2, SoftCurrencyType.Stars);
 		Assert.Equal("2", GameUI.currencyController.GetCurrencyItem(SoftCurrencyType.Stars).text.text);
-		Assert.Equal("HUD.HeartsFull", GameUI.heartsTimerTextElement.text);
+		Assert.Equal(Language.Get("HUD.HeartsFull", "Common"), GameUI.heartsTimerTextElement.text);
 
-		game.RemoveOneHeart();
+		Assert.True(game.TrySubstractHeart());
 		Assert.Equal(game.GetHearts().ToString(), GameUI.heartsCountTextElement.text);
-		Player.Run(31);
 		string first = GameUI.heartsTimerTextElement.text;
-		Assert.Matches("^[0-5][0-9]:[0-5][0-9]$", first);
+		Assert.Contains(first, new[] { "30:00", "29:59" });
 		// The recovery runs on the clock; the HUD reads it again each second of play.
 		System.Threading.Thread.Sleep(1100);
 		Player.Run(31);
@@ -96,6 +80,13 @@ public class ZooTests
 
 		Game.Click("HeartsButton");
 		Assert.True(Game.Window("GetMoreLives").IsWindowVisible());
+		TMPro.TMP_Text timer = Game.Window("GetMoreLives").GetComponent<UIMoreLivesPopUp>().timerTextElement;
+		first = timer.text;
+		System.Threading.Thread.Sleep(1100);
+		Player.Run(31);
+		Assert.NotEqual(first, timer.text);
+		Game.Click("CloseLivesButton");
+		Assert.True(Player.RunUntil(Game.Window("GetMoreLives").IsWindowCompletelyClosed, 60));
 	}
 
 	[Fact]
