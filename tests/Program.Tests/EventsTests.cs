@@ -82,4 +82,16 @@ public class EventsTests
 		Assert.True(Player.RunUntil(() => SceneManager.GetActiveScene().name == "ZooScene", 600), "the level was not left");
 		Assert.Empty(Game.Errors);
 	}
+
+	[Fact]
+	public void AnEventPopupsAndItsNotificationsTimersAreRewrittenEverySecond()
+	{
+		OpenEvent(Game.NewSaveFolder(), "LineNotification", "LinePopup");
+		TMPro.TMP_Text popupTimer = ((UISpecialEventPopup)Game.Window("LinePopup")).timerTextElement;
+		TMPro.TMP_Text notificationTimer = GameObject.Find("LineNotification(Clone)").GetComponent<UIEventNotification>().timerTextElement;
+		popupTimer.text = notificationTimer.text = string.Empty;
+		Player.Run(40);
+		Assert.NotEqual(string.Empty, popupTimer.text);
+		Assert.NotEqual(string.Empty, notificationTimer.text);
+	}
 }

@@ -43,6 +43,14 @@ namespace Tournaments.UI
             SetRank(Origin.rank);
         }
 
+        /// <summary>
+        /// A tap on the row's reward icon shows that place's reward in the popup's tooltip.
+        /// </summary>
+        public void ShowRewardTooltip()
+        {
+            GetComponentInParent<UITournamentPopup>().ShowRewardTooltip(this);
+        }
+
         private void SetRank(int rank)
         {
             bool withSprite = rankSprites != null && rank >= 1 && rank <= 3 && rank <= rankSprites.array.Length;
