@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using SimpleJSON;
 
 /// <summary>
@@ -16,6 +17,39 @@ public class CombinedSpecialOffer : SpecialOffer
         {
             miniPacks.Add(new StoreSpecialOfferMiniPack(this, packs[i]));
         }
+    }
+
+    /// <summary>
+    /// The discount of the packs together, from their prices: 13.96 before and 6.98 now give 50.
+    /// </summary>
+    public override int Percent
+    {
+        get
+        {
+            float oldPrice = Packs().Sum(x => x.GetOldPrice());
+            return oldPrice > 0f ? (int)System.Math.Round(100f * (1f - Packs().Sum(x => x.GetNewPrice()) / oldPrice)) : 0;
+        }
+    }
+
+    public override string GetLocalizedOldPriceText()
+    {
+        return StoreSpecialOffer.FormatPrice(Packs().Sum(x => x.GetOldPrice()), GetCurrency());
+    }
+
+    public override string GetLocalizedNewPriceText()
+    {
+        return StoreSpecialOffer.FormatPrice(Packs().Sum(x => x.GetNewPrice()), GetCurrency());
+    }
+
+    private string GetCurrency()
+    {
+        StoreSpecialOfferMiniPack pack = Packs().FirstOrDefault();
+        return pack != null ? pack.GetCurrency() : "USD";
+    }
+
+    private IEnumerable<StoreSpecialOfferMiniPack> Packs()
+    {
+        return miniPacks.OfType<StoreSpecialOfferMiniPack>();
     }
 
     /// <summary>

@@ -84,21 +84,38 @@ public class StoreSpecialOfferMiniPack : ISpecialOffer, ISpecialOfferProduct
 
     public string GetLocalizedOldPriceText()
     {
-        IAPProduct previous = string.IsNullOrEmpty(PreviousProductKey) ? null : IapController.Instance.ProductsStorage.GetItemByProductKey(PreviousProductKey);
-        if (previous != null)
-        {
-            return StoreSpecialOffer.FormatPrice(previous.GetPrice(), previous.GetCurrency());
-        }
-        IAPProduct product = GetProduct();
-        float price = product != null ? product.GetPrice() : PriceUSD;
-        string currency = product != null ? product.GetCurrency() : "USD";
-        return StoreSpecialOffer.FormatPrice(Percent > 0 && Percent < 100 ? price * 100f / (100 - Percent) : price, currency);
+        return StoreSpecialOffer.FormatPrice(GetOldPrice(), GetCurrency());
     }
 
     public string GetLocalizedNewPriceText()
     {
+        return StoreSpecialOffer.FormatPrice(GetNewPrice(), GetCurrency());
+    }
+
+    /// <summary>
+    /// The replaced product's price, or without one the price before the discount.
+    /// </summary>
+    public float GetOldPrice()
+    {
+        IAPProduct previous = string.IsNullOrEmpty(PreviousProductKey) ? null : IapController.Instance.ProductsStorage.GetItemByProductKey(PreviousProductKey);
+        if (previous != null)
+        {
+            return previous.GetPrice();
+        }
+        float price = GetNewPrice();
+        return Percent > 0 && Percent < 100 ? price * 100f / (100 - Percent) : price;
+    }
+
+    public float GetNewPrice()
+    {
         IAPProduct product = GetProduct();
-        return product != null ? StoreSpecialOffer.FormatPrice(product.GetPrice(), product.GetCurrency()) : StoreSpecialOffer.FormatPrice(PriceUSD, "USD");
+        return product != null ? product.GetPrice() : PriceUSD;
+    }
+
+    public string GetCurrency()
+    {
+        IAPProduct product = GetProduct();
+        return product != null ? product.GetCurrency() : "USD";
     }
 
     private IAPProduct GetProduct()

@@ -47,12 +47,12 @@ namespace Stores
         }
 
         /// <summary>
-        /// Hides the pack; it stays a child window until it is added again.
+        /// Closes the pack; it stays a child window and opens again when it is added again.
         /// </summary>
         public override void RemovePack(UIBaseSpecialOfferPopup pack)
         {
             m_Packs.Remove(pack);
-            pack.gameObject.SetActive(false);
+            pack.HideWindowImmediately();
         }
     }
 }

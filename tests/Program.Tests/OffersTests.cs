@@ -149,4 +149,19 @@ public class OffersTests
 		Assert.Equal(moves + 5, SessionAssistant.MovesCount);
 		Assert.Empty(Game.Errors);
 	}
+
+	[Fact]
+	public void TheBanksOfferPacksShowAgainAtItsSecondOpening()
+	{
+		Game.Start(Game.NewSaveFolder());
+		for (int opening = 1; opening <= 2; opening++)
+		{
+			GameUI.OnCoinsButtonClick();
+			Player.Run(30);
+			// The coins pack and the combined offer; the sale waits for level 2.
+			Assert.Equal(2, Game.Window("BankPopup").GetComponentsInChildren<UIBaseSpecialOfferPopup>().Length);
+			Game.Click("CloseBankButton");
+			Player.Run(30);
+		}
+	}
 }
