@@ -74,6 +74,8 @@ public class CameraController : MonoSingleton<CameraController>
         DontDestroyOnLoad(gameObject);
         _lerpValue = defaultLerpValue;
         _targetSize = MainCamera.orthographicSize;
+        // The zoo's camera is the main camera, as the field camera is in a level.
+        gameObject.tag = "MainCamera";
         transform.rotation = Quaternion.Euler(45f, 0f, 0f);
         // Taps on the map reach the objects under them through the camera's physics raycaster.
         if (GetComponent<PhysicsRaycaster>() == null)

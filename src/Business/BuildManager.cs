@@ -207,6 +207,7 @@ namespace Business
                 return;
             }
 
+            businessBuilding = item.businessBuilding;
             m_buildPanel.OpenWindow();
             // Confirm stays hidden until the player picks another zone; SelectZone shows it again.
             m_buildPanel.ConfirmSetActive(false);

@@ -85,7 +85,7 @@ namespace Assets.Scripts.Quests.Elements
             }
             else
             {
-                MonoSingleton<UIMainController>.Instance.GetWindow<UIBankPopup>("BankPopup").OpenWindow();
+                MonoSingleton<UIMainController>.Instance.GetWindow("ReceiveKeys").OpenWindow();
             }
         }
     }
