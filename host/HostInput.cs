@@ -1,6 +1,7 @@
-// The player's taps, drags, presses and clicks as the host feeds them to the game.
+// The player's taps, drags, presses, clicks and typing as the host feeds them to the game.
 using System;
 using System.Linq;
+using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -29,16 +30,7 @@ public static class HostInput
 	/// </summary>
 	public static bool Click(string name)
 	{
-		int index = 0;
-		int hash = name.LastIndexOf('#');
-		if (hash > 0)
-		{
-			index = int.Parse(name.Substring(hash + 1));
-			name = name.Substring(0, hash);
-		}
-		Selectable button = UnityEngine.Object.FindObjectsOfType<Selectable>()
-			.Where(b => b is IPointerClickHandler && (name.Contains('/') ? ("/" + PathOf(b.transform)).EndsWith("/" + name) : b.name == name))
-			.Skip(index).FirstOrDefault();
+		Selectable button = Find<Selectable>(name, b => b is IPointerClickHandler);
 		if (button == null)
 		{
 			Console.Error.WriteLine("no active button named " + name);
@@ -58,6 +50,55 @@ public static class HostInput
 			Debug.LogException(e);
 		}
 		return true;
+	}
+
+	/// <summary>
+	/// Types a text into the active input field of that name (or path end, "#N", as Click), as a
+	/// player's keyboard does: the field's text is cleared, then each character goes through the
+	/// field's check and limit (onValueChanged fires at each change), and the edit ends (onEndEdit).
+	/// False when there is none.
+	/// </summary>
+	public static bool Type(string name, string text)
+	{
+		TMP_InputField field = Find<TMP_InputField>(name, f => f.IsInteractable());
+		if (field == null)
+		{
+			Console.Error.WriteLine("no active input field named " + name);
+			return false;
+		}
+		try
+		{
+			field.text = string.Empty;
+			foreach (char typed in text)
+			{
+				char ch = field.onValidateInput == null ? typed : field.onValidateInput(field.text, field.text.Length, typed);
+				if (ch != '\0')
+				{
+					field.text += ch;
+				}
+			}
+			field.onEndEdit.Invoke(field.text);
+		}
+		catch (Exception e)
+		{
+			Debug.LogException(e);
+		}
+		return true;
+	}
+
+	/// <summary>The Nth ("#N", from 0) active object of that name (or path end) that passes the test.</summary>
+	static T Find<T>(string name, Func<T, bool> test) where T : Selectable
+	{
+		int index = 0;
+		int hash = name.LastIndexOf('#');
+		if (hash > 0)
+		{
+			index = int.Parse(name.Substring(hash + 1));
+			name = name.Substring(0, hash);
+		}
+		return UnityEngine.Object.FindObjectsOfType<T>()
+			.Where(b => test(b) && (name.Contains('/') ? ("/" + PathOf(b.transform)).EndsWith("/" + name) : b.name == name))
+			.Skip(index).FirstOrDefault();
 	}
 
 	static string PathOf(Transform t)

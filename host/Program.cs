@@ -10,7 +10,7 @@ using UnityEngine;
 public static class HostProgram
 {
 	const string Usage = "usage: dotnet run --project host [-- [--data DIR] [--frames N] [--idle N] [--no-server] [--test] | --server]\n" +
-		"input lines: tap X Y | drag X1 Y1 X2 Y2 | press X Y FRAMES | click NAME[#N] | click PATH/END[#N] | key KEYCODE | wait FRAMES | quit";
+		"input lines: tap X Y | drag X1 Y1 X2 Y2 | press X Y FRAMES | click NAME[#N] | click PATH/END[#N] | type NAME TEXT | key KEYCODE | wait FRAMES | quit";
 
 	public static int Main(string[] args)
 	{
@@ -121,6 +121,11 @@ public static class HostProgram
 				return HostInput.Drag(new Vector3(F(1), F(2)), new Vector3(F(3), F(4)), 5);
 			case "click":
 				HostInput.Click(string.Join(" ", words.Skip(1)));
+				Player.Frame();
+				return 1;
+			case "type":
+				string[] parts = command.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+				HostInput.Type(parts[1], parts.Length > 2 ? parts[2] : string.Empty);
 				Player.Frame();
 				return 1;
 			case "key":

@@ -1,4 +1,4 @@
-// Stand-in for TextMesh Pro's TMP_InputField: an editable text field that keeps its text and fires onValueChanged when the text changes.
+// Stand-in for TextMesh Pro's TMP_InputField: an editable text field that keeps its text and fires onValueChanged when the text changes (onEndEdit is fired by whoever ends the typing: the host's keyboard).
 using System;
 using UnityEngine;
 using UnityEngine.Events;
@@ -15,6 +15,11 @@ namespace TMPro
 		{
 		}
 
+		[Serializable]
+		public class SubmitEvent : UnityEvent<string>
+		{
+		}
+
 		[SerializeField]
 		protected string m_Text = string.Empty;
 
@@ -24,6 +29,9 @@ namespace TMPro
 		[SerializeField]
 		OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 
+		[SerializeField]
+		SubmitEvent m_OnEndEdit = new SubmitEvent();
+
 		OnValidateInput m_OnValidateInput;
 
 		protected TMP_InputField()
@@ -31,6 +39,8 @@ namespace TMPro
 		}
 
 		public OnChangeEvent onValueChanged => m_OnValueChanged;
+
+		public SubmitEvent onEndEdit => m_OnEndEdit;
 
 		/// <summary>Checks each typed character; returning '\0' rejects it. Kept for the typing that the player does.</summary>
 		public OnValidateInput onValidateInput

@@ -132,4 +132,28 @@ public class GameServerTests
 		Game.Click("exitButton");
 		Assert.True(Player.QuitRequested);
 	}
+
+	[Fact]
+	public void TwoFoldersOfOneAccountAreTwoDevicesSoTheSecondConflictAsksToo()
+	{
+		string first = Game.NewSaveFolder();
+		Game.Start(first);
+		Application.Quit();
+		string second = CopyOf(first);
+		Game.Start(first);
+		Assert.True(MonoSingleton<GameController>.Instance.TrySpendCoins(120));
+		Assert.True(Player.RunUntil(() => ServerCoins() == 180, 100), "not uploaded");
+		Application.Quit();
+		LaunchToStartButton(second);
+		Assert.True(Player.RunUntil(() => Game.IsActive("SelectCurrentGameButton"), 300), "the resolver did not open");
+		Game.Click("SelectCurrentGameButton");
+		Game.Click("selectButton");
+		Assert.True(Player.RunUntil(() => MonoSingleton<StorageController>.Instance.isReady, 600));
+		Assert.True(MonoSingleton<GameController>.Instance.TrySpendCoins(100));
+		Assert.True(Player.RunUntil(() => ServerCoins() == 200, 100), "the second folder's save was not uploaded");
+		Application.Quit();
+
+		LaunchToStartButton(first);
+		Assert.True(Player.RunUntil(() => Game.IsActive("SelectCurrentGameButton"), 300), "the first folder kept its save without asking");
+	}
 }

@@ -50,4 +50,21 @@ public class SettingsTests
 			GameServerStandIn.LocalGameServer.TestMode = false;
 		}
 	}
+
+	[Fact]
+	public void ANameTypedIntoTheChangeNameWindowIsKept()
+	{
+		string save = Game.NewSaveFolder();
+		Game.Start(save);
+		Game.Click("SettingsButton");
+		Game.Click("ChangeNameButton");
+		Assert.True(HostInput.Type("inputField", "Zoo  Keeper"));
+		Game.Click("SubmitButton");
+		Application.Quit();
+
+		Game.Start(save);
+		Game.Click("SettingsButton");
+		Game.Click("ChangeNameButton");
+		Assert.Equal("Zoo Keeper", Game.Window("UserInput").GetComponent<UIUserInputWindow>().inputField.text);
+	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's SystemInfo: what this machine reports (OS, memory, model, a stable id); no graphics device.
+// Stand-in for Unity's SystemInfo: what this machine reports (OS, memory, model), a stable id for each data folder; no graphics device.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -9,23 +9,14 @@ namespace UnityEngine
 {
 	public static class SystemInfo
 	{
-		static string s_DeviceUniqueIdentifier;
-
 		static string s_DeviceModel;
 
-		/// <summary>A stable id for this machine: the SHA-1 of its name, as 40 hex digits. Stored nowhere.</summary>
-		public static string deviceUniqueIdentifier
-		{
-			get
-			{
-				if (s_DeviceUniqueIdentifier == null)
-				{
-					byte[] hash = SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName));
-					s_DeviceUniqueIdentifier = Convert.ToHexString(hash).ToLowerInvariant();
-				}
-				return s_DeviceUniqueIdentifier;
-			}
-		}
+		/// <summary>
+		/// A stable id for this device: each data folder (Application.persistentDataPath) stands for one
+		/// device, so the id is the SHA-1 of the folder's full path, as 40 hex digits. Stored nowhere.
+		/// </summary>
+		public static string deviceUniqueIdentifier =>
+			Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(Path.GetFullPath(Application.persistentDataPath)))).ToLowerInvariant();
 
 		/// <summary>The machine's product name and maker from its firmware tables, as "product (maker)"; "PC" when unknown.</summary>
 		public static string deviceModel
