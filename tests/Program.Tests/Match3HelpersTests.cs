@@ -208,7 +208,7 @@ public class Match3HelpersTests
 		Tap(0, 5);
 		Tap(0, 5);
 		Assert.True(Player.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIExplosionChainPopupTween>(), 60), "no chain was shown");
-		Assert.Equal("BoomX2", UnityEngine.Object.FindObjectOfType<UIExplosionChainPopupTween>().GetComponentInChildren<TMP_Text>().text);
+		Assert.Equal(Language.Get("BoomX2", "Match3"), UnityEngine.Object.FindObjectOfType<UIExplosionChainPopupTween>().GetComponentInChildren<TMP_Text>().text);
 		Game.Settle();
 		Assert.Contains(FieldAssistant.main.allChips, c => c.id == (int)ChipType.Rainbow);
 		Assert.Empty(Game.Errors);
