@@ -63,7 +63,7 @@ public class GameServerTests
 	}
 
 	[Fact]
-	public void AConflictAtTheStartWaitsForTheChoiceAndTakesTheServerSave()
+	public void AConflictAtTheStartWaitsForTheChoiceAndTakesTheServerSaveAndEachFolderIsADevice()
 	{
 		string first = Game.NewSaveFolder();
 		Game.Start(first);
@@ -82,6 +82,13 @@ public class GameServerTests
 		Game.Click("selectButton");
 		Assert.True(Player.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "ZooScene" && MonoSingleton<StorageController>.Instance.isReady, 600), "the zoo was not reached");
 		Assert.Equal(180, MonoSingleton<GameController>.Instance.GetCoins());
+
+		// Each folder is a device of its own, so the first one's next start meets the second's save and asks too.
+		Assert.True(MonoSingleton<GameController>.Instance.TrySpendCoins(100));
+		Assert.True(Player.RunUntil(() => ServerCoins() == 80, 100), "the second folder's save was not uploaded");
+		Application.Quit();
+		LaunchToStartButton(first);
+		Assert.True(Player.RunUntil(() => Game.IsActive("SelectCurrentGameButton"), 300), "the first folder kept its save without asking");
 	}
 
 	[Fact]
@@ -131,29 +138,5 @@ public class GameServerTests
 		Assert.True(Player.RunUntil(() => Game.IsActive("exitButton"), 300), "the update popup did not open");
 		Game.Click("exitButton");
 		Assert.True(Player.QuitRequested);
-	}
-
-	[Fact]
-	public void TwoFoldersOfOneAccountAreTwoDevicesSoTheSecondConflictAsksToo()
-	{
-		string first = Game.NewSaveFolder();
-		Game.Start(first);
-		Application.Quit();
-		string second = CopyOf(first);
-		Game.Start(first);
-		Assert.True(MonoSingleton<GameController>.Instance.TrySpendCoins(120));
-		Assert.True(Player.RunUntil(() => ServerCoins() == 180, 100), "not uploaded");
-		Application.Quit();
-		LaunchToStartButton(second);
-		Assert.True(Player.RunUntil(() => Game.IsActive("SelectCurrentGameButton"), 300), "the resolver did not open");
-		Game.Click("SelectCurrentGameButton");
-		Game.Click("selectButton");
-		Assert.True(Player.RunUntil(() => MonoSingleton<StorageController>.Instance.isReady, 600));
-		Assert.True(MonoSingleton<GameController>.Instance.TrySpendCoins(100));
-		Assert.True(Player.RunUntil(() => ServerCoins() == 200, 100), "the second folder's save was not uploaded");
-		Application.Quit();
-
-		LaunchToStartButton(first);
-		Assert.True(Player.RunUntil(() => Game.IsActive("SelectCurrentGameButton"), 300), "the first folder kept its save without asking");
 	}
 }
