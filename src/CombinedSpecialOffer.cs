@@ -26,19 +26,29 @@ public class CombinedSpecialOffer : SpecialOffer
     {
         get
         {
-            float oldPrice = Packs().Sum(x => x.GetOldPrice());
-            return oldPrice > 0f ? (int)System.Math.Round(100f * (1f - Packs().Sum(x => x.GetNewPrice()) / oldPrice)) : 0;
+            float oldPrice = OldPrice();
+            return oldPrice > 0f ? (int)System.Math.Round(100f * (1f - NewPrice() / oldPrice)) : 0;
         }
     }
 
     public override string GetLocalizedOldPriceText()
     {
-        return StoreSpecialOffer.FormatPrice(Packs().Sum(x => x.GetOldPrice()), GetCurrency());
+        return StoreSpecialOffer.FormatPrice(OldPrice(), GetCurrency());
     }
 
     public override string GetLocalizedNewPriceText()
     {
-        return StoreSpecialOffer.FormatPrice(Packs().Sum(x => x.GetNewPrice()), GetCurrency());
+        return StoreSpecialOffer.FormatPrice(NewPrice(), GetCurrency());
+    }
+
+    private float OldPrice()
+    {
+        return Packs().Sum(x => x.GetOldPrice());
+    }
+
+    private float NewPrice()
+    {
+        return Packs().Sum(x => x.GetNewPrice());
     }
 
     private string GetCurrency()

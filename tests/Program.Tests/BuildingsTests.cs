@@ -173,10 +173,7 @@ public class BuildingsTests
 		Game.Click("PlayButton");
 		Assert.True(Player.RunUntil(() => Match3Engine.FieldAssistant.main && !Match3Engine.ControlAssistant.IsInputLocked, 600), "the training level did not start: " + string.Join("\n", Game.Errors));
 		Assert.Equal(Match3Engine.Match3Type.Training, Match3Engine.LevelLoadController.Match3Type);
-		Game.Drag(5, 4, 5, 3);
-		Game.Settle();
-		Game.Drag(2, 1, 2, 0);
-		Assert.True(Player.RunUntil(() => Game.IsActive("continueButton"), 900), "the level was not completed");
+		Game.WinFirstBoard();
 		Game.Click("continueButton");
 		Assert.True(Player.RunUntil(() => Game.IsActive("JournalButton"), 900), "the zoo did not come back");
 

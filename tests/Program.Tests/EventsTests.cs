@@ -28,12 +28,14 @@ public class EventsTests
 		Game.Click(playButton);
 		Game.Click("PlayButton");
 		Assert.True(Player.RunUntil(() => FieldAssistant.main && MonoSingleton<FieldCamera>.Instance.IsFieldShown && !ControlAssistant.IsInputLocked, 600), "the level did not start");
-		Game.Drag(5, 4, 5, 3);
-		Game.Settle();
 		if (win)
 		{
-			Game.Drag(2, 1, 2, 0);
-			Assert.True(Player.RunUntil(Game.Window("LevelComplete").IsWindowCompletelyOpen, 900), "the level was not completed");
+			Game.WinFirstBoard();
+		}
+		else
+		{
+			Game.Drag(5, 4, 5, 3);
+			Game.Settle();
 		}
 	}
 

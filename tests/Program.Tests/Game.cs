@@ -96,6 +96,15 @@ public static class Game
 			"the level did not start: " + string.Join("\n", Errors));
 	}
 
+	/// <summary>Wins the first level's board (level 1's, which the event and training levels share) with its two swaps.</summary>
+	public static void WinFirstBoard()
+	{
+		Drag(5, 4, 5, 3);
+		Settle();
+		Drag(2, 1, 2, 0);
+		Assert.True(Player.RunUntil(Window("LevelComplete").IsWindowCompletelyOpen, 900), "the level was not completed");
+	}
+
 	public static Chip ChipAt(int x, int y)
 	{
 		return FieldAssistant.main.GetSlot(x, y).GetChip();

@@ -48,10 +48,7 @@ public class OffersTests
 		Assert.Equal(0, piggyBank.Balance);
 		int coins = Controller.GetCoins();
 		Game.PlayLevel();
-		Game.Drag(5, 4, 5, 3);
-		Game.Settle();
-		Game.Drag(2, 1, 2, 0);
-		Assert.True(Player.RunUntil(() => Game.IsActive("continueButton"), 900), "the level was not completed");
+		Game.WinFirstBoard();
 		Game.Click("continueButton");
 		Assert.True(Player.RunUntil(() => Game.IsActive("PiggyBankNotification(Clone)"), 900), "the zoo did not come back");
 		Assert.Equal(Controller.GetCoins() - coins, piggyBank.Balance);
