@@ -55,7 +55,7 @@ public static class HostInput
 	/// <summary>
 	/// Types a text into the active input field of that name (or path end, "#N", as Click), as a
 	/// player's keyboard does: the field's text is cleared, then each character goes through the
-	/// field's check and limit (onValueChanged fires at each change), and the edit ends (onEndEdit).
+	/// field's check and limit (onValueChanged fires at each change).
 	/// False when there is none.
 	/// </summary>
 	public static bool Type(string name, string text)
@@ -77,7 +77,6 @@ public static class HostInput
 					field.text += ch;
 				}
 			}
-			field.onEndEdit.Invoke(field.text);
 		}
 		catch (Exception e)
 		{

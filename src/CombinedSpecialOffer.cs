@@ -19,18 +19,6 @@ public class CombinedSpecialOffer : SpecialOffer
         }
     }
 
-    /// <summary>
-    /// The discount of the packs together, from their prices: 13.96 before and 6.98 now give 50.
-    /// </summary>
-    public override int Percent
-    {
-        get
-        {
-            float oldPrice = OldPrice();
-            return oldPrice > 0f ? (int)System.Math.Round(100f * (1f - NewPrice() / oldPrice)) : 0;
-        }
-    }
-
     public override string GetLocalizedOldPriceText()
     {
         return StoreSpecialOffer.FormatPrice(OldPrice(), GetCurrency());

@@ -16,7 +16,7 @@ public abstract class SpecialOffer : ISpecialOffer
 
     public SpecialOfferLocation LocationFlags { get; private set; }
 
-    public virtual int Percent { get; private set; }
+    public int Percent { get; private set; }
 
     public int MinLevel { get; private set; }
 

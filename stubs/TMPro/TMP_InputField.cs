@@ -1,4 +1,4 @@
-// Stand-in for TextMesh Pro's TMP_InputField: an editable text field that keeps its text and fires onValueChanged when the text changes (onEndEdit is fired by whoever ends the typing: the host's keyboard).
+// Stand-in for TextMesh Pro's TMP_InputField: an editable text field that keeps its text and fires onValueChanged when the text changes.
 using System;
 using UnityEngine;
 using UnityEngine.Events;
@@ -15,11 +15,6 @@ namespace TMPro
 		{
 		}
 
-		[Serializable]
-		public class SubmitEvent : UnityEvent<string>
-		{
-		}
-
 		[SerializeField]
 		protected string m_Text = string.Empty;
 
@@ -29,9 +24,6 @@ namespace TMPro
 		[SerializeField]
 		OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 
-		[SerializeField]
-		SubmitEvent m_OnEndEdit = new SubmitEvent();
-
 		OnValidateInput m_OnValidateInput;
 
 		protected TMP_InputField()
@@ -39,8 +31,6 @@ namespace TMPro
 		}
 
 		public OnChangeEvent onValueChanged => m_OnValueChanged;
-
-		public SubmitEvent onEndEdit => m_OnEndEdit;
 
 		/// <summary>Checks each typed character; returning '\0' rejects it. Kept for the typing that the player does.</summary>
 		public OnValidateInput onValidateInput

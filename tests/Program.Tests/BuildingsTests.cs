@@ -96,9 +96,16 @@ public class BuildingsTests
 		StartWithBusinesses(Game.NewSaveFolder());
 		int coins = Controller.GetCoins();
 		Click("slot(Clone)/buyBtn#0");
+		Assert.Equal(1, HotDogBus.buildZoneID);
+		// The other zone is off screen: the map is dragged to it, then tapped.
+		Assert.True(Player.RunUntil(() => !CameraController.Instance.IsMovingToTarget, 300), "the camera did not stop");
+		HostInput.Drag(new Vector3(1000f, 960f), new Vector3(40f, 960f), 5);
+		Press(Controller.BuildManager.FindBuildZoneByID(2).transform.position, 0);
+		Assert.Equal(2, HotDogBus.buildZoneID);
 		Click("ConfirmButton");
 		Assert.Equal(BusinessItem.State.Built, HotDogBus.state);
 		Assert.Equal(coins - 100, Controller.GetCoins());
+		Assert.Empty(Game.Errors);
 		Assert.False(Game.IsActive("BusinessCloud(Clone)"));
 
 		// The income comes on the clock.
@@ -133,12 +140,18 @@ public class BuildingsTests
 		Assert.Equal(2, HotDogBus.buildZoneID);
 		Assert.Equal(Controller.BuildManager.FindBuildZoneByID(2).transform.position, HotDogBus.businessBuilding.transform.position);
 
+		// A second business is built before the bus is moved from the journal.
+		Assert.True(Player.RunUntil(() => Game.Window("BuildWindow").IsWindowCompletelyClosed(), 100), "the build window did not close");
 		Game.Click("JournalButton");
-		Click("slot(Clone)/moveBtn");
+		Click("slot(Clone)/buyBtn#1");
+		Click("ConfirmButton");
+		Assert.True(Player.RunUntil(() => Game.Window("BuildWindow").IsWindowCompletelyClosed(), 100), "the build window did not close");
+		Game.Click("JournalButton");
+		Click("slot(Clone)/moveBtn#0");
 		Click("AskForMoveBusinessPopup/CloseButton");
 		Assert.False(Controller.BuildManager.buildMode);
 		Game.Click("JournalButton");
-		Click("slot(Clone)/moveBtn");
+		Click("slot(Clone)/moveBtn#0");
 		Click("ContinueButton");
 		Click("PreviousZoneButton");
 		Click("ConfirmButton");
@@ -188,42 +201,5 @@ public class BuildingsTests
 
 		ZooTests.StartInTheZoo(save);
 		Assert.False(Game.IsActive("TrainingJournalButton"));
-	}
-
-	[Fact]
-	public void ATapOnAGreenZoneChoosesItForTheBusiness()
-	{
-		StartWithBusinesses(Game.NewSaveFolder());
-		Click("slot(Clone)/buyBtn#0");
-		Assert.Equal(1, HotDogBus.buildZoneID);
-		// The other zone is off screen: the map is dragged to it, then tapped.
-		Assert.True(Player.RunUntil(() => !CameraController.Instance.IsMovingToTarget, 300), "the camera did not stop");
-		HostInput.Drag(new Vector3(1000f, 960f), new Vector3(40f, 960f), 5);
-		Press(Controller.BuildManager.FindBuildZoneByID(2).transform.position, 0);
-		Assert.Equal(2, HotDogBus.buildZoneID);
-		Click("ConfirmButton");
-		Assert.Equal(BusinessItem.State.Built, HotDogBus.state);
-		Assert.Empty(Game.Errors);
-	}
-
-	[Fact]
-	public void ABusinessIsMovedAfterAnotherOneWasBuilt()
-	{
-		StartWithBusinesses(Game.NewSaveFolder());
-		Click("slot(Clone)/buyBtn#0");
-		Click("ConfirmButton");
-		Assert.True(Player.RunUntil(() => Game.Window("BuildWindow").IsWindowCompletelyClosed(), 100), "the build window did not close");
-		Game.Click("JournalButton");
-		Click("slot(Clone)/buyBtn#1");
-		Click("ConfirmButton");
-		Assert.True(Player.RunUntil(() => Game.Window("BuildWindow").IsWindowCompletelyClosed(), 100), "the build window did not close");
-
-		Game.Click("JournalButton");
-		Click("slot(Clone)/moveBtn#0");
-		Click("ContinueButton");
-		Click("NextZoneButton");
-		Click("NextZoneButton");
-		Click("ConfirmButton");
-		Assert.Equal(2, HotDogBus.buildZoneID);
 	}
 }

@@ -44,6 +44,13 @@ public class EventsTests
 	{
 		string save = Game.NewSaveFolder();
 		OpenEvent(save, "LineNotification", "LinePopup");
+		// The popup's and the notification's timers are written again every second.
+		TMPro.TMP_Text popupTimer = ((UISpecialEventPopup)Game.Window("LinePopup")).timerTextElement;
+		TMPro.TMP_Text notificationTimer = GameObject.Find("LineNotification(Clone)").GetComponent<UIEventNotification>().timerTextElement;
+		popupTimer.text = notificationTimer.text = string.Empty;
+		Player.Run(40);
+		Assert.NotEqual(string.Empty, popupTimer.text);
+		Assert.NotEqual(string.Empty, notificationTimer.text);
 		Assert.True(Events.HasEvent("infinity_levels") && Events.HasEvent("check_point"));
 		Assert.True(Game.IsActive("InfinityLevelsNotification(Clone)") && Game.IsActive("CheckPointNotification(Clone)"));
 		var line = (LineEventItem)Events.GetByKey("line");
@@ -83,17 +90,5 @@ public class EventsTests
 		Game.Click("CheckPointLeaveButton");
 		Assert.True(Player.RunUntil(() => SceneManager.GetActiveScene().name == "ZooScene", 600), "the level was not left");
 		Assert.Empty(Game.Errors);
-	}
-
-	[Fact]
-	public void AnEventPopupsAndItsNotificationsTimersAreRewrittenEverySecond()
-	{
-		OpenEvent(Game.NewSaveFolder(), "LineNotification", "LinePopup");
-		TMPro.TMP_Text popupTimer = ((UISpecialEventPopup)Game.Window("LinePopup")).timerTextElement;
-		TMPro.TMP_Text notificationTimer = GameObject.Find("LineNotification(Clone)").GetComponent<UIEventNotification>().timerTextElement;
-		popupTimer.text = notificationTimer.text = string.Empty;
-		Player.Run(40);
-		Assert.NotEqual(string.Empty, popupTimer.text);
-		Assert.NotEqual(string.Empty, notificationTimer.text);
 	}
 }

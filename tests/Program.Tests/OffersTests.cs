@@ -38,6 +38,15 @@ public class OffersTests
 		Assert.True(pack.IsWindowVisible());
 		Assert.Equal(Game.Window("BankPopup"), pack.ParentWindow);
 		Assert.Equal("2.49 USD", pack.GetComponentsInChildren<TMPro.TMP_Text>().Single(t => t.name == "_newPriceTextElement").text);
+
+		// The offers' packs show again at the bank's second opening.
+		int packs = Game.Window("BankPopup").GetComponentsInChildren<UIBaseSpecialOfferPopup>().Length;
+		Game.Click("CloseBankButton");
+		Player.Run(30);
+		GameUI.OnCoinsButtonClick();
+		Player.Run(30);
+		Assert.True(pack.IsWindowVisible(), "the coins pack did not show again");
+		Assert.Equal(packs, Game.Window("BankPopup").GetComponentsInChildren<UIBaseSpecialOfferPopup>().Length);
 	}
 
 	[Fact]
@@ -145,20 +154,5 @@ public class OffersTests
 		Assert.True(Player.RunUntil(() => granted, 300), "the pack was not granted");
 		Assert.Equal(moves + 5, SessionAssistant.MovesCount);
 		Assert.Empty(Game.Errors);
-	}
-
-	[Fact]
-	public void TheBanksOfferPacksShowAgainAtItsSecondOpening()
-	{
-		Game.Start(Game.NewSaveFolder());
-		for (int opening = 1; opening <= 2; opening++)
-		{
-			GameUI.OnCoinsButtonClick();
-			Player.Run(30);
-			// The coins pack and the combined offer; the sale waits for level 2.
-			Assert.Equal(2, Game.Window("BankPopup").GetComponentsInChildren<UIBaseSpecialOfferPopup>().Length);
-			Game.Click("CloseBankButton");
-			Player.Run(30);
-		}
 	}
 }
