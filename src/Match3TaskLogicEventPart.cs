@@ -22,8 +22,25 @@ public abstract class Match3TaskLogicEventPart : EventPart, IMatch3TaskLogic
 
     public event Action OnNoMovesRoutine;
 
+    /// <summary>
+    /// The rewards entry that the last win's currency went into, and its list: the level balance's
+    /// own, kept (static, as the balances are) for the level's next run. The currency is taken out
+    /// of it again when a level starts, and an entry left empty is removed.
+    /// </summary>
+    private static List<LevelReward> s_PaidRewards;
+    private static LevelReward s_CurrencyReward;
+
     public virtual void StartLevel()
     {
+        if (s_CurrencyReward != null)
+        {
+            s_CurrencyReward.count -= 1;
+            if (s_CurrencyReward.count == 0)
+            {
+                s_PaidRewards.Remove(s_CurrencyReward);
+            }
+            s_CurrencyReward = null;
+        }
         OnStartLevel.SafeCall();
     }
 
@@ -83,6 +100,8 @@ public abstract class Match3TaskLogicEventPart : EventPart, IMatch3TaskLogic
             rewards.Add(reward);
         }
         reward.count += 1;
+        s_PaidRewards = rewards;
+        s_CurrencyReward = reward;
     }
 
     public virtual void SendRewardsAfterConvert(List<LevelReward> rewards)

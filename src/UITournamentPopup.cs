@@ -226,6 +226,15 @@ public class UITournamentPopup : UISpecialEventPopup
         somethingWentWrong.SetActive(state);
     }
 
+    /// <summary>
+    /// The reward of a place in the tournament of the tab whose board is shown; null past the last
+    /// rewarded place.
+    /// </summary>
+    public Products.ProductsPack GetReward(int rank)
+    {
+        return tounaments[usersContainer.currentType].part.GetReward(rank);
+    }
+
     public void ShowRewardTooltip(Tournaments.UI.UITournamentUser user)
     {
         var tooltip = MonoSingleton<UIMainController>.Instance.GetWindow<UIRewardTooltipPopup>("RewardTooltip");

@@ -56,19 +56,31 @@ public class EventsTests
 		var line = (LineEventItem)Events.GetByKey("line");
 		Assert.Equal(0, line.CurrentLevel);
 
+		GameController controller = MonoSingleton<GameController>.Instance;
+		int materials = controller.GetCurrency(SoftCurrencyType.Materials);
 		PlayFirstBoard("LinePlayButton", true);
 		Assert.Equal(1, line.CurrentLevel);
-		int coins = MonoSingleton<GameController>.Instance.GetCoins();
+		int coins = controller.GetCoins();
 		// Level 1 is the reward's first key level: its chest flies out and pays its 50 coins.
-		Assert.True(Player.RunUntil(() => MonoSingleton<GameController>.Instance.GetCoins() == coins + 50, 600), "the chest paid nothing");
+		Assert.True(Player.RunUntil(() => controller.GetCoins() == coins + 50, 600), "the chest paid nothing");
 		Game.Click("continueButton");
 		Assert.True(Player.RunUntil(() => SceneManager.GetActiveScene().name == "ZooScene" && Game.Window("SceneLoadingScreen").IsWindowCompletelyClosed(), 600));
+		Assert.Equal(materials + 1, controller.GetCurrency(SoftCurrencyType.Materials));
+
+		// The same level won again (as the test tools' SetLevel replays it) pays one Material more.
+		controller.SetMatch3Level(1);
+		Assert.True(Player.RunUntil(() => Game.IsActive("LineNotification(Clone)") && !Assets.Scripts.Cutscene.ActionManager.Instance.IsRunning, 600), "no notification");
+		Game.Click("LineNotification(Clone)");
+		PlayFirstBoard("LinePlayButton", true);
+		Game.Click("continueButton");
+		Assert.True(Player.RunUntil(() => SceneManager.GetActiveScene().name == "ZooScene" && Game.Window("SceneLoadingScreen").IsWindowCompletelyClosed(), 600));
+		Assert.Equal(materials + 2, controller.GetCurrency(SoftCurrencyType.Materials));
 		Assert.Empty(Game.Errors);
 		Application.Quit();
 
 		Game.Start(save);
 		Assert.True(Player.RunUntil(() => Game.IsActive("LineNotification(Clone)"), 300), "no notification at the next start");
-		Assert.Equal(1, ((LineEventItem)Events.GetByKey("line")).CurrentLevel);
+		Assert.Equal(2, ((LineEventItem)Events.GetByKey("line")).CurrentLevel);
 	}
 
 	[Fact]

@@ -102,7 +102,7 @@ public static class Game
 		Drag(5, 4, 5, 3);
 		Settle();
 		Drag(2, 1, 2, 0);
-		Assert.True(Player.RunUntil(Window("LevelComplete").IsWindowCompletelyOpen, 900), "the level was not completed");
+		Assert.True(Player.RunUntil(Window("LevelComplete").IsWindowCompletelyOpen, 900), "the level was not completed: " + string.Join("\n", Errors));
 	}
 
 	public static Chip ChipAt(int x, int y)

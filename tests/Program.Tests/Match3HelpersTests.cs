@@ -163,6 +163,7 @@ public class Match3HelpersTests
 		int coins = Controller.GetCoins();
 		Game.Click("TwoBombsButton");
 		Assert.True(Game.Window("BuyBooster").IsWindowVisible());
+		Assert.Equal("Two Bombs", ((UIBuyBoosterWindow)Game.Window("BuyBooster")).boosterName.text);
 		Game.Click("BuyBoosterButton");
 		Assert.Equal(coins - 300, Controller.GetCoins());
 		Assert.Equal(3, Controller.GetBoosterCount(BoosterType.TwoBombs));

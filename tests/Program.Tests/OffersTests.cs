@@ -24,6 +24,11 @@ public class OffersTests
 		UIBaseWindow popup = Game.Window("SpecialOfferPopup");
 		Assert.True(popup.IsWindowVisible());
 		Assert.Equal(1, GameUI.notificationsPanel.saleNotificationContainer.transform.childCount);
+		// The sale's timer is written again every second while the popup is open.
+		TMPro.TMP_Text timer = popup.GetComponentsInChildren<TMPro.TMP_Text>().Single(t => t.name == "_timerTextElement");
+		timer.text = string.Empty;
+		Player.Run(40);
+		Assert.NotEqual(string.Empty, timer.text);
 
 		int coins = Controller.GetCoins();
 		Game.Click("BuyButton");

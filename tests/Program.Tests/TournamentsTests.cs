@@ -20,6 +20,8 @@ public class TournamentsTests
 		Assert.True(Player.RunUntil(() => MonoSingleton<GameController>.Instance.EventController.HasEvent("Tournaments") && Day.Id != null, 600), "no tournament");
 	}
 
+	static UITournamentUser[] Rows() => UnityEngine.Object.FindObjectsOfType<UITournamentUser>().Where(x => !(x is UITournamentUserSelf)).ToArray();
+
 	[Fact]
 	public void TwoAccountsScoresAreRankedAndTheEndedDayGivesThePlacesReward()
 	{
@@ -42,6 +44,21 @@ public class TournamentsTests
 		Assert.True(board[0].mine && board[0].score == 100000);
 		Assert.Contains(board, x => x.score == 30 && !x.mine);
 		Assert.Equal(board.Select(x => x.score).OrderByDescending(x => x), board.Select(x => x.score));
+
+		// A rewarded place's icon shows its reward in the tooltip, which a tap closes; on the popup's
+		// board of 100 test players, place 4 is past the rewards and has no icon.
+		var popup = (UITournamentPopup)Game.Window("TournamentPopup");
+		popup.useTestData = true;
+		Game.Click("weekTab/off");
+		Assert.True(Player.RunUntil(() => Rows().Length == 100, 300), "the test board did not show");
+		Assert.False(Rows().Single(x => x.Origin.rank == 4).rewardIcon.gameObject.activeSelf);
+		Game.Click("rewardIcon");
+		UIBaseWindow tooltip = Game.Window("RewardTooltip");
+		Assert.True(tooltip.IsWindowVisible());
+		Game.Click("TooltipCloseButton");
+		Player.Run(30);
+		Assert.False(tooltip.IsWindowVisible());
+		Assert.Empty(Game.Errors);
 		Application.Quit();
 
 		GameServerStandIn.LocalGameServer.Advance(TimeSpan.FromMinutes(11));

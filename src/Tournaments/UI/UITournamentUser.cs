@@ -41,6 +41,11 @@ namespace Tournaments.UI
                 scoreText.text = Origin.score.ToString(TournamentConstants.SIX_SIGNS_FORMAT);
             }
             SetRank(Origin.rank);
+            if (rewardIcon != null)
+            {
+                // Only a place that the shown tournament rewards has a reward to show.
+                rewardIcon.gameObject.SetActive(GetComponentInParent<UITournamentPopup>().GetReward(Origin.rank) != null);
+            }
         }
 
         /// <summary>
