@@ -39,7 +39,7 @@ public class TournamentsTests
 		Assert.True(Player.RunUntil(() => !Assets.Scripts.Cutscene.ActionManager.Instance.IsRunning, 1000));
 		Game.Click("TournamentNotification(Clone)");
 		Assert.True(Player.RunUntil(() => UnityEngine.Object.FindObjectsOfType<UITournamentUser>().Length >= 3, 300), "the board did not show");
-		var board = UnityEngine.Object.FindObjectsOfType<UITournamentUser>().Where(x => !(x is UITournamentUserSelf)).Select(x => x.Origin).OrderBy(x => x.rank).ToList();
+		var board = Rows().Select(x => x.Origin).OrderBy(x => x.rank).ToList();
 		// The other tests' players are on the board too: every one who scored, best first.
 		Assert.True(board[0].mine && board[0].score == 100000);
 		Assert.Contains(board, x => x.score == 30 && !x.mine);
