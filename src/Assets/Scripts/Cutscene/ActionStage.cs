@@ -133,7 +133,7 @@ namespace Assets.Scripts.Cutscene
                 {
                     if (ActionQueue[i].CurrentState == ActionNode.State.Running)
                         ActionQueue[i].Finish();
-                    else
+                    else if (ActionQueue[i].CurrentState != ActionNode.State.Completed)
                         ActionQueue[i].ForceFinish();
                 }
             }
