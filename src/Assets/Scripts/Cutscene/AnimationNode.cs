@@ -96,7 +96,7 @@ namespace Assets.Scripts.Cutscene
                 {
                    // Waits until every object with an AnimController reports the end. Objects
                    // without one do not hold the node back.
-                   if (animationObject.AnimController != null && animationObject.AnimController.isSetAnimationEnd == false)
+                   if (animationObject != null && animationObject.AnimController != null && animationObject.AnimController.isSetAnimationEnd == false)
                         return;
                 }
                 
