@@ -58,8 +58,11 @@ namespace Assets.Scripts.Cutscene
       {
         // GameObject.Find matches active objects by name and returns null when none matches.
         var character = GameObject.Find(ObjectToFollow);
-        _cameraController.SetTargetTransform(character.transform,
-          _cameraController.defaultLerpValue * Speed);
+        if (character)
+        {
+          _cameraController.SetTargetTransform(character.transform,
+            _cameraController.defaultLerpValue * Speed);
+        }
       }
       else
       {
