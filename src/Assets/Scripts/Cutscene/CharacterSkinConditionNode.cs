@@ -25,7 +25,7 @@ namespace Assets.Scripts.Cutscene
 
             CharacterSkinManager.CharacterSkin skin = go.skinManager.GetCurrentSkin();
             // Compares against the skin currently applied, by name.
-            _state = skin.name == SkinName && Exists;
+            _state = (skin.name == SkinName) == Exists;
         }
     }
 }
