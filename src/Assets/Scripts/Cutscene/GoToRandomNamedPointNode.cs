@@ -47,9 +47,9 @@ namespace Assets.Scripts.Cutscene
             _characterMoveController = character.MovementController;
 
             var randomIndex = UnityEngine.Random.Range(0, points.Count);
-            // With two or more points, picks again until the point differs from the last target,
+            // With two or more points, at least one differing from the last target, picks again until the point differs from the last target,
             // so the same point never comes twice in a row. A single point is always chosen.
-            if (points.Count >= 2)
+            if (points.Count >= 2 && points.Any(p => p != _characterMoveController.GetLastTargetPointName()))
             {
                 while (_characterMoveController.GetLastTargetPointName() == points[randomIndex]
                 || randomIndex >= points.Count)
