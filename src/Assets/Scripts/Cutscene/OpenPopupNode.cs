@@ -14,13 +14,11 @@ namespace Assets.Scripts.Cutscene
         public override void Start()
         {
             base.Start();
-            OpenWindow();
         }
 
         public override void ForceFinish()
         {
             base.ForceFinish();
-            OpenWindow();
         }
 
         protected override void OpenWindow()
