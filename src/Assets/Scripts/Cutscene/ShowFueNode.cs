@@ -15,9 +15,9 @@ namespace Assets.Scripts.Cutscene
         {
             base.Start();
             ShowFUE();
-            // Without waiting the node finishes at once. Otherwise it finishes when the window
-            // raises OnFUEComplete.
-            if (!shouldWaitForFinish)
+            // Without waiting, or with no window shown, the node finishes at once. Otherwise it
+            // finishes when the window raises OnFUEComplete.
+            if (!shouldWaitForFinish || _fueWindow == null)
             {
                 Finish();
             }
@@ -37,7 +37,7 @@ namespace Assets.Scripts.Cutscene
         public override void Finish()
         {
             base.Finish();
-            if (shouldWaitForFinish)
+            if (shouldWaitForFinish && _fueWindow != null)
             {
                 // Unsubscribing here stops a later completion from calling Finish again.
                 _fueWindow.OnFUEComplete -= Finish;
