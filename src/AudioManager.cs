@@ -130,6 +130,8 @@ public class AudioManager : MonoSingleton<AudioManager>
             if (audioContainer)
                 audioContainers.Add(audioContainerName, audioContainer);
         }
+        if (!audioContainer)
+            return;
         var audio = audioContainer.GetAudioData(clipName);
         PlaySceneSound(audio.GetSource(), audio.volumeScale);
     }
