@@ -19,6 +19,8 @@ namespace Backoffice
 
         List<string> jsonPaths = new List<string>();
         List<Action> m_SaveActions = new List<Action>();
+        List<Action> m_PendingSaveActions = new List<Action>();
+        readonly object m_SaveActionsLock = new object();
 
         public bool IsEncrypt { get; set; }
         
@@ -42,6 +44,11 @@ namespace Backoffice
 
         public List<Action> GetSaveActions()
         {
+            lock (m_SaveActionsLock)
+            {
+                m_SaveActions.AddRange(m_PendingSaveActions);
+                m_PendingSaveActions.Clear();
+            }
             return m_SaveActions;
         }
 
@@ -68,8 +75,8 @@ namespace Backoffice
             PlayerPrefs.SetString(sessionIdKey, sessionId);
             PlayerPrefs.Save();
 
-            // File I/O runs on a new thread. The callback is queued in m_SaveActions, not invoked,
-            // and m_SaveActions is written from that thread.
+            // File I/O runs on a new thread. The callback is queued, not invoked; that thread adds it
+            // to m_PendingSaveActions, which GetSaveActions moves into m_SaveActions.
             Thread thread = new Thread(() =>
             {
                 if (!Directory.Exists(path))
@@ -93,7 +100,8 @@ namespace Backoffice
 
                 if (callback != null)
                 {
-                    m_SaveActions.Add(callback);
+                    lock (m_SaveActionsLock)
+                        m_PendingSaveActions.Add(callback);
                 }
             });
 
