@@ -46,7 +46,7 @@ namespace Backoffice.SessionData
             {
                 case ValueType.@int: return intValue.ToString();
                 case ValueType.@string: return "\"" + stringValue + "\"";
-                case ValueType.@float: return floatValue.ToString();
+                case ValueType.@float: return floatValue.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
                 default: return string.Empty;
             }
