@@ -11,6 +11,7 @@ namespace Business {
         
         #region Private
         private Animator animator;
+        private PlayableGraph playableGraph;
         #endregion
         
         #region Public
@@ -26,14 +27,17 @@ namespace Business {
         #region Private
         /// <summary>
         /// The Animator is added on first use and reused afterwards. applyRootMotion lets the clip
-        /// move the transform. Each call creates and plays a new graph.
+        /// move the transform. Each call destroys the previous graph and creates and plays a new one.
         /// </summary>
         private void PlayAnimation() {
             if (animator == null) {
                 animator = gameObject.AddComponent<Animator>();
             }
             animator.applyRootMotion = true;
-            var playableGraph = PlayableGraph.Create();
+            if (playableGraph.IsValid()) {
+                playableGraph.Destroy();
+            }
+            playableGraph = PlayableGraph.Create();
             var output = AnimationPlayableOutput.Create(playableGraph, "Animation", animator);
             var playableClip = AnimationClipPlayable.Create(playableGraph, clip);
             output.SetSourcePlayable(playableClip);

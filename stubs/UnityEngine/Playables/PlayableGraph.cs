@@ -37,6 +37,8 @@ namespace UnityEngine.Playables
 			internal readonly List<PlayableNode> m_Outputs = new List<PlayableNode>();
 
 			internal bool m_Playing;
+
+			internal bool m_Destroyed;
 		}
 
 		internal Graph m_Graph;
@@ -56,6 +58,19 @@ namespace UnityEngine.Playables
 		{
 			Add(output);
 			m_Graph.m_Outputs.Add(output);
+		}
+
+		/// <summary>False for a default graph and for one that was destroyed.</summary>
+		public bool IsValid()
+		{
+			return m_Graph != null && !m_Graph.m_Destroyed;
+		}
+
+		/// <summary>Stops the graph; it plays no more.</summary>
+		public void Destroy()
+		{
+			m_Graph.m_Destroyed = true;
+			m_Graph.m_Playing = false;
 		}
 
 		public void Play()
