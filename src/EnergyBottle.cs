@@ -86,7 +86,7 @@ public class EnergyBottle : UnityEngine.MonoBehaviour
             yield return 0;
         }
         _filling = false;
-        if (Full && OnBottleUnfill != null)
+        if (!Full && OnBottleUnfill != null)
             OnBottleUnfill(this);
     }
 }
