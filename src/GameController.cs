@@ -597,11 +597,14 @@ public class GameController : MonoSingleton<GameController>
 		string groupId = GetABTestGroupId();
 		if (aBTestGroupIds.Count > 0)
 		{
-			// A group is drawn at random on each launch when the server offers groups. With none,
-			// the group is cleared. Either way the level resets to 0.
-			groupId = aBTestGroupIds[UnityEngine.Random.Range(0, aBTestGroupIds.Count)];
-			aBTest.groupId = groupId;
-			aBTest.level = 0;
+			// A group is drawn at random when the server offers groups and the stored one is not
+			// among them. With none, the group is cleared. A new or cleared group resets the level to 0.
+			if (!aBTestGroupIds.Contains(groupId))
+			{
+				groupId = aBTestGroupIds[UnityEngine.Random.Range(0, aBTestGroupIds.Count)];
+				aBTest.groupId = groupId;
+				aBTest.level = 0;
+			}
 		}
 		else
 		{
@@ -1449,12 +1452,12 @@ public class GameController : MonoSingleton<GameController>
 		gameObject.transform.position = position;
 		gameObject.transform.rotation = Quaternion.Euler(rotation);
 		CharacterSystem.BaseCharacter component = gameObject.GetComponent<CharacterSystem.BaseCharacter>();
-		component.CharacterAI.characterName = instanceName;
-		component.characterName = instanceName;
 		if ((bool)component)
 		{
+			component.characterName = instanceName;
 			if ((bool)component.CharacterAI)
 			{
+				component.CharacterAI.characterName = instanceName;
 				component.CharacterAI.Enable(idleEnabled);
 				if (component.CharacterAI.MainCharacter)
 				{
