@@ -200,7 +200,7 @@ partial class GameServer
         }
         catch (Exception e)
         {
-            Debug.LogException(new Exception(string.Format("OnLoadSave {0}", response.RawStatus), e));
+            Debug.LogException(new Exception(string.Format("OnLoadSave {0}", response != null ? (object)response.RawStatus : "null"), e));
             EventHelper.SafeCall(callback, new SaveResponce());
         }
     }
