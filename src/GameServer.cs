@@ -88,6 +88,10 @@ public partial class GameServer
             _currentAccount.Unlink();
             Login(() => { EventHelper.SafeCall(callback); });
         }
+        else
+        {
+            EventHelper.SafeCall(callback);
+        }
     }
 
     public void LoadSave(GameServerAccount account, Action<SaveResponce> callback)
