@@ -75,7 +75,16 @@ public class GameServerAPI : MonoSingleton<GameServerAPI>
             // "status" also reads as GameError.
             if (gsRequest.callback != null)
             {
-                TResp reponceObj = JsonUtility.FromJson<TResp>(Encoding.UTF8.GetString(www.downloadHandler.data));
+                TResp reponceObj;
+                try
+                {
+                    reponceObj = JsonUtility.FromJson<TResp>(Encoding.UTF8.GetString(www.downloadHandler.data));
+                }
+                catch (ArgumentException)
+                {
+                    // A body that is not JSON has no "status" and reads as GameError.
+                    reponceObj = new TResp();
+                }
                 gsRequest.callback(reponceObj);
             }
         }

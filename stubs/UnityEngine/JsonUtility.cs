@@ -75,7 +75,15 @@ namespace UnityEngine
 			{
 				return null;
 			}
-			return JsonConvert.DeserializeObject(json, type, s_Settings);
+			try
+			{
+				return JsonConvert.DeserializeObject(json, type, s_Settings);
+			}
+			catch (JsonException e)
+			{
+				// Text that is not JSON is refused with an ArgumentException, as Unity's parser does.
+				throw new ArgumentException("JSON parse error: " + e.Message, e);
+			}
 		}
 
 		public static void FromJsonOverwrite(string json, object objectToOverwrite)
