@@ -99,11 +99,11 @@ namespace Match3Engine
                     {
                         // DOUBLE_DIAMONDS is tested first because it also contains "DIAMONDS".
                         // Example: a cell with DOUBLE_DIAMONDS and 3 coins adds 5.
-                        if (cell.oldMud.IndexOf("DOUBLE_DIAMONDS") != -1)
+                        if (cell.oldMud != null && cell.oldMud.IndexOf("DOUBLE_DIAMONDS") != -1)
                         {
                             needDiamounds += 2;
                         }
-                        else if (cell.oldMud.IndexOf("DIAMONDS") != -1)
+                        else if (cell.oldMud != null && cell.oldMud.IndexOf("DIAMONDS") != -1)
                         {
                             needDiamounds++;
                         }
