@@ -82,7 +82,7 @@ namespace Match3Engine
 			float duration = distance / _flySpeed;
 			float durationTweinnig = Mathf.Clamp(duration, _durationTresholdMin, _durationTresholdMax);
 			
-			var tweener = transform.DOPath(path, duration, PathType.CatmullRom, PathMode.TopDown2D, 10, Color.red)
+			var tweener = transform.DOPath(path, durationTweinnig, PathType.CatmullRom, PathMode.TopDown2D, 10, Color.red)
 				.SetLookAt(0.1f)
 				.SetEase(Ease.InQuad);
 
