@@ -46,7 +46,7 @@ namespace Match3Engine.DragonRocketImpl.TargetFinding
 				{
 					_leftSlideFilter.Filtrate(ref _cacheSlideSlotlist, _cacheBottomlist);
 					_rightSlideFilter.Filtrate(ref _cacheSlideSlotlist, _cacheBottomlist);
-					Utils.RandomMigrate(result, _cacheBottomlist, count - result.Count);
+					Utils.RandomMigrate(result, _cacheSlideSlotlist, count - result.Count);
 				}
 			}
 		}
