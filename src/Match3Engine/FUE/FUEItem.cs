@@ -13,9 +13,10 @@ namespace Match3Engine.FUE
         public FUEMechanic GetMechanic(Match3Type match3Type, string match3TypeKey)
         {
             // The first step whose condition matches both the type and the key wins, so the order
-            // of steps matters.
-            return steps.Find(x => x.condition.match3Type == match3Type && 
-                                   x.condition.match3TypeKey == match3TypeKey).mechanic;
+            // of steps matters. A null key matches an empty one, as in LevelCondition.IsEqual.
+            var step = steps.Find(x => x.condition.match3Type == match3Type && 
+                                   (x.condition.match3TypeKey ?? string.Empty) == (match3TypeKey ?? string.Empty));
+            return step != null ? step.mechanic : null;
         }
     }
     
