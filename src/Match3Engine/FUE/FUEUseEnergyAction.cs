@@ -31,7 +31,7 @@ namespace Match3Engine.FUE
             centerSlot = new SceneSlot(rainbow.GetChip().parentSlot.slot);
             nearSlot = null;
             // The top neighbour is preferred and the bottom one is the fallback. A free vertical
-            // neighbour is required, because nearSlot is used without a check below.
+            // neighbour is required; without one, board input is restored and the step ends.
             if (centerSlot.Slot[Side.Top] && !SessionAssistant.IsSlotLocked(centerSlot.Slot[Side.Top], false))
             {
                 side = Side.Top;
@@ -45,6 +45,12 @@ namespace Match3Engine.FUE
                     side = Side.Bottom;
                     nearSlot = new SceneSlot(centerSlot.Slot[side]);
                 }
+            }
+
+            if (nearSlot == null)
+            {
+                SetAllColliders(true);
+                yield break;
             }
 
             HUDController.DisableButtons();
