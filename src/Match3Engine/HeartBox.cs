@@ -43,13 +43,13 @@ public class HeartBox : Chip
     private bool _attackBlocked;
 
     /// <summary>
-    /// hp is clamped to 0..3. The sprite for hp n is _stageList[n - 1], so the list needs MaxHP
+    /// hp is clamped to 1..3. The sprite for hp n is _stageList[n - 1], so the list needs MaxHP
     /// entries.
     /// </summary>
     public void Initialize(int hp)
     {
         _attackBlocked = false;
-        _healthPoint = Mathf.Clamp(hp, MinHP, MaxHP);
+        _healthPoint = Mathf.Clamp(hp, Mathf.Max(MinHP, 1), MaxHP);
 
         SetStage(_healthPoint - 1);
     }
