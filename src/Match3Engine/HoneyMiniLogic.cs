@@ -140,7 +140,7 @@ namespace Match3Engine
         private void SpawnHoney(int prev, int current)
         {
             // Runs only when the move count did not rise and at least one honey is cached.
-            if (current <= prev && 0 < _cachedHoneyList.Count)
+            if (current <= prev && _cachedHoneyList != null && 0 < _cachedHoneyList.Count)
             {
                 StartCoroutine(MainRoutine());
             }
