@@ -37,6 +37,10 @@ namespace Match3Engine
             {
                 _cachedJuices = FieldAssistant.main.ForceCachedItemsList(typeof(IceMushroom));
             }
+            else
+            {
+                _cachedJuices = new List<MonoBehaviour>();
+            }
 
             // Chips already on the field count toward the total: total 10 with 3 placed allows 7
             // more.
