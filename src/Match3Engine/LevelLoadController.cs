@@ -271,9 +271,9 @@ namespace Match3Engine
 
                     // The double check must come first, because "DOUBLE_DIAMONDS" also contains
                     // "DIAMONDS" and would otherwise count as 1.
-                    if (cell.oldMud.IndexOf("DOUBLE_DIAMONDS") != -1)
+                    if (cell.oldMud != null && cell.oldMud.IndexOf("DOUBLE_DIAMONDS") != -1)
                         diamondLetterCount += 2;
-                    else if (cell.oldMud.IndexOf("DIAMONDS") != -1)
+                    else if (cell.oldMud != null && cell.oldMud.IndexOf("DIAMONDS") != -1)
                         diamondLetterCount++;
 
                     if (cell.coins > 0)
