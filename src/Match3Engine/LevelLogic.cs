@@ -929,7 +929,7 @@ namespace Match3Engine
         }
 
         /// <summary>
-        /// Expects a Coins entry in rewards. The coin count shown is the running total, not the
+        /// Adds a Coins entry to rewards if none exists. The coin count shown is the running total, not the
         /// amount added.
         /// </summary>
         protected virtual IEnumerator AddCollectSlotValue(GameObject go, int slotId, int count, float delay)
@@ -938,6 +938,11 @@ namespace Match3Engine
             yield return wait;
 
             Match3Level.LevelReward coins = rewards.Find(x => x.type == SoftCurrencyType.Coins);
+            if (coins == null)
+            {
+                coins = new Match3Level.LevelReward() { type = SoftCurrencyType.Coins, count = 0 };
+                rewards.Add(coins);
+            }
             coins.count += count;
 
             EventManager.Notify<IMatch3TaskLogic>(x =>
@@ -951,6 +956,11 @@ namespace Match3Engine
         private void AddCollectSlotValue(int slotId, int count)
         {
             Match3Level.LevelReward coins = rewards.Find(x => x.type == SoftCurrencyType.Coins);
+            if (coins == null)
+            {
+                coins = new Match3Level.LevelReward() { type = SoftCurrencyType.Coins, count = 0 };
+                rewards.Add(coins);
+            }
             coins.count += count;
 
             EventManager.Notify<IMatch3TaskLogic>(x =>
