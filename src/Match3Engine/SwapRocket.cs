@@ -185,6 +185,7 @@ namespace Match3Engine
             {
                 yield return MoveTo(nextSlot.transform.position);
                 nextSlot.ProcessExplode(Explosion.Fire);
+                lastSlot = nextSlot;
                 nextSlot = GetNextSlot(nextSlot, side);
                 // If no slot lies ahead, the loop never runs and the blast lands on the rocket's
                 // own slot.
