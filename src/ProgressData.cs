@@ -306,8 +306,8 @@ public class ProgressData : BaseData, ISerializationCallbackReceiver
 
 	public void AddCurrency(int value, SoftCurrencyType type = SoftCurrencyType.Stars)
 	{
-        // No lazy init. Throws KeyNotFoundException for a type not yet in the dictionary.
-        m_Currency[(int)type] += value;
+        // Throws KeyNotFoundException for a type not in the dictionary.
+        Currency[(int)type] += value;
 	}
 
 	public void SetCurrency(int value, SoftCurrencyType type = SoftCurrencyType.Stars)
