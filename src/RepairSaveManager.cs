@@ -213,6 +213,10 @@ public class RepairSaveManager {
             var item = buildingItems[i];
             var buildingItem = item as BuildingShopItem;
             var building = GameController.Instance.Locations.GetBuildingByName(buildingItem.buildingName);
+            if (building == null) {
+                Debug.LogFormat("Building not found {0}", buildingItem.buildingName);
+                continue;
+            }
 
             if (item.status == Status.bought) {
                 var skin = building.SkinOptions[buildingItem.skinName];
