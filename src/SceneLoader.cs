@@ -161,7 +161,7 @@ public class SceneLoader : MonoSingleton<SceneLoader>
         AsyncOperation _async = SceneManager.LoadSceneAsync(name, mode);
         // Unity stops reporting progress at 0.9 while the scene activates; from then on the
         // reported progress is 1.
-        while (!Mathf.Approximately(_async.progress, 0.9f))
+        while (_async.progress < 0.9f && !_async.isDone)
         {
             _asyncProgress = _async.progress;
             yield return null;
