@@ -73,7 +73,7 @@ public static class TextUtils
     /// <summary>
     /// Operator, exactly one whitespace character, then unsigned digits, e.g. "&gt;= 5".
     /// </summary>
-    private static readonly Regex _numberRegex = new Regex(@"^\>{0,1}\<{0,1}\={0,2}?\s[0-9]+$");
+    private static readonly Regex _numberRegex = new Regex(@"^\!{0,1}\>{0,1}\<{0,1}\={0,2}?\s[0-9]+$");
 
     /// <summary>
     /// Returns false for null, empty or malformed input, and for a number too large for int.
