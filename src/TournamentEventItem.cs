@@ -28,6 +28,9 @@ public class TournamentEventItem : SpecialEventItem
     [System.NonSerialized]
     protected List<TournamentPart> m_ProcessedParts = new List<TournamentPart>();
 
+    [System.NonSerialized]
+    private bool m_PartProcessing;
+
     public override void Init()
     {
         base.Init();
@@ -113,9 +116,11 @@ public class TournamentEventItem : SpecialEventItem
     /// </summary>
     public virtual void ProcessParts()
     {
-        if (m_ProcessedParts.Count == 0)
+        if (m_ProcessedParts.Count == 0 || m_PartProcessing)
             return;
         TournamentPart part = m_ProcessedParts[0];
+        m_PartProcessing = true;
+        part.OnProcessFailed = p => m_PartProcessing = false;
         if (HasPartInProcess(part.Id))
             part.ProcessComplete(NextProcessPart, false);
         else
@@ -143,6 +148,7 @@ public class TournamentEventItem : SpecialEventItem
         Destroy(previousPart);
         RemoveSavePart(previousPart.Id);
         m_ProcessedParts.Remove(previousPart);
+        m_PartProcessing = false;
         ProcessParts();
     }
 

@@ -30,6 +30,7 @@ public class TournamentPart : EventPart
     [NonSerialized] public int PrevScores;
 
     private Action<TournamentPart> m_OnSuccessGetReward;
+    public Action<TournamentPart> OnProcessFailed;
 
     public override void OnInit()
     {
@@ -186,7 +187,8 @@ public class TournamentPart : EventPart
 
     public virtual void OnSuccessComplete(UserTournamentResponce data)
     {
-        // On a non-Ok response nothing is saved and the caller's callback is not called.
+        // On a non-Ok response nothing is saved and the caller's callback is not called;
+        // OnProcessFailed is called instead.
         if (data.Status == GameServerResponseStatus.Ok)
         {
             Debug.LogFormat("Tournament {0} finish {1} ", Id, data.data.st);
@@ -234,6 +236,8 @@ public class TournamentPart : EventPart
             MonoSingleton<BraredexBackofficeAnalyticsController>.Instance.ProgressFinishRank();
             
         }
+        else
+            OnProcessFailed.SafeCall(this);
     }
 
     [Serializable]
