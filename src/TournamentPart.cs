@@ -55,7 +55,8 @@ public class TournamentPart : EventPart
         {
             GameServer.Instance.AddTournamentScoreById(Id, Scores - PrevScores, (x) =>
             {
-                PrevScores = Scores;
+                if (x.Status == GameServerResponseStatus.Ok)
+                    PrevScores = Scores;
             });
         }
         else
