@@ -33,10 +33,12 @@ namespace Tournaments.UI
         {
             private Sprite m_sprite;
             private UITournamentUser m_user;
+            private int m_id;
 
             public SpriteRequestResponse(UITournamentUser user)
             {
                 m_user = user;
+                m_id = user.Origin.id;
             }
 
             public void GetSprite(UITournamentUser user)
@@ -54,7 +56,7 @@ namespace Tournaments.UI
             public void SetSprite(Sprite sprite)
             {
                 m_sprite = sprite;
-                if (m_user)
+                if (m_user && m_user.Origin.id == m_id)
                 {
                     m_user.avatar.sprite = m_sprite;
                 }
