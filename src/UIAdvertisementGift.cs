@@ -44,6 +44,7 @@ public class UIAdvertisementGift : MonoBehaviour
         // Cleared on disable, and OnEnable rebuilds the chain, so each enable holds exactly one
         // set of handlers.
         onSend = null;
+        wasUsed = false;
     }
 
     public void OnCloseWindow()
