@@ -18,6 +18,7 @@ public class UIBlackoutScreen : MonoBehaviour
 
     public void Show(string textKey)
     {
+        DOTween.Kill(this);
         gameObject.SetActive(true);
         if (!String.IsNullOrEmpty(textKey))
         {
@@ -37,31 +38,32 @@ public class UIBlackoutScreen : MonoBehaviour
         DOTween.To(() => topBlind.anchorMin, //get
             v2 => topBlind.anchorMin = v2, //set
             new Vector2(0.0f, 0.45f), //to
-            animDuration);
+            animDuration).SetTarget(this);
 
         bottomBlind.anchorMax = new Vector2(1.0f, 0.0f);
         // Both tweens use animDuration, so only the bottom tween's completion is hooked.
         _topTweener = DOTween.To(() => bottomBlind.anchorMax, //get
             v2 => bottomBlind.anchorMax = v2, //set
             new Vector2(1.0f, 0.55f), //to
-            animDuration);
+            animDuration).SetTarget(this);
         _topTweener.OnComplete(ShowTextElement);
     }
 
     public void Hide()
     {
         // Hide starts from the current anchors, so the blinds retreat from wherever they are.
+        DOTween.Kill(this);
         textElement.gameObject.SetActive(false);
 
         DOTween.To(() => topBlind.anchorMin, //get
             v2 => topBlind.anchorMin = v2, //set
             new Vector2(0.0f, 1.0f), //to
-            animDuration);
+            animDuration).SetTarget(this);
 
         _topTweener = DOTween.To(() => bottomBlind.anchorMax, //get
             v2 => bottomBlind.anchorMax = v2, //set
             new Vector2(1.0f, 0.0f), //to
-            animDuration);
+            animDuration).SetTarget(this);
         // The object is deactivated only once the slide-out completes.
         _topTweener.OnComplete(SetGameObjectNotActive);
     }

@@ -36,6 +36,21 @@ namespace DG.Tweening
 			return Create(new DG.Tweening.Sequence(), null);
 		}
 
+		/// <summary>Kills the live root tweens with this target or id; with complete, each first jumps to its end. Returns how many.</summary>
+		public static int Kill(object targetOrId, bool complete = false)
+		{
+			int count = 0;
+			foreach (Tween t in TweenManager.Active())
+			{
+				if (t.m_Active && t.m_SequenceParent == null && (Equals(t.m_Target, targetOrId) || Equals(t.m_Id, targetOrId)))
+				{
+					t.Kill(complete);
+					count++;
+				}
+			}
+			return count;
+		}
+
 		/// <summary>Restarts (from the start, delay included) the live tweens with this target and id; returns how many.</summary>
 		public static int Restart(object target, object id)
 		{

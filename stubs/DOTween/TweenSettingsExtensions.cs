@@ -28,6 +28,16 @@ namespace DG.Tweening
 			return t;
 		}
 
+		/// <summary>The target that DOTween.Kill(target) finds the tween by.</summary>
+		public static T SetTarget<T>(this T t, object target) where T : Tween
+		{
+			if (t != null && t.m_Active)
+			{
+				t.m_Target = target;
+			}
+			return t;
+		}
+
 		/// <summary>No effect once the tween has started or is nested in a Sequence.</summary>
 		public static T SetDelay<T>(this T t, float delay) where T : Tween
 		{
