@@ -11,7 +11,7 @@ public class UICanvasGroupAlpha : MonoBehaviour
 	
 	public void Hide(bool visible = false)
 	{
-		canvasGroup.alpha = visible ? 0 : 1;
+		canvasGroup.alpha = visible ? 1 : 0;
 	}
 
 	/// <summary>
