@@ -27,7 +27,7 @@ public class UICollectTaskInfo : MonoBehaviour
         
         // Until done, shows what is left: need 10, count 3 shows "7". On completion the counter
         // hides and the complete icon shows.
-        if (Count != Need)
+        if (Count < Need)
         {
             Counter.text = (need - count).ToString();
         }
