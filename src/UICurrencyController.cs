@@ -95,6 +95,15 @@ public class UICurrencyController : MonoBehaviour
         MonoSingleton<GameController>.Instance.OnCurrencyChanged += OnCurrencyChanged;
     }
 
+    void OnEnable()
+    {
+        if (this.isGenerated)
+        {
+            MonoSingleton<GameController>.Instance.OnCurrencyChanged -= OnCurrencyChanged;
+            MonoSingleton<GameController>.Instance.OnCurrencyChanged += OnCurrencyChanged;
+        }
+    }
+
     void OnDisable()
     {
         if (MonoSingleton<GameController>.HasInstance)
