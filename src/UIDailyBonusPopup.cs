@@ -181,7 +181,7 @@ public class UIDailyBonusPopup : UIAdvertisementPopup
 
     public IEnumerator PlayAnimation(UIAnimatedProduct gift)
     {
-        yield return new WaitWhile(IsWindowCompletelyOpen);
+        yield return new WaitUntil(IsWindowCompletelyOpen);
         yield return StartCoroutine(gift.OpenGift());
     }
 
