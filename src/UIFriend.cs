@@ -59,12 +59,16 @@ public class UIFriend : UIObject<Friend>
         if (req.isNetworkError)
         {
             Debug.LogFormat("Error: {0}", req.error);
+            waitForImage = false;
+            SetInteractable(true);
         }
         else
         {
             if (req.responseCode == 404 || req.responseCode == 403)
             {
                 Debug.LogFormat("Error: {0}", req.responseCode);
+                waitForImage = false;
+                SetInteractable(true);
                 yield break;   
             }
 
