@@ -49,6 +49,7 @@ public class UIFueMesh : BaseMeshEffect
 
     protected override void OnEnable()
     {
+        base.OnEnable();
         Image image = graphic as Image;
         if (image)
         {
