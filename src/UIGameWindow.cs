@@ -80,6 +80,7 @@ public class UIGameWindow : UISimpleWindow, ILocalize, IUIDisableAutoClose
 
     void OnDestroy()
     {
+        GameController.OnGameReady -= OnGameStart;
         if (GameController.HasInstance)
         {
             GameController.Instance.ProgressLoaded -= OnProgressLoaded;
