@@ -31,7 +31,7 @@ public class UIGiftEventItemHandler : UIInfinityLevelsEventItemHandler
         {
             var block = levelPart.GetBlock();
             // The reward is fetched once and reused on later updates until GiftCallback clears it.
-            if(reward == null)
+            if(reward == null && rewardPart)
                 reward = rewardPart.GetReward();
 
             if(CheckLevel(block) && rewardPart)
@@ -57,7 +57,7 @@ public class UIGiftEventItemHandler : UIInfinityLevelsEventItemHandler
 
     public void ShowRewardTooltip() 
     {
-        if(rewardPart)
+        if(rewardPart && reward != null)
         {
             var window = MonoSingleton<UIMainController>.Instance.GetWindow<UIRewardTooltipPopup>("RewardTooltip");
             if(window)
