@@ -118,7 +118,6 @@ public class UIGiftOfferPopup : UIBaseSpecialOfferPopup
 
             // Coins are left out of the layout group.
             var rewards = _specialOffer.RewardsList.Rewards.Where(x => (x is CoinsReward) == false).ToList();
-            _rewards = new UISpecialOfferReward[rewards.Count];
 
             int k = 0;
             foreach (var reward in rewards)
