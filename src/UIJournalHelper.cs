@@ -113,6 +113,7 @@ public class UIJournalHelper : UIBaseJournalHelper
             {
                 description.text = Language.Get(storyFinishedKey, "Journal");
                 transform.SetAsLastSibling();
+                areasButton.SetActive(true);
                 open = true;
             }
         }
