@@ -65,6 +65,17 @@ public class UILizardRunAwayWindow : UIPopupWindow
             }
         }
 
+        foreach (var uiProduct in m_UIProducts)
+        {
+            if (uiProduct) Destroy(uiProduct.gameObject);
+        }
+        m_UIProducts.Clear();
+        foreach (var plusObject in m_Pluses)
+        {
+            if (plusObject) Destroy(plusObject);
+        }
+        m_Pluses.Clear();
+
         m_ProductsPack = GameController.Instance.ProductPackStorage.GetPack<NestedProductsPackWithPrice>("LizzardsRunAwayProducts");
         if (m_ProductsPack)
         {
