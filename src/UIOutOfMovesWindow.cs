@@ -68,8 +68,8 @@ public class UIOutOfMovesWindow : UIPopupWindow {
         }
         for (var i = 0; i < m_UIProducts.Count; i++) {
             var packUi = m_UIProducts[i];
-            // Pluses sit only between products, so the last product index has no plus to destroy.
-            if (i < m_UIProducts.Count - 1) {
+            // Pluses sit only between products, so there may be fewer pluses than products.
+            if (i < m_Pluses.Count) {
                 var plus = m_Pluses[i];
                 Destroy(plus.gameObject);
             }
