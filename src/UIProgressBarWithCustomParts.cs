@@ -38,7 +38,7 @@ public class UIProgressBarWithCustomParts : UIProgressBar
             }
             else if (value <= _slider.minValue)
             {
-                _slider.value = _slider.value;
+                _slider.value = _slider.minValue;
             }
             else
             {
