@@ -208,10 +208,14 @@ public class UITournamentPopup : UISpecialEventPopup
         usersContainer.currentType = tab;
         tabs[m_lastTab].SetActive(false, this);
         tabs[tab].SetActive(true, this);
-        tounaments[m_lastTab].active = false;
-        tounaments[tab].active = true;
-        tounaments[tab].GetLeaderBoard();
-        ShowWaiting(tounaments[tab].waiting);
+        if (tounaments[m_lastTab] != null)
+            tounaments[m_lastTab].active = false;
+        if (tounaments[tab] != null)
+        {
+            tounaments[tab].active = true;
+            tounaments[tab].GetLeaderBoard();
+        }
+        ShowWaiting(tounaments[tab] != null && tounaments[tab].waiting);
         ShowSomethingWentWrong(false);
         m_lastTab = tab;
     }
