@@ -130,11 +130,12 @@ namespace UnityEngine.UI
 							if (yUvs.Contains(uv_3) == false)
 							{
 								yUvs.Add(uv_3);
+								yPositions.Add(part_position_y);
 							}
+
+							break;
 						}
 					}
-					
-					yPositions.Add(part_position_y);
 				}
 			}
 
