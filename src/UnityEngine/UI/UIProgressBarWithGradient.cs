@@ -105,11 +105,11 @@ namespace UnityEngine.UI
                                 if (!yUvs.Contains(newUv))
                                 {
                                     yUvs.Add(newUv);
+                                    yPositions.Add(keyX);
+                                    break;
                                 }
                             }
                         }
-
-                        yPositions.Add(keyX);
                     }
                 }
 
