@@ -190,7 +190,6 @@ public class UISpecialOfferPopup : UIBaseSpecialOfferPopup
             var rewards = _specialOffer.RewardsList.Rewards.Where(x => (x is CoinsReward) == false).ToList();
             // In this branch the instances are tracked in _layoutElements, which the next rebuild
             // clears.
-            _rewards = new UISpecialOfferReward[rewards.Count];
 
             int k = 0;
             foreach (var reward in rewards)
