@@ -6,6 +6,7 @@ public class BuildingTransitionPlayable : BuildingTransitionAnimation
 {
     public AnimationClip clip;
     private Animator animator;
+    private PlayableGraph playableGraph;
 
     public override void PlayAnimation()
     {
@@ -13,9 +14,11 @@ public class BuildingTransitionPlayable : BuildingTransitionAnimation
         if (this.animator == (Object) null)
             this.animator = this.gameObject.AddComponent<Animator>();
         this.animator.applyRootMotion = true;
-        // Each call builds a new graph that plays the clip on this Animator, with root motion
-        // applied to the transform.
-        PlayableGraph playableGraph = PlayableGraph.Create();
+        // Each call destroys the previous graph and builds a new one that plays the clip on this
+        // Animator, with root motion applied to the transform.
+        if (playableGraph.IsValid())
+            playableGraph.Destroy();
+        playableGraph = PlayableGraph.Create();
         PlayableOutputExtensions.SetSourcePlayable<AnimationPlayableOutput, AnimationClipPlayable>(AnimationPlayableOutput.Create(playableGraph, "Animation", this.animator), AnimationClipPlayable.Create(playableGraph, this.clip));
         playableGraph.Play();
     }
