@@ -38,7 +38,7 @@ namespace Assets.Scripts.Cutscene
                 // If neither exists, _state keeps its last value.
                 List<AnimationObject> animObjects = new List<AnimationObject>();
                 animObjects = GameController.Instance.GetAnimationObjectByName(charName);
-                if (animObjects.Count > 0)
+                if (animObjects.Count > 0 && animObjects[0] != null)
                 {
                     _state = animObjects[0].AnimController.Animator.GetBool(Animation) == Value;
                 }
