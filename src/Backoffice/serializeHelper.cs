@@ -21,7 +21,7 @@ namespace Backoffice
             return (T)(object)null;
         }
 
-        private static string EscapeString(string s)
+        internal static string EscapeString(string s)
         {
             if (s == null)
                 return null;
