@@ -126,19 +126,19 @@ namespace Match3Engine
 
         public override void SendRewardsBeforeConvert(List<LevelReward> rewards)
         {
-            // The list is expected to hold a Coins reward; the first one found is used.
+            // The first Coins reward found is used; with none, the count is 0.
             var coins = rewards.Find(x => x.type == SoftCurrencyType.Coins);
-            coinsBeforeConvert = coins.count;
+            coinsBeforeConvert = coins != null ? coins.count : 0;
             HUDController.ResetProgress();
             // The slot is added and then filled, and both calls must use the same id, 14.
             HUDController.AddSlotToCollectPanel(14);
-            HUDController.SetCollectPanelSlotData(14, coins.count);
+            HUDController.SetCollectPanelSlotData(14, coinsBeforeConvert);
         }
 
         public override void SendRewardsAfterConvert(List<LevelReward> rewards)
         {
             var coins = rewards.Find(x => x.type == SoftCurrencyType.Coins);
-            coinsAfterConvert = coins.count;
+            coinsAfterConvert = coins != null ? coins.count : 0;
         }
 
         public override void AddCollectItem(int slotId, int count)
