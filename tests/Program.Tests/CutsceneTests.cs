@@ -101,6 +101,19 @@ public class CutsceneTests
 	}
 
 	[Fact]
+	public void ASkipInTheFrameAfterAMailArrivedDeliversItOnce()
+	{
+		Game.Start(Game.NewSaveFolder());
+		Play(@"{ '$type': 'AddMailNode', 'mailName': 'WelcomeMail' },
+			{ '$type': 'PauseNode', 'WaitForAnyKey': true }");
+		int mails = MailManager.Instance.mails.Count;
+		Assert.True(Player.RunUntil(() => MailManager.Instance.mails.Count > mails, 60), "no mail arrived");
+		Actions.SkipDialogActions();
+		Assert.True(Ends(), "the skip did not end the cutscene");
+		Assert.Equal(mails + 1, MailManager.Instance.mails.Count);
+	}
+
+	[Fact]
 	public void ClaimingTheGatePlaysItsFinishToTheEnd()
 	{
 		Game.Start(Game.NewSaveFolder());

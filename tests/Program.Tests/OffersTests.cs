@@ -134,12 +134,22 @@ public class OffersTests
 	[Fact]
 	public void ClosingTheLizardWindowGivesTheLevelUpForAHeart()
 	{
-		LizardGetsAway();
+		var window = (UILizardRunAwayWindow)LizardGetsAway();
+		int products = window.BoostersContainer.childCount;
 		int hearts = Controller.GetHearts();
 		Game.Click("GiveUpButton");
 		Player.Run(30);
 		Assert.Equal(hearts - 1, Controller.GetHearts());
 		Assert.True(Game.Window("TryLevelAgain").IsWindowVisible());
+
+		// Played again, the lizard's second escape shows the deal once.
+		Game.Click("PlayAgainButton");
+		Assert.True(Player.RunUntil(() => Game.IsActive("PlayButton"), 600), "no tasks window");
+		Game.Click("PlayButton");
+		Assert.True(Player.RunUntil(() => FieldAssistant.main && MonoSingleton<FieldCamera>.Instance.IsFieldShown && !ControlAssistant.IsInputLocked, 600), "the level did not start");
+		Game.Drag(2, 0, 2, 1);
+		Assert.True(Player.RunUntil(window.IsWindowVisible, 600), "the lizard window did not open again");
+		Assert.Equal(products, window.BoostersContainer.childCount);
 	}
 
 	[Theory]
