@@ -11,7 +11,7 @@ public class BuildingTransitionPlayable : BuildingTransitionAnimation
     public override void PlayAnimation()
     {
         // The Animator is added on the first play and reused afterwards.
-        if (this.animator == (Object) null)
+        if (this.animator == null)
             this.animator = this.gameObject.AddComponent<Animator>();
         this.animator.applyRootMotion = true;
         // Each call destroys the previous graph and builds a new one that plays the clip on this

@@ -25,8 +25,8 @@ public class EventItem : Node
     public event Action OnUpdateEvent
     {
         // Removing the last handler sets the field back to null.
-        add { m_OnUpdateEvent = Delegate.Combine(m_OnUpdateEvent, value) as Action; }
-        remove { m_OnUpdateEvent = Delegate.Remove(m_OnUpdateEvent, value) as Action; }
+        add { m_OnUpdateEvent += value; }
+        remove { m_OnUpdateEvent -= value; }
     }
 
     /// <summary>

@@ -394,7 +394,7 @@ public class GameController : MonoSingleton<GameController>
 		}
 		foreach (KeyValuePair<string, CharacterSystem.BaseCharacter> character in _characters)
 		{
-			if ((bool)character.Value.CharacterAI)
+			if (character.Value.CharacterAI)
 			{
 				character.Value.CharacterAI.LoadStartGameActions();
 			}
@@ -1391,9 +1391,9 @@ public class GameController : MonoSingleton<GameController>
 			gameObject.transform.position = position;
 			gameObject.transform.rotation = Quaternion.Euler(rotation);
 			CharacterSystem.BaseCharacter component = gameObject.GetComponent<CharacterSystem.BaseCharacter>();
-			if ((bool)component)
+			if (component)
 			{
-				if ((bool)component.CharacterAI)
+				if (component.CharacterAI)
 				{
 					component.CharacterAI.Enable(idleEnabled);
 					if (idleEnabled)
@@ -1452,10 +1452,10 @@ public class GameController : MonoSingleton<GameController>
 		gameObject.transform.position = position;
 		gameObject.transform.rotation = Quaternion.Euler(rotation);
 		CharacterSystem.BaseCharacter component = gameObject.GetComponent<CharacterSystem.BaseCharacter>();
-		if ((bool)component)
+		if (component)
 		{
 			component.characterName = instanceName;
-			if ((bool)component.CharacterAI)
+			if (component.CharacterAI)
 			{
 				component.CharacterAI.characterName = instanceName;
 				component.CharacterAI.Enable(idleEnabled);
@@ -1480,9 +1480,9 @@ public class GameController : MonoSingleton<GameController>
 		// The lookup activates the object, and movement is stopped before it is removed and
 		// destroyed.
 		CharacterSystem.BaseCharacter characterByName = GetCharacterByName(characterName);
-		if ((bool)characterByName)
+		if (characterByName)
 		{
-			if ((bool)characterByName.MovementController)
+			if (characterByName.MovementController)
 			{
 				characterByName.MovementController.ForceStop();
 			}

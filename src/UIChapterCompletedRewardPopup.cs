@@ -63,7 +63,7 @@ public class UIChapterCompletedRewardPopup : UIPopupWindow
 
 	private void SetShareButton()
 	{
-		if ((bool)shareButton)
+		if (shareButton)
 		{
 			shareButton.SetCustomLink("Location", chapter);
 			shareButton.callback = delegate

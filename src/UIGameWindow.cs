@@ -232,7 +232,7 @@ public class UIGameWindow : UISimpleWindow, ILocalize, IUIDisableAutoClose
         }
 
         UIBaseWindow ui = UIMainController.Instance.GetWindow("Journal");
-        if ((bool)ui)
+        if (ui)
         {
             ui.CloseWindow();
         }

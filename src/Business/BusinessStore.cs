@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Business
@@ -111,11 +109,10 @@ namespace Business
 					slot.ReBuild(bi);
 				});
 				slot.item = bi;
-				BusinessItem obj = slot.item;
 				// The handler is appended rather than replacing others, so other onUpgrade
 				// handlers still run. The cutscene name is read at the item's level when the
 				// handler runs, and an empty name skips the cutscene.
-				obj.onUpgrade = (UnityAction)Delegate.Combine(obj.onUpgrade, (UnityAction)delegate
+				slot.item.onUpgrade += delegate
 				{
 					slot.item.CloudAction();
 					UpdateStoreInfo();
@@ -127,12 +124,11 @@ namespace Business
 						MonoSingleton<Assets.Scripts.Cutscene.ActionManager>.Instance.ReadFromScriptableObject("Business/BusinessActionsScriptableObjects", cutsceneObjectName, new Assets.Scripts.Quests.Quest(), true);
 						MonoSingleton<Assets.Scripts.Cutscene.ActionManager>.Instance.DoStart();
 					}
-				});
-				BusinessItem obj2 = slot.item;
-				obj2.onBuyProgress = (UnityAction)Delegate.Combine(obj2.onBuyProgress, (UnityAction)delegate
+				};
+				slot.item.onBuyProgress += delegate
 				{
 					UpdateStoreInfo();
-				});
+				};
 			}
 		}
 
