@@ -366,8 +366,8 @@ public class GameController : MonoSingleton<GameController>
 		if (!HasPush)
 		{
 			TooltipPushEnable tooltip = MonoSingleton<TooltipsController>.Instance.GetTooltip<TooltipPushEnable>();
-			int num = GetMatch3Level(tooltip.levelInfo.match3TypeKey, tooltip.levelInfo.match3Type);
-			if (num > tooltip.levelInfo.match3Level)
+			int playerLevel = GetMatch3Level(tooltip.levelInfo.match3TypeKey, tooltip.levelInfo.match3Type);
+			if (playerLevel > tooltip.levelInfo.match3Level)
 			{
 				EnablePushNotifications();
 			}
@@ -452,9 +452,9 @@ public class GameController : MonoSingleton<GameController>
 	{
 		get
 		{
-			int num = PlayerPrefs.GetInt(Constants.PushDisableKey);
+			int pushDisabled = PlayerPrefs.GetInt(Constants.PushDisableKey);
 			// Push counts as on when no choice is stored. A stored 1 means disabled.
-			return !HasPush || num != 1;
+			return !HasPush || pushDisabled != 1;
 		}
 		set
 		{
@@ -645,14 +645,14 @@ public class GameController : MonoSingleton<GameController>
 		{
 			return;
 		}
-		int num = _userInput.FindIndex((UserData.UserInput x) => x.key.Equals(key));
-		if (num != -1)
+		int index = _userInput.FindIndex((UserData.UserInput x) => x.key.Equals(key));
+		if (index != -1)
 		{
 			// The entry is copied out, changed and written back, which is required if UserInput is
 			// a value type.
-			UserData.UserInput value2 = _userInput[num];
-			value2.name = value;
-			_userInput[num] = value2;
+			UserData.UserInput userInput = _userInput[index];
+			userInput.name = value;
+			_userInput[index] = userInput;
 		}
 		else
 		{
@@ -736,8 +736,8 @@ public class GameController : MonoSingleton<GameController>
 		string levelKey = Match3Engine.LevelLoadController.LevelKey;
 		// Analytics level id is one past the override level if set, otherwise one past the current
 		// level. Example: CurrentLevel 6 gives 7 and key "st007".
-		int num = ((Match3Engine.LevelLoadController.CurrentOverrideLevel != 0) ? (Match3Engine.LevelLoadController.CurrentOverrideLevel + 1) : (Match3Engine.LevelLoadController.CurrentLevel + 1));
-		string levelUniqueKey = "st" + num.ToString("D3");
+		int levelNumber = ((Match3Engine.LevelLoadController.CurrentOverrideLevel != 0) ? (Match3Engine.LevelLoadController.CurrentOverrideLevel + 1) : (Match3Engine.LevelLoadController.CurrentLevel + 1));
+		string levelUniqueKey = "st" + levelNumber.ToString("D3");
 		string aBTestGroupId = GetABTestGroupId();
 		Match3Engine.LevelLoadController.ABTestVariant aBTestVariant = Match3Engine.LevelLoadController.GetABTestVariant(match3Type, levelKey, aBTestGroupId, levelUniqueKey);
 		TrackLevelData data2 = new TrackLevelData
@@ -745,7 +745,7 @@ public class GameController : MonoSingleton<GameController>
 			failed = false,
 			type = match3Type,
 			key = levelKey,
-			levelId = num,
+			levelId = levelNumber,
 			ABGroupName = ((aBTestVariant != null) ? aBTestGroupId : string.Empty),
 			ABVariant = ((aBTestVariant != null) ? aBTestVariant.id : 0)
 		};
@@ -1084,11 +1084,11 @@ public class GameController : MonoSingleton<GameController>
 
 	public int GetInfinityLivesTimeLeft()
 	{
-		int num = MonoSingleton<StorageController>.Instance.Progress.InfinityLivesFinishTime - DateTimeUtils.GetCurrentTime();
+		int secondsLeft = MonoSingleton<StorageController>.Instance.Progress.InfinityLivesFinishTime - DateTimeUtils.GetCurrentTime();
 		// Expired periods read as 0, never negative.
-		if (num >= 0)
+		if (secondsLeft >= 0)
 		{
-			return num;
+			return secondsLeft;
 		}
 		return 0;
 	}
@@ -1103,8 +1103,8 @@ public class GameController : MonoSingleton<GameController>
 	public bool TryBuy3Boosters(BoosterType boosterType, bool fromMatch3 = false, int boosterCount = 3)
 	{
 		int boosterPrice = BoostersSettings.GetBoosterPrice(boosterType);
-		bool flag = TrySpendCoins(boosterPrice);
-		if (flag)
+		bool bought = TrySpendCoins(boosterPrice);
+		if (bought)
 		{
 			AddBooster(boosterType, boosterCount);
 			KeyValuePair<int, string> productByBooster = AnalyticsConstants.GetProductByBooster(boosterType);
@@ -1112,7 +1112,7 @@ public class GameController : MonoSingleton<GameController>
 			TrackCoinsData data = new TrackCoinsData(boosterType.ToString(), "boosters");
 			MonoSingleton<AnalyticsController>.Instance.TrackCoinsSpent(boosterPrice, data);
 		}
-		return flag;
+		return bought;
 	}
 
 	public void AddBooster(BoosterType type, int amount)

@@ -157,8 +157,8 @@ public class UILizardRunAwayWindow : UIPopupWindow
         // Ignores presses while hidden so the fail count is not raised twice.
         if (!IsWindowVisible()) return;
         // The per-level fail count is raised before the task logic decides how to exit.
-        int num = GameController.Instance.GetMatch3Fails(Match3Engine.LevelLoadController.LevelKey, Match3Engine.LevelLoadController.Match3Type) + 1;
-        GameController.Instance.SetMatch3Fails(Match3Engine.LevelLoadController.LevelKey, Match3Engine.LevelLoadController.Match3Type, num);
+        int matchFails = GameController.Instance.GetMatch3Fails(Match3Engine.LevelLoadController.LevelKey, Match3Engine.LevelLoadController.Match3Type) + 1;
+        GameController.Instance.SetMatch3Fails(Match3Engine.LevelLoadController.LevelKey, Match3Engine.LevelLoadController.Match3Type, matchFails);
         
         // Only the last registered IMatch3TaskLogic chooses between Exit and ForceExit.
         EventManager.NotifyLast<Match3Engine.IMatch3TaskLogic>(x =>

@@ -41,14 +41,14 @@ public class UINotificationController : UINotificationBaseController
 	{
 		base.Init();
 		AddNotifier(UINotificationNames.Names.JournalNode, MonoSingleton<QuestSystem>.Instance.GetCurrentChapter().GetCurrentDay().GetAvailableQuestsCount(), string.Empty);
-		foreach (KeyValuePair<string, AnimalAreaPack> animalAreaPack2 in MonoSingleton<QuestSystem>.Instance.AnimalAreaPacks)
+		foreach (KeyValuePair<string, AnimalAreaPack> animalAreaPack in MonoSingleton<QuestSystem>.Instance.AnimalAreaPacks)
 		{
-			AnimalAreaPack value = animalAreaPack2.Value;
-			string text = animalAreaPack2.Key;
-			if (MonoSingleton<GameController>.Instance.Journal.GetAnimalArea(text).Unlocked)
+			AnimalAreaPack value = animalAreaPack.Value;
+			string areaName = animalAreaPack.Key;
+			if (MonoSingleton<GameController>.Instance.Journal.GetAnimalArea(areaName).Unlocked)
 			{
 				int availableQuestsCount = value.GetAvailableQuestsCount();
-				AddNotifier(UINotificationNames.Names.AreasNode, availableQuestsCount, text);
+				AddNotifier(UINotificationNames.Names.AreasNode, availableQuestsCount, areaName);
 			}
 		}
 		// Each ready business counts as one, the same count RemoveNotifier clears when the store

@@ -53,8 +53,8 @@ public class UIQuitMatch3Window : UIBaseWindow
     {
         // Ignores presses while hidden so the fail count is not raised twice.
         if (!IsWindowVisible()) return;
-        int num = GameController.Instance.GetMatch3Fails(Match3Engine.LevelLoadController.LevelKey, Match3Engine.LevelLoadController.Match3Type) + 1;
-        GameController.Instance.SetMatch3Fails(Match3Engine.LevelLoadController.LevelKey, Match3Engine.LevelLoadController.Match3Type, num);
+        int matchFails = GameController.Instance.GetMatch3Fails(Match3Engine.LevelLoadController.LevelKey, Match3Engine.LevelLoadController.Match3Type) + 1;
+        GameController.Instance.SetMatch3Fails(Match3Engine.LevelLoadController.LevelKey, Match3Engine.LevelLoadController.Match3Type, matchFails);
         
         EventManager.NotifyLast<Match3Engine.IMatch3TaskLogic>(x =>
         {

@@ -45,7 +45,7 @@ namespace Business
 			// This is read before AddCurrency so the counter animation starts from the total
 			// before the payout.
 			int old = MonoSingleton<GameController>.Instance.GetCurrency(incomeCurrencyType);
-			int num = income[level];
+			int payout = income[level];
 			// The animation length grows with the payout: 200 coins take 10 seconds.
 			float duration = (float)income[level] * 0.05f;
 			UICurrencyItem currencyItem = currencyController.GetCurrencyItem(incomeCurrencyType);
@@ -59,16 +59,16 @@ namespace Business
 			{
 				currencyItem.SetText(x.ToString());
 			};
-			int endValue = old + num;
+			int endValue = old + payout;
 			float duration2 = duration;
 			DOTween.To(getter, setter, endValue, duration2);
-			MonoSingleton<GameController>.Instance.AddCurrency(num, incomeCurrencyType);
+			MonoSingleton<GameController>.Instance.AddCurrency(payout, incomeCurrencyType);
 			KeyValuePair<int, string> productByCurrency = AnalyticsConstants.GetProductByCurrency(incomeCurrencyType);
 			int key = productByCurrency.Key;
 			string value = productByCurrency.Value;
-			MonoSingleton<BraredexBackofficeAnalyticsController>.Instance.ProductMovements(key, value, 10, 8, num, 0, string.Empty, "Location", false, string.Empty);
+			MonoSingleton<BraredexBackofficeAnalyticsController>.Instance.ProductMovements(key, value, 10, 8, payout, 0, string.Empty, "Location", false, string.Empty);
 			TrackCoinsData trackCoinsData = new TrackCoinsData("timed", "business");
-			MonoSingleton<AnalyticsController>.Instance.TrackCoinsReceived(num, trackCoinsData);
+			MonoSingleton<AnalyticsController>.Instance.TrackCoinsReceived(payout, trackCoinsData);
 			startTime = DateTimeUtils.GetCurrentTime();
 			activeCloud = false;
 		}

@@ -73,13 +73,13 @@ namespace Business
 				TimedBusinessItem timedBusinessItem = (TimedBusinessItem)item;
 				// Seconds left are time[level] minus the seconds since startTime. For example,
 				// 3725 shows as 1:2:5, since the fields are not zero-padded.
-				int num = timedBusinessItem.time[timedBusinessItem.level] - (DateTimeUtils.GetCurrentTime() - timedBusinessItem.startTime);
-				if (num > 0)
+				int secondsLeft = timedBusinessItem.time[timedBusinessItem.level] - (DateTimeUtils.GetCurrentTime() - timedBusinessItem.startTime);
+				if (secondsLeft > 0)
 				{
-					int num2 = num / 3600;
-					int num3 = (int)((float)(num % 3600) / 60f);
-					int num4 = (int)((float)(num % 3600) % 60f);
-					accessInforamtion.text = $"{num2}:{num3}:{num4}";
+					int hours = secondsLeft / 3600;
+					int minutes = secondsLeft % 3600 / 60;
+					int seconds = secondsLeft % 60;
+					accessInforamtion.text = $"{hours}:{minutes}:{seconds}";
 					// The activeInHierarchy checks keep SetActive from being called every frame.
 					if (incomeBtnObj.activeInHierarchy)
 					{
@@ -217,8 +217,8 @@ namespace Business
 						int currentProgress = currentUpgradeItem.upgrade.currentProgress;
 						// True while upgrade progress is incomplete. The play-to-progress button
 						// shows until then, and the upgrade button only after.
-						bool flag = currentProgress < currentUpgradeItem.upgrade.progress;
-						playUpgradeButton.SetActive(flag);
+						bool upgradeInProgress = currentProgress < currentUpgradeItem.upgrade.progress;
+						playUpgradeButton.SetActive(upgradeInProgress);
 						// prices holds one price per progress step. Past the end of the list, or
 						// at a value of -1, buying that step is hidden.
 						if (currentProgress < currentUpgradeItem.prices.Count)
@@ -238,7 +238,7 @@ namespace Business
 						{
 							buyUpgradeButton.SetActive(false);
 						}
-						upgradeButton.SetActive(!flag);
+						upgradeButton.SetActive(!upgradeInProgress);
 						upgradeProgressBar.gameObject.SetActive(true);
 						upgradeProgressBar.SetData(currentUpgradeItem.upgrade.progress, currentUpgradeItem.upgrade.currentProgress, currentUpgradeItem.upgrade.currentProgress, false);
 						upgradeProgressStatus.text = $"{currentUpgradeItem.upgrade.currentProgress} / {currentUpgradeItem.upgrade.progress}";

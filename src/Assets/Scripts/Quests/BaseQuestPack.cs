@@ -58,17 +58,17 @@ namespace Assets.Scripts.Quests
 
         public int GetAvailableQuestsCount()
         {
-            int num = 0;
+            int count = 0;
 
             foreach (Quest value in Quests.Values)
             {
                 if (value.Status == Quest.State.Available || value.Status == Quest.State.Building)
                 {
-                    num++;
+                    count++;
                 }
             }
 
-            return num;
+            return count;
         }
 
         public bool AnyAvailableQuest()
