@@ -15,7 +15,7 @@ public class UIAdvertisementGift : MonoBehaviour
     private UIPopupWindow popup;
 
     /// <summary>
-    /// Static, so a single claim is shared by every instance until CloseWindow resets it.
+    /// Static, so a single claim is shared by every instance until CloseWindow or OnDisable resets it.
     /// </summary>
     private static bool wasUsed = false;
 

@@ -170,4 +170,26 @@ public class OffersTests
 		Assert.Equal(moves + 5, SessionAssistant.MovesCount);
 		Assert.Empty(Game.Errors);
 	}
+
+	[Fact]
+	public void TheRewardPopupsGiftWorksAgainAfterThePopupWasClosedWhileItOpened()
+	{
+		Game.Start(Game.NewSaveFolder());
+		Game.PlayLevel();
+		var popup = MonoSingleton<UIMainController>.Instance.GetWindow<UIRewardPopup>("RewardPopup");
+		var pack = Controller.ProductPackStorage.GetPack<Products.NestedProductsPackWithPrice>("OutOfMovesProducts").ChildPacks[1];
+		popup.GiftsPack = pack;
+		popup.OpenPopup(x => { }, false);
+		Player.Run(30);
+		Game.Click("AdvertisementGift");
+		Game.Click("RewardTakeButton");
+		Assert.True(Player.RunUntil(popup.IsWindowCompletelyClosed, 300), "the popup stayed open");
+
+		bool granted = false;
+		popup.GiftsPack = pack;
+		popup.OpenPopup(x => granted = x.CallbackType == PopupCallbackType.Accepted, false);
+		Player.Run(30);
+		Game.Click("AdvertisementGift");
+		Assert.True(Player.RunUntil(() => granted, 300), "the gift did nothing");
+	}
 }
