@@ -30,7 +30,7 @@ public class TournamentPart : EventPart
     [NonSerialized] public int PrevScores;
 
     private Action<TournamentPart> m_OnSuccessGetReward;
-    public Action<TournamentPart> OnProcessFailed;
+    [NonSerialized] public Action<TournamentPart> OnProcessFailed;
 
     public override void OnInit()
     {
@@ -50,7 +50,7 @@ public class TournamentPart : EventPart
             return;
         }
         // Same tournament, local score ahead of the server: only the unsent difference is sent.
-        // PrevScores 120, Scores 150 sends 30; PrevScores becomes 150 once the callback runs.
+        // PrevScores 120, Scores 150 sends 30; PrevScores becomes 150 once the server accepts it.
         if (Id == data.id && Scores > data.s)
         {
             GameServer.Instance.AddTournamentScoreById(Id, Scores - PrevScores, (x) =>
