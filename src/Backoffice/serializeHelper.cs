@@ -21,31 +21,6 @@ namespace Backoffice
             return (T)(object)null;
         }
 
-        internal static string EscapeString(string s)
-        {
-            if (s == null)
-                return null;
-            var sb = new StringBuilder(s.Length);
-            foreach (var c in s)
-            {
-                switch (c)
-                {
-                    case '"': sb.Append("\\\""); break;
-                    case '\\': sb.Append("\\\\"); break;
-                    case '\n': sb.Append("\\n"); break;
-                    case '\r': sb.Append("\\r"); break;
-                    case '\t': sb.Append("\\t"); break;
-                    default:
-                        if (c < ' ')
-                            sb.AppendFormat(CultureInfo.InvariantCulture, "\\u{0:x4}", (int)c);
-                        else
-                            sb.Append(c);
-                        break;
-                }
-            }
-            return sb.ToString();
-        }
-
         /// <summary>
         /// Writes public fields as "name":value, with strings quoted and bools lowercased. A field
         /// whose type has CustomSerializable emits its ToString() as-is, which must supply its own
@@ -70,7 +45,7 @@ namespace Backoffice
                 if (type.IsSerializable)
                 {
                     if (attr == null)
-                        stringBuilder.AppendFormat(CultureInfo.InvariantCulture, type == typeof(string)?"\"{0}\":\"{1}\",": "\"{0}\":{1},", field.Name,(type != typeof(bool))?(type == typeof(string) ? EscapeString((string)value) : value): value.ToString().ToLower() );
+                        stringBuilder.AppendFormat(CultureInfo.InvariantCulture, type == typeof(string)?"\"{0}\":\"{1}\",": "\"{0}\":{1},", field.Name,(type != typeof(bool))?(type == typeof(string) ? SimpleJSON.JSONNode.Escape((string)value) : value): value.ToString().ToLower() );
                     else
                         stringBuilder.Append(value.ToString());
                 }

@@ -937,12 +937,7 @@ namespace Match3Engine
             WaitForSeconds wait = new WaitForSeconds(delay);
             yield return wait;
 
-            Match3Level.LevelReward coins = rewards.Find(x => x.type == SoftCurrencyType.Coins);
-            if (coins == null)
-            {
-                coins = new Match3Level.LevelReward() { type = SoftCurrencyType.Coins, count = 0 };
-                rewards.Add(coins);
-            }
+            Match3Level.LevelReward coins = GetCoinsReward();
             coins.count += count;
 
             EventManager.Notify<IMatch3TaskLogic>(x =>
@@ -953,7 +948,10 @@ namespace Match3Engine
             Destroy(go);
         }
 
-        private void AddCollectSlotValue(int slotId, int count)
+        /// <summary>
+        /// The Coins entry of rewards, added with a count of 0 if there is none.
+        /// </summary>
+        private Match3Level.LevelReward GetCoinsReward()
         {
             Match3Level.LevelReward coins = rewards.Find(x => x.type == SoftCurrencyType.Coins);
             if (coins == null)
@@ -961,6 +959,12 @@ namespace Match3Engine
                 coins = new Match3Level.LevelReward() { type = SoftCurrencyType.Coins, count = 0 };
                 rewards.Add(coins);
             }
+            return coins;
+        }
+
+        private void AddCollectSlotValue(int slotId, int count)
+        {
+            Match3Level.LevelReward coins = GetCoinsReward();
             coins.count += count;
 
             EventManager.Notify<IMatch3TaskLogic>(x =>

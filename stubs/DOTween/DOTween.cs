@@ -36,15 +36,15 @@ namespace DG.Tweening
 			return Create(new DG.Tweening.Sequence(), null);
 		}
 
-		/// <summary>Kills the live root tweens with this target or id; with complete, each first jumps to its end. Returns how many.</summary>
-		public static int Kill(object targetOrId, bool complete = false)
+		/// <summary>Kills the live root tweens with this target or id; returns how many.</summary>
+		public static int Kill(object targetOrId)
 		{
 			int count = 0;
 			foreach (Tween t in TweenManager.Active())
 			{
 				if (t.m_Active && t.m_SequenceParent == null && (Equals(t.m_Target, targetOrId) || Equals(t.m_Id, targetOrId)))
 				{
-					t.Kill(complete);
+					t.Kill();
 					count++;
 				}
 			}

@@ -45,7 +45,7 @@ namespace Backoffice.SessionData
             switch (type)
             {
                 case ValueType.@int: return intValue.ToString();
-                case ValueType.@string: return "\"" + SerializeHelper.EscapeString(stringValue) + "\"";
+                case ValueType.@string: return "\"" + SimpleJSON.JSONNode.Escape(stringValue) + "\"";
                 case ValueType.@float: return floatValue.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
                 default: return string.Empty;
