@@ -372,7 +372,7 @@ partial class GameServer
             json.AddFieldEscaped("token", gameToken);
 
         json.AddFieldEscaped("device", AppUtils.GetDeviceId());
-        json.AddFieldEscaped("platform", "android");
+        json.AddFieldEscaped("platform", Application.platform == RuntimePlatform.IPhonePlayer ? "ios" : "android");
         json.AddFieldEscaped("version", AppUtils.GetMobileOSVersion());
         json.AddFieldEscaped("name", AppUtils.GetDeviceModel());
         json.AddFieldEscaped("daid", AppUtils.GetAdvertisingId());

@@ -42,7 +42,7 @@ public class GameServerOfflineEvent
                 case GameServerOfflineEventType.ProgressFinish: return "PROGRESS_FINISH";
                 case GameServerOfflineEventType.ProductMovements: return "PRODUCT_MOVEMENTS";
                 case GameServerOfflineEventType.UserProfile: return "USER_PROFILE";
-                default: throw new NotSupportedException("Not supported event type " + type);
+                default: throw new NotSupportedException("Not supported event type " + eventType);
             }
         }
         set
@@ -59,7 +59,7 @@ public class GameServerOfflineEvent
                 case "PROGRESS_FINISH": eventType = GameServerOfflineEventType.ProgressFinish; break;
                 case "PRODUCT_MOVEMENTS": eventType = GameServerOfflineEventType.ProductMovements; break;
                 case "USER_PROFILE": eventType = GameServerOfflineEventType.UserProfile; break;
-                default: throw new NotSupportedException("Not supported event type " + type);
+                default: throw new NotSupportedException("Not supported event type " + value);
             }
         }
     }
